@@ -1,0 +1,11 @@
+namespace General.ABTests.Interfaces
+{
+    #region
+
+    #endregion
+
+    public interface IABTestLobbyShopOneAdLot
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,15 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EBattleFinishPlayerResult
+    {
+        Win,
+
+        Lose,
+
+        NoResult
+    }
+}

@@ -1,0 +1,14 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EBattleFinishReason
+    {
+        Disconnect,
+        Leave,
+        CloseGame,
+        Normal
+    }
+}

@@ -1,0 +1,12 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EDailyChallengeResult
+    {
+        Skip,
+        Finish
+    }
+}

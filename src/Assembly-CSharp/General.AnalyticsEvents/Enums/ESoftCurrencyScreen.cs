@@ -1,0 +1,13 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum ESoftCurrencyScreen
+    {
+        BattleResults,
+
+        Shop
+    }
+}

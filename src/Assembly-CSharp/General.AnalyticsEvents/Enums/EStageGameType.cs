@@ -1,0 +1,21 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EStageGameType
+    {
+        Load,
+
+        Airport,
+
+        Flight,
+
+        Landing,
+
+        Game,
+
+        GameFinish
+    }
+}

@@ -1,0 +1,11 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum ETechProblemsId
+    {
+        FpsLag
+    }
+}

@@ -1,0 +1,14 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EUiButton
+    {
+        StartBattle,
+        Survival,
+        Deathmatch,
+        Polygon
+    }
+}

@@ -1,0 +1,15 @@
+namespace General.AnalyticsEvents.Enums
+{
+    #region
+
+    #endregion
+
+    public enum EVideoAdsWatchResult
+    {
+        Failed,
+
+        Skipped,
+
+        Finished
+    }
+}

@@ -1,0 +1,7 @@
+namespace General.Interfaces.EntitiesBuilders
+{
+    public interface IWindowControllerBuilder
+    {
+        void Build();
+    }
+}

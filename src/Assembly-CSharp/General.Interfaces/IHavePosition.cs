@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace General.Interfaces
+{
+    public interface IHavePosition
+    {
+        Vector3 Position { get; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace General.Offerwall.Common.Enums
+{
+    public enum EOfferwallInfoLogicUnit
+    {
+        Show,
+        Hide,
+
+        ButtonOfferPress,
+
+        SetMessage,
+        SetCurrency 
+    }
+}

@@ -1,0 +1,11 @@
+namespace General.Offerwall.Common.Enums
+{
+    public enum EOfferwallWindowLogicUnit
+    {
+        Show,
+        Close,
+
+        ButtonSelectPress,
+        ButtonClosePress
+    }
+}

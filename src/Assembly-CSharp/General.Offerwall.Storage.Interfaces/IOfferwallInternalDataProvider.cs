@@ -1,0 +1,11 @@
+namespace General.Offerwall.Storage.Interfaces
+{
+    #region
+
+    #endregion
+
+    public interface IOfferwallInternalDataProvider : IOfferwallDataProvider
+    {
+        void LoadData(string jsonPath);
+    }
+}

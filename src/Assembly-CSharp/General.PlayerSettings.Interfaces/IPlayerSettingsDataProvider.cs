@@ -1,0 +1,16 @@
+using System;
+using General.PlayerSettings.Data;
+
+namespace General.PlayerSettings.Interfaces
+{
+    #region
+
+    #endregion
+
+    public interface IPlayerSettingsDataProvider : IDisposable
+    {
+        void Load();
+
+        void GetPlayerSettings(Action<PlayerSettingsData> onLoaded);
+    }
+}

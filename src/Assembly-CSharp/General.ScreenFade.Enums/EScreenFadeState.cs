@@ -1,0 +1,13 @@
+namespace General.ScreenFade.Enums
+{
+    public enum EScreenFadeState
+    {
+        FadeInProgres,
+
+        Faded,
+
+        UnfadeInProgress,
+
+        Unfaded
+    }
+}

@@ -1,0 +1,8 @@
+namespace General.SettingsWindow.Enums
+{
+    public enum ELanguageType
+    {
+        English,
+        Russian
+    }
+}

@@ -1,0 +1,9 @@
+namespace General.SettingsWindow.Enums
+{
+    public enum ESettingsGeneralWindowResult
+    {
+        OnOpen,
+
+        OnClose
+    }
+}

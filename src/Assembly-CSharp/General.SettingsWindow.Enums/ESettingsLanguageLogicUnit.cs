@@ -1,0 +1,19 @@
+namespace General.SettingsWindow.Enums
+{
+    public enum ESettingsLanguageLogicUnit
+    {
+        Open,
+
+        Close,
+
+        OpenButtonPressed,
+
+        CloseButtonPressed,
+
+        BackButtonPressed,
+
+        LanguageButtonPressed,
+
+        SelectLanguage
+    }
+}

@@ -1,0 +1,11 @@
+namespace General.SettingsWindow.Enums
+{
+    public enum ESettingsLanguageWindowResult
+    {
+        OnOpen,
+
+        OnClose,
+
+        OnBack
+    }
+}

@@ -1,0 +1,19 @@
+namespace General.SettingsWindow.Enums
+{
+    public enum ESettingsServerLogicUnit
+    {
+        Open,
+
+        Close,
+
+        OpenButtonPressed,
+
+        BackButtonPressed,
+
+        CloseButtonPressed,
+
+        AttachRegionRow,
+
+        SelectRegion
+    }
+}

@@ -1,0 +1,115 @@
+using Engine.Extensions.TemplateFSM.Interfaces;
+using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindowsFSM.Enums;
+using GameCore.Base.DialoguesCamera.Interfaces;
+using GameCore.Game.Common.CameraControllerSwitcher.Enums;
+using GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
+using GameCore.Game.Common.Characters.Player.Interfaces;
+using GameCore.Game.Common.HudController.Interfaces;
+using GameCore.Game.Common.InputController.Interfaces;
+using GameCore.Lobby.PurchaseInProgress.Interfaces;
+using General.Shop.Bank.Enums;
+using General.Shop.Bank.Interfaces;
+
+namespace GameCore.Base.BaseWindowsFSM.Controllers.States
+{
+    public class ShopBankState : IStateFSM<EBaseWindowType>
+    {
+        #region Fields
+
+        private readonly IShopBankController _shopBankController;
+        private readonly IPurchaseInProgressController _purchaseInProgressController;
+        private readonly IDialoguesCamera _dialoguesCamera;
+        private readonly ICameraControllerSwitcher _cameraControllerSwitcher;
+        private readonly IInputController _inputController;
+        private readonly IPlayer _localPlayer;
+        private readonly IHudController _hudController;
+        private readonly IBaseWindowsController _baseWindowsController;
+
+        private IControllerFSM<EBaseWindowType> _controllerFSM;
+        private ECameraControllerType _currentCameraControllerType;
+
+        #endregion
+
+
+        #region Constructor
+
+        public ShopBankState(IShopBankController shopBankController,
+            IPurchaseInProgressController purchaseInProgressController, IDialoguesCamera dialoguesCamera,
+            ICameraControllerSwitcher cameraControllerSwitcher, IInputController inputController,
+            IPlayer localPlayer, IHudController hudController, IBaseWindowsController baseWindowsController)
+        {
+            _shopBankController = shopBankController;
+            _purchaseInProgressController = purchaseInProgressController;
+            _dialoguesCamera = dialoguesCamera;
+            _cameraControllerSwitcher = cameraControllerSwitcher;
+            _inputController = inputController;
+            _localPlayer = localPlayer;
+            _hudController = hudController;
+            _baseWindowsController = baseWindowsController;
+        }
+
+        #endregion
+
+
+        #region Methods
+
+        public void Initialize(IControllerFSM<EBaseWindowType> controllerFSM)
+        {
+            _controllerFSM = controllerFSM;
+
+            _shopBankController.Show();
+            _shopBankController.SubscribeWindowResult(OnShopBankWindowResult);
+        }
+
+        public void OnEnter(EBaseWindowType pastState)
+        {
+            _inputController.SetCursorLockState(false);
+            _inputController.SetInputLockState(true);
+
+            _hudController.DeactivateHudRoot();
+
+            if (_localPlayer.WeaponsContainer.HasWeapon &&
+                _localPlayer.WeaponsContainer.CurrentWeapon.AimBehavior.AimState)
+                _localPlayer.WeaponsContainer.CurrentWeapon.AimBehavior.StopAim();
+
+            _currentCameraControllerType = _cameraControllerSwitcher.CurrentType;
+
+            _cameraControllerSwitcher.SetCameraController(ECameraControllerType.Dialogues);
+            _dialoguesCamera.SetCamera(Dialogues.Enums.EDialogType.ShopBank);
+
+            _baseWindowsController.Close();
+        }
+
+        public void OnExit(EBaseWindowType nextState)
+        {
+            _inputController.SetCursorLockState(true);
+            _inputController.SetInputLockState(false);
+
+            _hudController.ActivateHudRoot();
+
+            _dialoguesCamera.Break();
+            _cameraControllerSwitcher.SetCameraController(_currentCameraControllerType);
+
+            _baseWindowsController.Show();
+        }
+
+        private void OnShopBankWindowResult(EShopBankWindowResult result)
+        {
+            switch (result)
+            {
+                case EShopBankWindowResult.OnPurchaseProcess:
+                    _purchaseInProgressController.Show();
+                    break;
+                case EShopBankWindowResult.OnPurchaseComplited:
+                    _purchaseInProgressController.Close();
+                    break;
+                case EShopBankWindowResult.OnClose:
+                    _controllerFSM.Switch(EBaseWindowType.MainMenu);
+                    break;
+            }
+        }
+
+        #endregion
+    }
+}

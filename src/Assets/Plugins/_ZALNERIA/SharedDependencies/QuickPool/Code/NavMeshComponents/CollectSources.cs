@@ -1,0 +1,7 @@
+namespace UnityEngine.AI
+{
+    public enum CollectObjects
+    {
+        All, Volume, Children
+    }
+}

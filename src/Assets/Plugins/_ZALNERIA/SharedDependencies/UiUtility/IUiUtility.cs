@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace General.UiUtility {
+    public interface IUiUtility {
+        Rect GetScreenCoordinates(RectTransform uiElement);
+    }
+}

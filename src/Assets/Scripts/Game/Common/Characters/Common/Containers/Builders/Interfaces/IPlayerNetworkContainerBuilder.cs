@@ -1,0 +1,10 @@
+using GameCore.Game.Common.Characters.Player.Interfaces;
+using UnityEngine;
+
+namespace GameCore.Game.Common.Characters.Containers.Builders.Interfaces
+{
+	public interface IPlayerNetworkContainerBuilder
+	{
+		void BuildNetworkWithPlayer(IPlayer player, GameObject playerView);
+	}
+}

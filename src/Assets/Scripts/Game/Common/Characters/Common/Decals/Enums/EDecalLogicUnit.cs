@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Characters.Decals.Enums
+{
+	public enum EDecalLogicUnit
+	{
+		AddNewDecal,
+		DestroyByView
+	}
+}

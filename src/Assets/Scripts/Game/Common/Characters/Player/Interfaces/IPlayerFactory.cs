@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Characters.Player.Interfaces
+{
+	public interface IPlayerFactory
+	{
+		IPlayer CreatePlayer(string nickname, bool isLocal);
+	}
+}

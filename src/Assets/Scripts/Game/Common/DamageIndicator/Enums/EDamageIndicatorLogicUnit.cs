@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.DamageIndicator.Enums
+{
+	public enum EDamageIndicatorLogicUnit
+	{
+		ShowHit
+	}
+}

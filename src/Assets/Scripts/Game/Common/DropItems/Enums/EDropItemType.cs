@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.DropItems.Enums
+{
+	public enum EDropItemType
+	{
+		WeaponBackpackStart,
+		WeaponBackpackPlayer
+	}
+}

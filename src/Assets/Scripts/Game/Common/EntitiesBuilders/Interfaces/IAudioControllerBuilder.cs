@@ -1,0 +1,9 @@
+using System;
+
+namespace GameCore.Game.Common.EntitiesBuilders.Interfaces
+{
+	internal interface IAudioControllerBuilder : IDisposable
+	{
+		void Build();
+	}
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.EntitiesBuilders.Interfaces
+{
+	public interface INetworkDisconnectBuilder
+	{
+		void Build();
+	}
+}

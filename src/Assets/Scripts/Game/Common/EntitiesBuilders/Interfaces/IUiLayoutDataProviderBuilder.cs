@@ -1,0 +1,9 @@
+using System;
+
+namespace GameCore.Game.Common.EntitiesBuilders.Interfaces
+{
+	public interface IUiLayoutDataProviderBuilder : IDisposable
+	{
+		void Build();
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameCore.Game.Common.Enums
+{
+	public enum EGameTabType
+	{
+		PlayersTableTab,
+		BotManagerUiTab,
+		NetworkStatsTab
+	}
+}

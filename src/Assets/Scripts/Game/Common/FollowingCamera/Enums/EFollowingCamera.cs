@@ -1,0 +1,9 @@
+namespace GameCore.Game.Common.FollowingCamera.Enums
+{
+	public enum EFollowingCamera
+	{
+		SetPosition,
+		SetRotation,
+		SetFieldOfView
+	}
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.GameEventsInfo.Enums
+{
+	public enum EGameEventsInfoLogicUnit
+	{
+		ShowInfoRow
+	}
+}

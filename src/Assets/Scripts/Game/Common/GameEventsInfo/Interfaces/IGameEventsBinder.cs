@@ -1,0 +1,9 @@
+using System;
+
+namespace GameCore.Game.Common.GameEventsInfo.Interfaces
+{
+	public interface IGameEventsBinder : IDisposable
+	{
+		void BindEvents();
+	}
+}

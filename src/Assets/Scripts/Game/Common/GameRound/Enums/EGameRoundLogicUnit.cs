@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.GameRound.Enums
+{
+	public enum EGameRoundLogicUnit
+	{
+		SetTimeLeft,
+		SetAnimationLevel
+	}
+}

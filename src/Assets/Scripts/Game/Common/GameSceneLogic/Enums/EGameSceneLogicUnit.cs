@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.GameSceneLogic.Enums
+{
+	public enum EGameSceneLogicUnit
+	{
+		ExitButtonPress
+	}
+}

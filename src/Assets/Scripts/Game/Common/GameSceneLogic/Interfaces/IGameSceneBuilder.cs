@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.GameSceneLogic.Interfaces
+{
+	public interface IGameSceneBuilder
+	{
+		void Build();
+	}
+}

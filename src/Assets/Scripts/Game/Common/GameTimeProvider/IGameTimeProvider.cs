@@ -1,0 +1,11 @@
+using System;
+
+namespace GameCore.Game.Common.GameTimeProvider
+{
+	public interface IGameTimeProvider : IDisposable
+	{
+		float GameTime { get; }
+		bool IsInitialized { get; }
+		void Initialize();
+	}
+}

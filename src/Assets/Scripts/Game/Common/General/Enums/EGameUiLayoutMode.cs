@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Enums
+{
+	public enum EGameUiLayoutMode
+	{
+		UiLayoutDefault,
+		UiLayoutAlternate
+	}
+}

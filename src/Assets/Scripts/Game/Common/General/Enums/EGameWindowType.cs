@@ -1,0 +1,14 @@
+namespace GameCore.Game.Common.Enums
+{
+	public enum EGameWindowType
+	{
+		PlayersTableWindow,
+		InventoryWindow,
+		BattleResultsWindow,
+		TakeBackpackWindow,
+		SettingsGeneral,
+		SettingsControls,
+		NothingWindow,
+		FullScreenMap
+	}
+}

@@ -1,0 +1,48 @@
+using GameCore.Game.Common.Characters.Player.Interfaces;
+using GameCore.Game.Polygon.SpawnPoints.Enums;
+using General.Enums;
+using UnityEngine;
+using Zenject;
+using Engine.LBV.Interfaces;
+using GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
+using GameCore.Game.Survival.DeathArea.Enums;
+using GameCore.Game.Common.Inventory.AidKits.Enums;
+
+namespace GameCore.Game.Common.EntitiesBuilders.Builders
+{
+    public class GameModeStateBuilder : Interfaces.IGameModeStateBuilder
+    {
+        private DiContainer _container;
+
+        public GameModeStateBuilder(DiContainer container)
+        {
+            this._container = container;
+        }
+
+        public GameCore.Game.Common.Interfaces.IGameModeState BuildGameModeState(EGameMode gameMode, IPlayer player,
+            IView<EPlayerInfoLogicUnit> playerInfoView, IView<ESpawnPointProviderPolygonLogicUnit> pointProviderPolygonView, 
+            IView<EDeathAreaLogicUnit> deathAreaView, IView<EAidsControllerLogicUnit> aidKitsView)
+        {
+            GameCore.Game.Common.Interfaces.IGameModeState gameMode1;
+
+            switch (gameMode)
+            {
+                case EGameMode.Deathmatch:
+                    gameMode1 = new GameCore.Game.Deathmatch.GameModeStateDeathmatch(_container, playerInfoView);
+                    break;
+                case EGameMode.Survival:
+                    gameMode1 = new GameCore.Game.Survival.GameModeStateSurvival(_container, deathAreaView, playerInfoView, aidKitsView);
+                    break;
+                case EGameMode.Polygon:
+                    gameMode1 = new GameCore.Game.Polygon.GameModeStatePolygon(_container, playerInfoView, pointProviderPolygonView);
+                    break;
+                default:
+                    throw new System.Exception($"Error. Not implemented for {nameof(EGameMode)}: {gameMode}");
+            }
+
+            gameMode1.Initialize(player);
+
+            return gameMode1;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace General.SkinAvatarAnimationController.Enums {
+    public enum ESkinAvatarAnimationLogicUnit {
+        OnWeaponChange,
+
+        SetAnimationState,
+        PlayAnimation
+    }
+}

@@ -1,0 +1,9 @@
+namespace General.SkinAvatarInputController.Enums {
+    public enum ESkinAvatarInputLogicUnit {
+        SetCurrentSkinModel,
+        SetCurrentSkinWeaponCooldown,
+
+        JumpFromView,
+        ShotFromView
+    }
+}

@@ -1,0 +1,13 @@
+using Engine.LBV.Interfaces;
+
+namespace Engine.LBV.Controllers
+{
+	public static class BinderExtension
+	{
+		public static void Bind<TLogicUnit>(ILogic<TLogicUnit> logic, IView<TLogicUnit> view)
+			where TLogicUnit : struct
+		{
+			var binderCreator = new BinderCreator<TLogicUnit>(logic, view);
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace GameCore.Game.Common.HudController.Enums
+{
+    public enum EHudControllerLogicUnit
+    {
+        InitializeView,
+        ShowAllElements,
+        HideAllElements,
+        ActivateHudRoot,
+        DeactivateHudRoot,
+        SetElementState,
+        SetElementAnchors,
+        SetElementAnchoredPosition
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Inventory.AidKits.Enums
+{
+    public enum EAidsControllerLogicUnit
+    {
+        StartAidButtonAnimation,
+        StopAidButtonAnimation,
+    }
+}

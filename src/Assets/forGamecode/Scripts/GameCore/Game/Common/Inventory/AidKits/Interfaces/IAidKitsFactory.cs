@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Inventory.AidKits.Interfaces
+{
+    public interface IAidKitsFactory
+    {
+        IAidKit CreateAidKit(string key);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Inventory.Ammo.Interfaces
+{
+    public interface IAmmoFactory
+    {
+        IAmmo CreateAmmo(string key);
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Inventory.InventoryWindow.Enums
+{
+    public enum EInventoryWindowResult
+    {
+        OnOpen,
+        OnClose
+    }
+}

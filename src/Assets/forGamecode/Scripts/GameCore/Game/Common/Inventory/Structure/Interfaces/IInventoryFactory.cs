@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Inventory.Structure.Interfaces
+{
+    public interface IInventoryFactory
+    {
+        IInventory CreateEmptyInventory();
+    }
+}

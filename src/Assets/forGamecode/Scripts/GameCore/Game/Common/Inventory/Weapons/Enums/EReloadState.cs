@@ -1,0 +1,4 @@
+namespace GameCore.Game.Common.Inventory.Weapons.Enums
+{
+    public enum EReloadState { Start, Done }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Enums
+{
+    public enum EWeaponTypeView
+    {
+        Default,
+        Alternative
+    }
+}

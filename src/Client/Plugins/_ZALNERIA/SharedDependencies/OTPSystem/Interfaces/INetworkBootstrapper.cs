@@ -1,0 +1,5 @@
+namespace Network.Interfaces {
+    public interface INetworkBootstrapper {
+        void Bind();
+    }
+}

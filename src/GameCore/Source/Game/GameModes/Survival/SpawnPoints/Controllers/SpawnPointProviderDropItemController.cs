@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Engine.LBV.Interfaces;
+using GameCore.Game.Common.DropItems.Interfaces;
+using GameCore.Game.Survival.SpawnPoints.Enums;
+using GameCore.Game.Survival.SpawnPoints.Interfaces;
+using UnityEngine;
+
+namespace GameCore.Game.Survival.SpawnPoints.Controllers
+{
+    public class SpawnPointProviderDropItemController : ISpawnPointProviderDropItem
+    {
+        private readonly IDropItemMediator _dropItemMediator;
+        private Transform[] _spawnPoints;
+        private SpawnPointInfo[] _spawnPointsInfo;
+
+        private IBinder<ESpawnPointProviderDropItemLogicUnit> _binder;
+
+        public SpawnPointProviderDropItemController(IDropItemMediator dropItemMediator)
+        {
+            _dropItemMediator = dropItemMediator;
+        }
+
+        #region ApplicationControllerEntity
+
+        public void BinderInitialize(IBinder<ESpawnPointProviderDropItemLogicUnit> binder)
+        {
+            _binder = binder;
+            _binder.AddListenerObject(ESpawnPointProviderDropItemLogicUnit.GetSpawnPoints, SetSpawnPoints);
+        }
+
+        public void Initialize()
+        {
+            _binder.InvokeEvent(ESpawnPointProviderDropItemLogicUnit.GetSpawnPoints, null);
+        }
+
+        private void SetSpawnPoints(object someObject)
+        {
+            _spawnPoints = someObject as Transform[];
+            _spawnPointsInfo = new SpawnPointInfo[_spawnPoints.Length];
+            for (int i = 0; i < _spawnPoints.Length; i++)
+            {
+                _spawnPointsInfo[i] = new SpawnPointInfo(_spawnPoints[i], _spawnPoints[i].name);
+            }
+
+            Shuffle(_spawnPointsInfo);
+        }
+
+        #endregion
+
+        public SpawnPointInfo GetRandomSpawnPoint()
+        {
+            return _spawnPointsInfo[UnityEngine.Random.Range(0, _spawnPointsInfo.Length)];
+        }
+
+        public SpawnPointInfo GetRandomFreeSpawnPoint(float minDistance)
+        {
+            var freeSpawnPoints = GetFreeSpawnPointInternal(1, minDistance);
+            return freeSpawnPoints[UnityEngine.Random.Range(0, freeSpawnPoints.Count)];
+        }
+
+        public IEnumerable<SpawnPointInfo> GetRandomFreeSpawnPoints(int count, float minDistance)
+        {
+            return GetFreeSpawnPointInternal(count, minDistance);
+        }
+
+        public IEnumerable<SpawnPointInfo> GetAllSpawnPoints()
+        {
+            return _spawnPointsInfo;
+        }
+
+        private List<SpawnPointInfo> GetFreeSpawnPointInternal(int count, float minDistance)
+        {
+            if (_spawnPointsInfo.Length < count)
+            {
+                throw new Exception($"Impossible to take {count} spawn points.");
+            }
+
+            var freeSpawnPoint = new List<SpawnPointInfo>(count);
+
+            if (_dropItemMediator.Count > 0)
+            {
+                var items = _dropItemMediator.GetDropItems();
+                foreach (var spawnPoint in _spawnPointsInfo)
+                {
+                    var min = float.MaxValue;
+                    foreach (var item in items)
+                    {
+                        var dist = (item.Position - spawnPoint.Position).sqrMagnitude;
+                        if (min > dist)
+                        {
+                            min = dist;
+                        }
+                    }
+                    if (min > minDistance * minDistance)
+                    {
+                        freeSpawnPoint.Add(spawnPoint);
+                    }
+                }
+
+                if (freeSpawnPoint.Count < count)
+                {
+                    var otherSpawnPoints = _spawnPointsInfo.OrderByDescending(s => items.Min(p => (p.Position - s.Position).sqrMagnitude));
+
+                    foreach (var otherSpawnPoint in otherSpawnPoints)
+                    {
+                        if (freeSpawnPoint.Count >= count)
+                        {
+                            break;
+                        }
+
+                        if (freeSpawnPoint.IndexOf(otherSpawnPoint) < 0)
+                        {
+                            freeSpawnPoint.Add(otherSpawnPoint);
+                        }
+                    }
+                }
+            }
+
+            if (freeSpawnPoint.Count < count)
+            {
+                for (var i = 0;  i < _spawnPointsInfo.Length && freeSpawnPoint.Count < count; i++)
+                {
+                    if (freeSpawnPoint.IndexOf(_spawnPointsInfo[i]) < 0)
+                    {
+                        freeSpawnPoint.Add(_spawnPointsInfo[i]);
+                    }
+                }
+            }
+
+            return freeSpawnPoint;
+        }
+
+        //Изменение порядка в случайном массиве
+        private void Shuffle<T>(T[] array)
+        {
+            for (int t = 0; t < array.Length; t++)
+            {
+                var r = UnityEngine.Random.Range(0, array.Length);
+                var tmp = array[t];
+                array[t] = array[r];
+                array[r] = tmp;
+            }
+        }
+    }
+}

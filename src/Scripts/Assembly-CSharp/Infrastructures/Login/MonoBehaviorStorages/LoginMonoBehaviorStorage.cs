@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Infrastructures.MonoBehaviorStorages
+{
+    public class LoginMonoBehaviorStorage : MonoBehaviour
+    {
+        public Unity.FPSDisplay FpsDisplay;
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.RankCalculator.Interfaces
+{
+    public interface IRankCalculator
+    {
+        int CalculateRank();
+    }
+}

@@ -1,0 +1,11 @@
+using Engine.LBV.Enums;
+using GameCore.LogicStructure;
+
+namespace GameCore.Game.Common.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderPlayerLogicUnit
+    {
+        [LogicUnitData(AccessType = ELogicUnitAccessType.All, ReturnType = typeof(SpawnPointInfo))]
+        GetSpawnPoints
+    }
+}

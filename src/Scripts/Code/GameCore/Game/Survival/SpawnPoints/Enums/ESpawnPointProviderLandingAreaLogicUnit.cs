@@ -1,0 +1,11 @@
+using Engine.LBV.Enums;
+using GameCore.LogicStructure;
+
+namespace GameCore.Game.Survival.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderLandingAreaLogicUnit
+    {
+        [LogicUnitData(AccessType = ELogicUnitAccessType.All, ReturnType = typeof(SpawnPointInfo))]
+        GetSpawnPoints
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Lobby
+{
+    public enum ELobbyState
+    {
+        Normal,
+        Blocked
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Lobby.EntitiesBuilders.Interfaces
+{
+    public interface INetworkUiBuilder
+    {
+        void Build();
+    }
+}

@@ -1,0 +1,11 @@
+using GameCore.General.Enums;
+using UnityEngine;
+
+namespace GameCore.Lobby.IconsDataProvider.Interfaces
+{
+    public interface IIconsDataProvider
+    {
+        Sprite GetCurrencyBigSprite(ECurrencyType currencyType);
+        Sprite GetCurrencySprite(ECurrencyType currencyType);
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Lobby.Leagues.RankWindow.Enums
+{
+    public enum ERankWindowResult
+    {
+        Open,
+        Close
+    }
+}

@@ -1,0 +1,10 @@
+using GameCore.General.SkinAvatarController.Interfaces;
+using UnityEngine;
+
+namespace GameCore.Lobby.LobbyAvatarController.Interfaces
+{
+    public interface ILobbyAvatarController : ISkinAvatarController
+    {
+        void Initialize(Transform skinParent);
+    }
+}

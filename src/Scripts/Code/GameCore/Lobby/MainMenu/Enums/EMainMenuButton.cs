@@ -1,0 +1,8 @@
+namespace GameCore.Lobby.MainMenu.Enums
+{
+    public enum EMainMenuButton
+    {
+        StartGame,
+        Bank
+    }
+}

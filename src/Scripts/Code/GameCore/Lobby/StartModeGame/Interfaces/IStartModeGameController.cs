@@ -1,0 +1,9 @@
+using GameCore.General.Enums;
+
+namespace GameCore.Lobby.StartModeGame.Interfaces
+{
+    public interface IStartModeGameController
+    {
+        void StartGame(EGameMode gameMode);
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Base.Dialogues.Enums
+{
+    public enum EDialogActionType
+    {
+        Next,
+        Quit,
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameCore.Base.Dialogues.Enums
+{
+    public enum EDialogType
+    {
+        Rank,
+        ShopBank,
+        ShopSkins,
+    }
+}

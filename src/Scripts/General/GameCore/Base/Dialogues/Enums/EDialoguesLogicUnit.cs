@@ -1,0 +1,11 @@
+namespace GameCore.Base.Dialogues.Enums
+{
+    public enum EDialoguesLogicUnit
+    {
+        Show,
+        Hide,
+        SetReplica,
+        OnChoiceClick,
+        Clear,
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Base.Dialogues.Enums
+{
+    public enum EDialoguesWindowsResult
+    {
+        OnClose,
+    }
+}

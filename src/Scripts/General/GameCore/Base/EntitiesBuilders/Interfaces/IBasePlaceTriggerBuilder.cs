@@ -1,0 +1,7 @@
+namespace GameCore.Base.EntitiesBuilders.Interfaces
+{
+    public interface IBasePlaceTriggerBuilder
+    {
+        void Build();
+    }
+}

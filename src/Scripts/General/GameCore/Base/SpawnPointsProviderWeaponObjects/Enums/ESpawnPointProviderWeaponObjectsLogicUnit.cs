@@ -1,0 +1,7 @@
+namespace GameCore.Base.SpawnPointsProviderWeaponObjects.Enums
+{
+    public enum ESpawnPointProviderWeaponObjectsLogicUnit
+    {
+        GetSpawnPoints,
+    }
+}

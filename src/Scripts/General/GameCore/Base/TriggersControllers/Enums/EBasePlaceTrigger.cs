@@ -1,0 +1,11 @@
+namespace GameCore.Base.TriggersControllers.Enums
+{
+    public enum EBasePlaceTrigger
+    {
+        GameSurvival,
+        GameDeathmatch,
+        ShopBank,
+        ShopSkins,
+        Rank,
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Base.TriggersControllers.Enums
+{
+    public enum EBasePlaceTriggerLogicUnit
+    {
+        OnTriggerEnter,
+        OnTriggerExit,
+    }
+}

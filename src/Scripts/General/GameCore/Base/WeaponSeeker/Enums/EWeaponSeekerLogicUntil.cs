@@ -1,0 +1,9 @@
+namespace GameCore.Base.WeaponSeeker.Enums
+{
+    public enum EWeaponSeekerLogicUnit
+    {
+        SetViewportValues,
+        SetRayDistance,
+        SetCurrentWeaponObject,
+    }
+}

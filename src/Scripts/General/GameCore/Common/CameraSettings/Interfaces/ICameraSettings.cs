@@ -1,0 +1,9 @@
+using System;
+
+namespace GameCore.Common.CameraSettings.Interfaces
+{
+    public interface ICameraSettings : IDisposable
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Characters.Bots.TargetLock.Enums
+{
+    public enum ELockTargetLogicUnit
+    {
+        FindedTarget,
+        FindTargetFromPlayers,
+    }
+}

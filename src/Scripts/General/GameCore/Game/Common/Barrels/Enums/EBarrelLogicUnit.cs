@@ -1,0 +1,11 @@
+namespace GameCore.Game.Common.Barrels.Enums
+{
+    public enum EBarrelLogicUnit
+    {
+        Explode,
+        SetPosition,
+        Hit,
+        DespawnFromView,
+        Despawn
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Barrels.Enums
+{
+    public enum EBarrelType
+    {
+        Standard,
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Barrels.Enums
+{
+    public enum EBarrelsSyncKeys : byte
+    {
+        Position,
+        BulletOwnerId,
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Barrels.Interfaces
+{
+    public interface IBarrelsSpawner
+    {
+        void CreateAndSpawnBarrels(int count);
+    }
+}

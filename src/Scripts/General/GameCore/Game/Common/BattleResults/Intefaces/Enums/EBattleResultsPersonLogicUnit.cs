@@ -1,0 +1,9 @@
+namespace GameCore.Game.Common.BattleResults.Enums
+{
+    public enum EBattleResultsPersonLogicUnit
+    {
+        Show,
+        Close,
+        ShotButtonPress,
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.CameraShaker.Enums
+{
+    public enum ECameraShakerLogicUnit
+    {
+        Shake,
+    }
+}

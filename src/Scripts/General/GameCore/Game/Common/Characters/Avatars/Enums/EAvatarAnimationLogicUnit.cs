@@ -1,0 +1,11 @@
+namespace GameCore.Game.Common.Characters.Avatars.Enums
+{
+    public enum EAvatarAnimationLogicUnit
+    {
+        PlayAnimation,
+        SetMoveDirection,
+        SetLookPoint,
+        SetAnimationState,
+        OnWeaponChange,
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameCore.Game.Common.Characters.Avatars.Enums
+{
+    public enum ECameraFovState
+    {
+        Normal,
+        Aiming,
+        Sniper,
+    }
+}

@@ -1,0 +1,8 @@
+namespace GameCore.Game.Common.Characters.Avatars.Enums
+{
+    public enum EHitType
+    {
+        Normal,
+        Headshot
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Characters.Avatars.Enums
+{
+    public enum ESkinLogicUnit
+    {
+        SetSkin
+    }
+}

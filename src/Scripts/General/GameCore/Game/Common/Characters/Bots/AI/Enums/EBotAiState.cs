@@ -1,0 +1,12 @@
+namespace GameCore.Game.Common.Characters.Bots.AI.Enums
+{
+    public enum EBotAiState
+    {
+        Nothing,
+        Stopping,
+        Moving,
+        FindWeapon,
+        FindsTarget,
+        AttacksTarget
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GameCore.Game.Common.Characters.Bots.Interfaces
+{
+    public interface IBotDeathmatchController : IDisposable
+    {
+        void Initialization();
+    }
+}

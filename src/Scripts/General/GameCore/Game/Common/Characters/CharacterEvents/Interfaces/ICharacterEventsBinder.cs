@@ -1,0 +1,7 @@
+namespace GameCore.Game.Common.Characters.CharacterEvents.Interfaces
+{
+    public interface ICharacterEventsBinder
+    {
+        void Bind();
+    }
+}

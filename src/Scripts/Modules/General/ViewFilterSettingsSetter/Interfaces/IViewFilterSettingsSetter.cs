@@ -1,0 +1,5 @@
+namespace General.ViewFilterSettingsSetter.Interfaces {
+    public interface IViewFilterSettingsSetter {
+        void Initialize();
+    }
+}
