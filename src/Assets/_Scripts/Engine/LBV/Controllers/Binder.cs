@@ -66,6 +66,11 @@ namespace Engine.LBV.Controllers
 			_registerVectorActions(logicUnit, vector2);
 		}
 
+		public void InvokeEvent(TLogicUnit logicUnit)
+		{
+			InvokeEvent(logicUnit, null);
+		}
+
 		public void InvokeEvent(TLogicUnit logicUnit, Vector3 vector3)
 		{
 			if (_invokeVector3Actions == null)

@@ -2,7 +2,7 @@ using System;
 using Engine.Extensions.Unity.Interfaces;
 using Engine.LBV.Interfaces;
 using GameCore.Game.Common.GameRound.Enums;
-using General_EGameMode = GameCore.Game.Common.General.Enums.EGameMode;
+using General_EGameMode = General.Enums.EGameMode;
 
 namespace GameCore.Game.Common.GameRound.Interfaces
 {

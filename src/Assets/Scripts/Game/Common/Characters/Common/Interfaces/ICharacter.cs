@@ -3,10 +3,10 @@ using GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using GameCore.Game.Common.Characters.Avatars.Interfaces;
 using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Common.Characters.Containers.Interfaces;
-using GameCore.Game.Common.General.Interfaces;
+using General.Interfaces;
 using GameCore.Game.Common.Inventory.Structure.Interfaces;
 using UnityEngine;
-using General_EGameMode = GameCore.Game.Common.General.Enums.EGameMode;
+using General_EGameMode = General.Enums.EGameMode;
 
 namespace GameCore.Game.Common.Characters.Interfaces
 {

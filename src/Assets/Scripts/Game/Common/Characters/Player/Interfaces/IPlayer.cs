@@ -1,7 +1,7 @@
 using GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using GameCore.Game.Common.Characters.Containers.Interfaces;
 using GameCore.Game.Common.Characters.Interfaces;
-using GameCore.Game.Common.Network.Interfaces;
+using Network.Interfaces;
 
 namespace GameCore.Game.Common.Characters.Player.Interfaces
 {

@@ -1,5 +1,5 @@
 using System;
-using GameCore.Game.Common.Network.Interfaces;
+using Network.Interfaces;
 
 namespace GameCore.Game.Common.Characters.Containers.Interfaces
 {

@@ -1,0 +1,7 @@
+namespace Network.Common.Data
+{
+    public class PhotonConfigData
+    {
+        public string GameVersion = "1.0";
+    }
+}

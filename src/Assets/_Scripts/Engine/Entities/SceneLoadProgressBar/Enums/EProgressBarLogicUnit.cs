@@ -1,0 +1,8 @@
+namespace Engine.Entities.SceneLoadProgressBar.Enums
+{
+	public enum EProgressBarLogicUnit
+	{
+		Show,
+		SetProgress
+	}
+}

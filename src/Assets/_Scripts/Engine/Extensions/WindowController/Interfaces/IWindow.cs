@@ -1,0 +1,13 @@
+namespace Engine.Extensions.WindowController.Interfaces
+{
+	public interface IWindow
+	{
+		#region Methods
+
+		void Show();
+
+		void Close();
+
+		#endregion
+	}
+}

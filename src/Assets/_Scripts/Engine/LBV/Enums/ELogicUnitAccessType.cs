@@ -1,0 +1,9 @@
+namespace Engine.LBV.Enums
+{
+	public enum ELogicUnitAccessType
+	{
+		Logic,
+		View,
+		All
+	}
+}

@@ -1,0 +1,7 @@
+namespace Engine.PluginWrappers.ExternalProvider.Enums
+{
+	public enum EConfigType
+	{
+		ABTests
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Engine.PluginWrappers.ExternalProvider.Interfaces
+{
+	public interface IExternalDataLoader
+	{
+		void LoadString(string fileId, Action<bool, string> onLoaded);
+	}
+}

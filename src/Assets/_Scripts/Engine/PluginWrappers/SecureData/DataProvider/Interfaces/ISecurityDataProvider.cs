@@ -1,0 +1,7 @@
+namespace Engine.PluginWrappers.SecureData.DataProvider.Interfaces
+{
+	public interface ISecurityDataProvider
+	{
+		bool GetDataFromJson(string jsonData, out string json);
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+using Zenject;
+
+namespace GameCore.Shared.Interfaces
+{
+    public interface ISharedContainer : IDisposable
+    {
+        DiContainer Container { get; }
+
+        void Inject(DiContainer kernel);
+    }
+}

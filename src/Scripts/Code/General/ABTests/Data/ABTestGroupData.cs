@@ -1,0 +1,8 @@
+namespace General.ABTests.Data
+{
+    public class ABTestGroupData
+    {
+        public int Id { get; set; }
+        public int GroupValue { get; set; }
+    }
+}

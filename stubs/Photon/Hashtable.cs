@@ -1,0 +1,22 @@
+// Stand-in for ExitGames.Client.Photon.Hashtable (not the real library).
+using System.Collections.Generic;
+
+namespace ExitGames.Client.Photon
+{
+    public class Hashtable : Dictionary<object, object>
+    {
+        public Hashtable()
+        {
+        }
+
+        public Hashtable(int capacity) : base(capacity)
+        {
+        }
+
+        public new object this[object key]
+        {
+            get { return key != null && TryGetValue(key, out var value) ? value : null; }
+            set { base[key] = value; }
+        }
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in for Unity's UnityEngine.Rect (not the real engine).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Rect : IEquatable<Rect>
+	{
+		public Rect(float x, float y, float width, float height)
+		{
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
+		}
+
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
+		{
+		}
+
+		public static Rect zero => new Rect(0f, 0f, 0f, 0f);
+
+		public float x { get; set; }
+		public float y { get; set; }
+		public float width { get; set; }
+		public float height { get; set; }
+
+		public Vector2 position
+		{
+			get => new Vector2(x, y);
+			set { x = value.x; y = value.y; }
+		}
+
+		public Vector2 size
+		{
+			get => new Vector2(width, height);
+			set { width = value.x; height = value.y; }
+		}
+
+		public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
+		public Vector2 min => new Vector2(xMin, yMin);
+		public Vector2 max => new Vector2(xMax, yMax);
+		public float xMin => Math.Min(x, x + width);
+		public float xMax => Math.Max(x, x + width);
+		public float yMin => Math.Min(y, y + height);
+		public float yMax => Math.Max(y, y + height);
+
+		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+
+		public bool Contains(Vector3 point) => Contains((Vector2)point);
+
+		public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
+
+		public static bool operator ==(Rect lhs, Rect rhs) => lhs.Equals(rhs);
+
+		public static bool operator !=(Rect lhs, Rect rhs) => !lhs.Equals(rhs);
+
+		public bool Equals(Rect other) => x.Equals(other.x) && y.Equals(other.y) && width.Equals(other.width) && height.Equals(other.height);
+
+		public override bool Equals(object other) => other is Rect r && Equals(r);
+
+		public override int GetHashCode() => HashCode.Combine(x, y, width, height);
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for Unity's UnityEngine.Touch and TouchPhase (not the real engine).
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+
+		public Vector2 position { get; set; }
+
+		public Vector2 rawPosition { get; set; }
+
+		public Vector2 deltaPosition { get; set; }
+
+		public float deltaTime { get; set; }
+
+		public int tapCount { get; set; }
+
+		public TouchPhase phase { get; set; }
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's physics enums ForceMode and QueryTriggerInteraction (not the real engine).
+namespace UnityEngine
+{
+	public enum ForceMode
+	{
+		Force = 0,
+		Impulse = 1,
+		VelocityChange = 2,
+		Acceleration = 5
+	}
+
+	public enum QueryTriggerInteraction
+	{
+		UseGlobal = 0,
+		Ignore = 1,
+		Collide = 2
+	}
+}

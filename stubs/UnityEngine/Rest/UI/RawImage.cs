@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.UI.RawImage (not the real engine).
+namespace UnityEngine.UI
+{
+	public class RawImage : MaskableGraphic
+	{
+		public Texture texture { get; set; }
+
+		public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
+	}
+}
