@@ -150,6 +150,7 @@ using GameCore.Game.Common.Inventory.Bullets;
 using GameCore.Game.Common.Inventory.Structure.Implementations;
 using GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers;
 using UnityEngine;                    
+using IAudioControllerBuilder = GameCore.Lobby.EntitiesBuilders.Interfaces.IAudioControllerBuilder;
 
 namespace Infrastructures {
     public class BaseInfrastructure : InfrastructureTemplate {
@@ -246,7 +247,7 @@ namespace Infrastructures {
             _container.Bind<IDialoguesController>().To<DialoguesController>().AsSingle();
             _container.Bind<IDialoguesCamera>().To<DialoguesCameraController>().AsSingle();           
             _container.Bind<IDialoguesDataProvider>().To<DialoguesDataProvider>().AsSingle();
-            _container.Bind<GameCore.Base.baseWindows.Interfaces.IBaseWindowsController>().To<GameCore.Base.BaseWindows.Controllers.BaseWindowsController>().AsSingle();
+            _container.Bind<GameCore.Base.BaseWindows.Interfaces.IBaseWindowsController>().To<GameCore.Base.BaseWindows.Controllers.BaseWindowsController>().AsSingle();
             _container.Bind<IBaseWindowFSMFactory>().To<BaseWindowFSMFactory>().AsSingle();
             _container.Bind<IBaseWindowFSM>().To<BaseWindowControllerFSM>().AsSingle();
             _container.Bind<IBaseAvatarController>().To<GameCore.Base.Shop.BaseAvatarController.Implementations.BaseAvatarController>().AsSingle();
@@ -282,7 +283,7 @@ namespace Infrastructures {
             _container.Resolve<IShopBankController>().Bind<EShopBankLogicUnit>(bMBS.ShopBankView);
             _container.Resolve<ISpawnPointProviderWeaponObjects>().Bind<ESpawnPointProviderWeaponObjectsLogicUnit>(bMBS.SpawnPointProviderWeaponObjectsView);
             _container.Resolve<IWeaponSeeker>().Bind<EWeaponSeekerLogicUnit>(bMBS.WeaponSeekerView);
-            _container.Resolve<GameCore.Base.baseWindows.Interfaces.IBaseWindowsController>().Bind<EBaseWindowsLogicUnit>(bMBS.BaseWindowsView);
+            _container.Resolve<GameCore.Base.BaseWindows.Interfaces.IBaseWindowsController>().Bind<EBaseWindowsLogicUnit>(bMBS.BaseWindowsView);
             _container.Resolve<IShopSkinsController>().Bind<EShopSkinsLogicUnit>(bMBS.ShopSkinsView);
             _container.Resolve<ISettingsViewFilterController>().Bind<ESettingsViewFilterLogicUnit>(bMBS.SettingsViewFilterView);
             _container.Resolve<ISpawnPointProviderPlayer>().Bind<ESpawnPointProviderPlayerLogicUnit>(bMBS.SpawnPointProviderPlayerView);

@@ -169,6 +169,8 @@ using Network.Interfaces;
 using Shared.Interfaces;
 using UnityEngine;
 using Zenject;
+using IAudioControllerBuilder = GameCore.Lobby.EntitiesBuilders.Interfaces.IAudioControllerBuilder;
+using AudioControllerBuilder = GameCore.Lobby.EntitiesBuilders.Builders.AudioControllerBuilder;
 
 
 namespace Infrastructures

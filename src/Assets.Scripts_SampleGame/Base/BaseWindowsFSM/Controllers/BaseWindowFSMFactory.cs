@@ -7,7 +7,7 @@ using GameCore.Base.BaseWindowsFSM.Interfaces;
 using GameCore.Base.Dialogues.Interfaces;
 using GameCore.Base.DialoguesCamera.Interfaces;
 using GameCore.Base.TriggersControllers.Interfaces;
-using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindows.Interfaces;
 using GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using GameCore.Game.Common.Characters.Player.Interfaces;
 using GameCore.Game.Common.HudController.Interfaces;

@@ -66,7 +66,7 @@ namespace GameCore.Lobby.StartModeGame.Controllers
 					{EGameMode.Polygon, EConfigProperty.MaxCharactersCountInPolygon}
 				};
 			
-			var mode = gameMode == EGameMode.Polygon? ESceneType.Polygon: ESceneType.Gameplay;
+			var mode = gameMode == EGameMode.Polygon? ESceneType.Polygon: ESceneType.Game;
 			var ping = _configsProvider.GetIntegerValue(EConfigProperty.MaxPingForOnlinePlay);
 			var charactersCount = _configsProvider.GetIntegerValue(charactersCountForModes[gameMode]);
 			var mapName = _mapInfoDataProvider.GetAllMapsInfo()

@@ -12,6 +12,8 @@ namespace GameCore.LogicStructure
 
 		public Type Parameter { get; set; }
 
+		public Type ReturnType { get; set; }
+
 		#endregion
 	}
 }

@@ -6,7 +6,7 @@ using GameCore.Base.Dialogues.Interfaces;
 using GameCore.Base.DialoguesCamera.Interfaces;
 using GameCore.Base.TriggersControllers.Enums;
 using GameCore.Base.TriggersControllers.Interfaces;
-using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindows.Interfaces;
 using GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using GameCore.Game.Common.Characters.Interfaces;
@@ -14,7 +14,6 @@ using GameCore.Game.Common.Characters.Player.Interfaces;
 using GameCore.Game.Common.HudController.Enums;
 using GameCore.Game.Common.HudController.Interfaces;
 using GameCore.Game.Common.InputController.Interfaces;
-using GameCore.Game.Common.Weapons.Interfaces;
 
 namespace GameCore.Base.BaseWindowsFSM.Controllers.States
 {

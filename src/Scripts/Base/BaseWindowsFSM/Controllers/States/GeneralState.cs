@@ -1,6 +1,6 @@
 using Engine.Extensions.TemplateFSM.Interfaces;
 using GameCore.Base.BaseWindowsFSM.Enums;
-using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindows.Interfaces;
 
 namespace GameCore.Base.BaseWindowsFSM.Controllers.States
 {

@@ -1,9 +1,9 @@
 using GameCore.Game.Common.Characters.Avatars.Enums;
 using GameCore.Game.Common.Characters.CharacterEvents.Interfaces;
 using GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
-using GameCore.Game.Common.General.DailyTasks.General.Enums;
-using GameCore.Game.Common.General.DailyTasks.General.Interfaces;
-using GameCore.Game.Common.General.Enums;
+using General.DailyTasks.General.Enums;
+using General.DailyTasks.General.Interfaces;
+using General.Enums;
 using GameCore.Game.Common.GameRound.Interfaces;
 using GameCore.Game.Common.Inventory.Weapons.Enums;
 

@@ -1,6 +1,6 @@
 using Engine.Extensions.WindowController.Interfaces;
 using Engine.LBV.Interfaces;
-using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindows.Interfaces;
 using GameCore.Base.BaseWindows.Enums;
 
 namespace GameCore.Base.BaseWindows.Controllers

@@ -1,5 +1,4 @@
 using System;
-using Engine.Extensions.Unity.UnityEventsProviders.Implementations;
 using Engine.Extensions.WindowController.Interfaces;
 using Engine.LBV.Interfaces;
 using GameCore.Base.Dialogues.Datas;

@@ -1,5 +1,5 @@
 using Engine.Extensions.TemplateFSM.Interfaces;
-using GameCore.Base.baseWindows.Interfaces;
+using GameCore.Base.BaseWindows.Interfaces;
 using GameCore.Base.BaseWindowsFSM.Enums;
 using GameCore.Base.DialoguesCamera.Interfaces;
 using GameCore.Game.Common.CameraControllerSwitcher.Enums;

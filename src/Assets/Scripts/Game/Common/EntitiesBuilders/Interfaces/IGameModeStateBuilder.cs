@@ -5,7 +5,7 @@ using GameCore.Game.Common.Inventory.AidKits.Enums;
 using GameCore.Game.Common.Interfaces;
 using GameCore.Game.Polygon.SpawnPoints.Enums;
 using GameCore.Game.Survival.DeathArea.Enums;
-using General_EGameMode = GameCore.Game.Common.General.Enums.EGameMode;
+using General_EGameMode = General.Enums.EGameMode;
 
 namespace GameCore.Game.Common.EntitiesBuilders.Interfaces
 {

@@ -1,4 +1,4 @@
-using GameCore.General.Enums;
+using General.Enums;
 using UnityEngine;
 
 namespace GameCore.Lobby.IconsDataProvider.Interfaces

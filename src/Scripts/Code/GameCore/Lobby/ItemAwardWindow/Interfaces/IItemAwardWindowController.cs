@@ -1,6 +1,6 @@
 using Engine.LBV.Interfaces;
 using GameCore.Lobby.ItemAwardWindow.Enums;
-using GameCore.General.Enums;
+using General.Enums;
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-using GameCore.General.SkinAvatarController.Interfaces;
+using General.SkinAvatarController.Interfaces;
 using UnityEngine;
 
 namespace GameCore.Lobby.LobbyAvatarController.Interfaces

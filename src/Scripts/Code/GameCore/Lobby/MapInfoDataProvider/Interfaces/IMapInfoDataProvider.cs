@@ -1,4 +1,4 @@
-using GameCore.General.Enums;
+using General.Enums;
 using GameCore.Lobby.MapInfoDataProvider.Data;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 using Engine.LBV.Enums;
-using GameCore.General.Enums;
+using General.Enums;
 using GameCore.LogicStructure;
 using UnityEngine;
 

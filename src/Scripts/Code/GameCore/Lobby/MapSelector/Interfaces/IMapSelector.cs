@@ -1,5 +1,5 @@
 using Engine.LBV.Interfaces;
-using GameCore.General.Enums;
+using General.Enums;
 using GameCore.Lobby.MapSelector.Enums;
 
 namespace GameCore.Lobby.MapSelector.Interfaces

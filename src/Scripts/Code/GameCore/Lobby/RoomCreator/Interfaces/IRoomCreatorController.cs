@@ -1,6 +1,6 @@
 using Engine.Extensions.WindowController.Interfaces;
 using Engine.LBV.Interfaces;
-using GameCore.General.Enums;
+using General.Enums;
 using GameCore.Lobby.RoomCreator.Enums;
 using System;
 

@@ -1,4 +1,4 @@
-using GameCore.General.Enums;
+using General.Enums;
 
 namespace GameCore.Lobby.StartModeGame.Interfaces
 {

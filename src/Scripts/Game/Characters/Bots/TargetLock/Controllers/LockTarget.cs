@@ -1,4 +1,4 @@
-using GameCore.Game.Characters.Bots.General.Interfaces;
+using General.Interfaces;
 using GameCore.Game.Characters.Bots.TargetLock.Interfaces;
 using GameCore.Game.Common.Characters.Interfaces;
 using Engine.Extensions.Unity.Interfaces;

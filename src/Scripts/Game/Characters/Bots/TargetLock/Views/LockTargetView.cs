@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using GameCore.Game.Characters.Bots.TargetLock.Enums;
 using Engine.LBV.Interfaces;
-using GameCore.Game.Common.General.Interfaces;
+using General.Interfaces;
 using GameCore.Game.Common.Characters.Player.Interfaces;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using Engine.LBV.Interfaces;
 using GameCore.Base.DialoguesCamera.Enums;
-using StaticMethods;
 using UnityEngine;
 
 namespace GameCore.Base.DialoguesCamera.Views
