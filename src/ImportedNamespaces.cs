@@ -7,3 +7,5 @@ namespace Engine.SignalBus.Structure { }
 namespace Engine.ExtensionMethods { }
 namespace Engine.Extensions.EntityFactory.Extensions { }
 namespace GameCore.UI.Elements.MatchStarter.Interfaces { }
+namespace GameCore.CDB.Enums { }
+namespace GameCore.Game.UI.Systems.Buttons { }

@@ -1,3 +1,4 @@
+using Engine.PluginWrappers.Localization.Interfaces;
 using Engine.LBV.Enums;
 using GameCore.LogicStructure;
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GameCore.Game.Survival.Landing.Airplane
+{
+    public class RcAirplane : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GameCore.Lobby.Leagues
+{
+    public class LeagueElementData
+    {
+    }
+}
