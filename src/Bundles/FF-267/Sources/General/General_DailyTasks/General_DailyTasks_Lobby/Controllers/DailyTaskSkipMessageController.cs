@@ -95,7 +95,7 @@ namespace General.DailyTasks.Lobby.Controllers
             {
                 return _adsController.IsReadyRewarded;
             }
-            else if (currency == ECurrencyType.Gold)
+            else if (currency == ECurrencyType.Soft)
             {
                 return _currencyStorage.HaveCurrencyForCost(currency, price);
             }
