@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using GameCore.Game.Common.Characters.Avatars.Views;
+using GameCore.Game.Common.Characters.Enums;
 using Infrastructures;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,6 +14,29 @@ namespace GameHost
         public const float FrameTime = 1f / 30f;
 
         public static Action<string> Log;
+
+        static Host()
+        {
+            EngineLoop.ComponentAdded += AddPrefabContent;
+        }
+
+        // Prefabs are not written: an avatar's transform points are the one piece of prefab content the code can't run without.
+        private static void AddPrefabContent(Component component)
+        {
+            if (component is AvatarTransformPoints points && points.TransformInfos.Length == 0)
+                points.TransformInfos = Enum.GetNames(typeof(ETransformPointKeys)).Select(key => new TransformInfo
+                {
+                    Key = key,
+                    Transform = AddChild(points.transform, key)
+                }).ToArray();
+        }
+
+        private static Transform AddChild(Transform parent, string name)
+        {
+            var child = new GameObject(name).transform;
+            child.SetParent(parent, false);
+            return child;
+        }
 
         public static EntryPoint Boot(string firstScene = "Login", Action<EntryPoint> beforeFirstScene = null)
         {

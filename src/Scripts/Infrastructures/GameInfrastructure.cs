@@ -618,7 +618,7 @@ namespace Infrastructures
                     {
                         var sceneName =
                             _container.Resolve<ISharedRestartGameDataController>().HasData
-                                ? ESceneType.LobbyDailyRestart
+                                ? ESceneType.Loading
                                 : ESceneType.Login;
                         
                         _container.Resolve<ISceneNavigation<ESceneType>>().LoadSceneAsync(sceneName);

@@ -25,6 +25,9 @@ namespace UnityEngine
 
 		public static int FrameCount => Time.frameCount;
 
+		/// <summary>Raised for each component added, after its blank fields are filled: the host gives prefab content there.</summary>
+		public static event Action<Component> ComponentAdded;
+
 		public static void RunFrame(float deltaTime)
 		{
 			Time.Advance(deltaTime);
@@ -102,6 +105,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in LiveBehaviours())
 				MessageCache.Call(behaviour, "OnApplicationQuit");
 		}
+
+		internal static void RaiseComponentAdded(Component component) => ComponentAdded?.Invoke(component);
 
 		internal static void QueueDestroy(Object target, float time) => _destroyQueue.Add((target, time));
 

@@ -118,6 +118,7 @@ namespace UnityEngine
 			component.AttachTo(this);
 			Components.Add(component);
 			BlankContent.FillFields(component, this, depth);
+			EngineLoop.RaiseComponentAdded(component);
 			if (InScene && component is MonoBehaviour behaviour && !Destroyed)
 				behaviour.Register();
 			return component;

@@ -179,15 +179,14 @@ namespace GameCore.Game.Survival.Operations.Implementations
             }
 
             _screenFade.BeginFastFade(
-                beginCallback: () =>
+                completeCallback: () =>
                 {
                     if (_gameRoundController.RoundInProgress)
                     {
                         AirplaneInFlight();
                         _screenFade.FinishFastFade();
                     }
-                },
-                showOpaque: false);
+                });
 
             PreparingToFlight();
         }

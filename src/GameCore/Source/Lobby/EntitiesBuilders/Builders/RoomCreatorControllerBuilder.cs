@@ -59,7 +59,7 @@ namespace GameCore.Lobby.EntitiesBuilders.Builders
             };
             
             _roomCreatorController.SetOnCreateRoom((roomName, gameMode) => {
-                var sceneForLoading = gameMode == EGameMode.Polygon ? ESceneType.Polygon : ESceneType.Battle;
+                var sceneForLoading = gameMode == EGameMode.Polygon ? ESceneType.Polygon : ESceneType.Game;
                 _stateController.Advance(ELobbyState.Blocked);
                 var map = _mapSelector.GetCurrentMapKey();
                 _networkRoomCreator.CreateJoinRoom(roomName, map.ToString(),

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Engine.Extensions.ConfigsProvider.Common.DataProviders;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.Extensions.Unity.Interfaces;
 using General.AnalyticsEvents.Interfaces;

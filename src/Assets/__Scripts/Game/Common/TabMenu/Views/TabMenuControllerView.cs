@@ -1,5 +1,4 @@
 using System;
-using Engine.LBV.Factories;
 using Engine.LBV.Interfaces;
 using GameCore.Game.Common.Enums;
 using GameCore.Game.Common.TabMenu.Controllers;

@@ -7,7 +7,6 @@ using GameCore.Game.Common.Inventory.Structure.Interfaces;
 using GameCore.Game.Common.Inventory.Weapons.Data;
 using GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using GameCore.Game.Common.Interfaces;
-using GameCore.Game.Common.Player.Profile;
 using GameCore.Game.Common.Characters.Player.Interfaces;
 using GameCore.Game.Common.Inventory.Ammo.Interfaces;
 

@@ -129,11 +129,11 @@ namespace GameCore.Game.Common.Map.FullScreen.Controllers
 
             if (currentZoom > _previousMapScale)
             {
-                _analytics.AnalyticsBattleFinishController.AddMapZoomIn();
+                _analytics.AnalyticsBattleFinishController.AddMapZoomIn(1);
             }
             else if (currentZoom < _previousMapScale)
             {
-                _analytics.AnalyticsBattleFinishController.AddMapZoomOut();
+                _analytics.AnalyticsBattleFinishController.AddMapZoomOut(1);
             }
             
             _previousMapScale = (float)someObject;
@@ -164,7 +164,7 @@ namespace GameCore.Game.Common.Map.FullScreen.Controllers
                 _binder.InvokeEvent(EFullScreenMapLogicUnit.SetDeathAreaEnable, _deathArea.IsShow);
                 _isMapShow = true;
                 
-                _analytics.AnalyticsBattleFinishController.AddMapOpen();
+                _analytics.AnalyticsBattleFinishController.AddMapOpen(1);
             }
         }
 

@@ -82,7 +82,7 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
                     : _configsProvider.GetIntegerValue(General.Enums.EConfigProperty.MaxCharactersCountInDeathmatch) - currentBotsCount;
 
                 _analyticsEvents.AnalyticsBattleFinishController.SetBalance(currentBotsCount, maxCharsCount);
-                _analyticsEvents.SendEventBattleFinish(General.AnalyticsEvents.Enums.EBattleFinishReason.Disconnect, General.AnalyticsEvents.Enums.EBattleFinishPlayerResult.NoResult);
+                _analyticsEvents.SendEventBattleFinish(General.AnalyticsEvents.Enums.EBattleFinishReason.Disconnect, General.AnalyticsEvents.Enums.EBattleFinishPlayerResult.NoResult, 0, 0);
             }
 
             _inputController.SetCursorLockState(false);
@@ -139,7 +139,7 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
                 _walkingCamera.Play(walkingCamSpawnPoint, () =>
                 {
                     if (_screenFadeController.IsUnfaded) 
-                        _screenFadeController.BeginLongFade();
+                        _screenFadeController.BeginLongFade(null);
                 });
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using Engine.Extensions.Unity.Interface.Disposable;
 using Engine.LBV.Interfaces;
 using Engine.PluginWrappers.Localization.Interfaces;
 using GameCore.Lobby.RoomCreator.Enums;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Engine.Extensions.AudioController.Interfaces;
-using Engine.Extensions.SceneNavigation.Enums;
 using Engine.Extensions.SceneNavigation.Interfaces;
 using Engine.Extensions.StateController.Interfaces;
 using Engine.Extensions.Unity.Interfaces;

@@ -1,4 +1,3 @@
-using Engine.Extensions.Unity.Interface.Disposable;
 using Engine.LBV.Interfaces;
 using GameCore.Lobby.RoomSelector.Enums;
 using Unity.Components;

@@ -10,6 +10,7 @@ namespace GameCore.Game.Common.Map.Radar.Controller
   using Common.HudController.Interfaces;
   using Data;
   using Enums;
+  using Interfaces;
   using General.Pool.Interfaces;
   using UnityEngine;
   using Engine.LBV.Interfaces;
@@ -137,7 +138,7 @@ namespace GameCore.Game.Common.Map.Radar.Controller
         return;
       }
 
-      IList<ICharacter> characters = _charactersStorage.GetCharacters();
+      IEnumerable<ICharacter> characters = _charactersStorage.GetCharacters();
         
       foreach (ICharacter character in characters)
       {
@@ -163,7 +164,7 @@ namespace GameCore.Game.Common.Map.Radar.Controller
         return;
       }
       
-      IList<ICharacter> characters = _charactersStorage.GetCharacters();
+      IEnumerable<ICharacter> characters = _charactersStorage.GetCharacters();
         
       foreach (ICharacter character in characters)
       {
@@ -277,7 +278,7 @@ namespace GameCore.Game.Common.Map.Radar.Controller
     {
       if (_isShow)
       {
-        IList<ICharacter> characters = _charactersStorage.GetCharacters();
+        IEnumerable<ICharacter> characters = _charactersStorage.GetCharacters();
 
         foreach (ICharacter character in characters)
         {

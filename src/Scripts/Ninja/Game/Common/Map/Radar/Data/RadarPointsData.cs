@@ -2,7 +2,7 @@ namespace GameCore.Game.Common.Map.Radar.Data
 {
   using System.Collections.Generic;
   using UnityEngine;
-  using View;
+  using GameCore.Game.Common.Map.View;
 
   public class RadarPointsData
   {

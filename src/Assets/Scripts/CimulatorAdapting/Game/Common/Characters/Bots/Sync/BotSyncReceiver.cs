@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Engine.Di.Interfaces;
 using GameCore.Game.Common.Characters.Avatars.Enums;
 using GameCore.Game.Common.Characters.Bots.AI.Enums;
 using GameCore.Game.Common.Characters.Bots.Interfaces;
@@ -78,7 +77,7 @@ namespace GameCore.Game.Common.Characters.Bots.Sync
                         IBot bot = null;
                         if (_networkRoomDataProvider.GetGameMode() == EGameMode.Deathmatch)
                         {
-                            bot = _botManager.CreateSpawnDetmatchBot(botData.Id);
+                            bot = _botManager.CreateSpawnDetmatchBot(botData.Id, false);
                          
                             WeaponData weaponData = _weaponDataProvider.GetWeaponDataById(botData.WeaponId);
                             IWeapon weapon = _inventoryItemFactory.CreateWeapon(bot,weaponData.WeaponName);
@@ -92,7 +91,7 @@ namespace GameCore.Game.Common.Characters.Bots.Sync
                         }
                         else if (_networkRoomDataProvider.GetGameMode() == EGameMode.Survival)
                         {
-                            bot = _botManager.CreateSpawnSurvivalBot(botData.Id);
+                            bot = _botManager.CreateSpawnSurvivalBot(botData.Id, false);
                         }
                         if (bot != null)
                         {
@@ -116,11 +115,11 @@ namespace GameCore.Game.Common.Characters.Bots.Sync
             
             if (_networkRoomDataProvider.GetGameMode() == EGameMode.Deathmatch)
             {
-                _botManager.CreateSpawnDetmatchBot(botId);
+                _botManager.CreateSpawnDetmatchBot(botId, false);
             }
             else if (_networkRoomDataProvider.GetGameMode() == EGameMode.Survival)
             {
-                _botManager.CreateSpawnSurvivalBot(botId);
+                _botManager.CreateSpawnSurvivalBot(botId, false);
             }
         }
 

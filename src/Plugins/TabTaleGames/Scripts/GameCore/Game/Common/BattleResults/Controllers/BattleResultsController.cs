@@ -244,7 +244,7 @@ namespace GameCore.Game.Common.BattleResults.Controllers
         {
             EBattleFinishPlayerResult battleFinishPlayerResult = _rank == 1
                 ? EBattleFinishPlayerResult.Win
-                : EBattleFinishPlayerResult.NotWin;
+                : EBattleFinishPlayerResult.Lose;
 
             _analyticsEvents.SendEventBattleFinish(
                 EBattleFinishReason.Normal,

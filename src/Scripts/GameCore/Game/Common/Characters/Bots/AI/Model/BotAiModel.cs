@@ -38,7 +38,7 @@ namespace GameCore.Game.Common.Characters.Bots.AI.Model
             TargetCharacter = character;
         }
 
-        public void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position)
+        public void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position = null)
         {
             OnChangeMoveAiState?.Invoke(botAiState, position);
         }

@@ -4,6 +4,8 @@ namespace GameCore.Game.Common.Characters.Avatars.Enums
     {
         Weapon,
         DeathArea,
-        Barrel
+        Barrel,
+        Bullet = Weapon,
+        Entity = Weapon
     }
 }

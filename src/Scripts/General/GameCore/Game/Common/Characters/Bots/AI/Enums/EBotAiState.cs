@@ -7,6 +7,7 @@ namespace GameCore.Game.Common.Characters.Bots.AI.Enums
         Moving,
         FindWeapon,
         FindsTarget,
-        AttacksTarget
+        AttacksTarget,
+        None
     }
 }

@@ -21,7 +21,7 @@ namespace GameCore.Game.Common.Characters.Bots.AI.Interfaces
 
         void SetCurrentAiMoveState(EBotAiState botAiState, Vector3? position);
         void SetCurrentAiAimState(EBotAiState botAiState, ICharacter character);
-        void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position);
+        void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position = null);
         void RaiseCurrentAiAimState(EBotAiState botAiState, ICharacter character);
         void SetLockTargetDispersion(float dipersion);
         void SetShotAvaialble(bool available);

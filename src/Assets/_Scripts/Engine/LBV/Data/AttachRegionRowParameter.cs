@@ -1,0 +1,6 @@
+namespace GameCore.LogicStructure
+{
+	public class AttachRegionRowParameter
+	{
+	}
+}

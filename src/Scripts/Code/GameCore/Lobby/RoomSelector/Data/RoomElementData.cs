@@ -1,0 +1,6 @@
+namespace GameCore.Lobby.RoomSelector.Data
+{
+    public class RoomElementData
+    {
+    }
+}

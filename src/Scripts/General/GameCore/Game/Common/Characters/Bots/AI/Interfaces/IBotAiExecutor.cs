@@ -1,0 +1,9 @@
+using System;
+using Engine.Extensions.Unity.Interfaces;
+
+namespace GameCore.Game.Common.Characters.Bots.AI.Interfaces
+{
+    public interface IBotAiExecutor : IUpdatable, IDisposable
+    {
+    }
+}

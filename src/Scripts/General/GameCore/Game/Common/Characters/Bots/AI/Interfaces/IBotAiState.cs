@@ -1,0 +1,8 @@
+using Engine.Extensions.Unity.Interfaces;
+
+namespace GameCore.Game.Common.Characters.Bots.AI.Interfaces
+{
+    public interface IBotAiState : IUpdatable
+    {
+    }
+}
