@@ -1,7 +1,4 @@
 using System;
-using System.Linq;
-using GameCore.Game.Common.Characters.Avatars.Views;
-using GameCore.Game.Common.Characters.Enums;
 using Infrastructures;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,25 +14,7 @@ namespace GameHost
 
         static Host()
         {
-            EngineLoop.ComponentAdded += AddPrefabContent;
-        }
-
-        // Prefabs are not written: an avatar's transform points are the one piece of prefab content the code can't run without.
-        private static void AddPrefabContent(Component component)
-        {
-            if (component is AvatarTransformPoints points && points.TransformInfos.Length == 0)
-                points.TransformInfos = Enum.GetNames(typeof(ETransformPointKeys)).Select(key => new TransformInfo
-                {
-                    Key = key,
-                    Transform = AddChild(points.transform, key)
-                }).ToArray();
-        }
-
-        private static Transform AddChild(Transform parent, string name)
-        {
-            var child = new GameObject(name).transform;
-            child.SetParent(parent, false);
-            return child;
+            EngineLoop.ComponentAdded += SceneContent.Add;
         }
 
         public static EntryPoint Boot(string firstScene = "Login", Action<EntryPoint> beforeFirstScene = null)

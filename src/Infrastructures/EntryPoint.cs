@@ -36,6 +36,8 @@ namespace Infrastructures
                     return new LoginInfrastructure(SharedContainer);
                 case ESceneType.Loading:
                     return new LoadingInfrastructure(SharedContainer);
+                case ESceneType.Base:
+                    return new BaseInfrastructure(SharedContainer);
                 default:
                     return null;
             }

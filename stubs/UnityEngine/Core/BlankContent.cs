@@ -11,6 +11,8 @@ namespace UnityEngine
 	internal static class BlankContent
 	{
 		private const int MaxDepth = 6;
+		private const int MaxArrayDepth = 3;
+		private const int ArrayLength = 8;
 
 		private static readonly Type[] _baseTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 		private static readonly ConcurrentDictionary<Type, FieldInfo[]> _fields = new ConcurrentDictionary<Type, FieldInfo[]>();
@@ -67,9 +69,9 @@ namespace UnityEngine
 				else if (type == typeof(string))
 					value = string.Empty;
 				else if (type.IsArray)
-					value = Array.CreateInstance(type.GetElementType(), 0);
+					value = NewArray(type.GetElementType(), field.Name, owner, depth);
 				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-					value = Activator.CreateInstance(type);
+					value = Activator.CreateInstance(type, NewArray(type.GetGenericArguments()[0], field.Name, owner, depth));
 				else if (IsSerializableClass(type))
 				{
 					value = Activator.CreateInstance(type, true);
@@ -78,6 +80,26 @@ namespace UnityEngine
 				if (value != null)
 					field.SetValue(target, value);
 			}
+		}
+
+		// Scene content is not written: a list of scene objects (slots, points, icons) gets a few blank elements.
+		private static Array NewArray(Type elementType, string name, GameObject owner, int depth)
+		{
+			bool blankElements = depth < MaxArrayDepth && (typeof(Object).IsAssignableFrom(elementType) || IsSerializableClass(elementType));
+			Array array = Array.CreateInstance(elementType, blankElements ? ArrayLength : 0);
+			for (int i = 0; i < array.Length; i++)
+			{
+				object element;
+				if (typeof(Object).IsAssignableFrom(elementType))
+					element = CreateForField(elementType, name + i, owner, depth);
+				else
+				{
+					element = Activator.CreateInstance(elementType, true);
+					FillFields(element, ChildOf(owner, name + i, depth + 1), depth + 1);
+				}
+				array.SetValue(element, i);
+			}
+			return array;
 		}
 
 		private static Object CreateForField(Type type, string name, GameObject owner, int depth)
