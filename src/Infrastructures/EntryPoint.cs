@@ -38,6 +38,11 @@ namespace Infrastructures
                     return new LoadingInfrastructure(SharedContainer);
                 case ESceneType.Base:
                     return new BaseInfrastructure(SharedContainer);
+                case ESceneType.Lobby:
+                    return new LobbyInfrastructure(SharedContainer);
+                case ESceneType.Game:
+                case ESceneType.Polygon:
+                    return new GameInfrastructure(SharedContainer);
                 default:
                     return null;
             }

@@ -790,8 +790,6 @@ namespace Infrastructures
             
             _container.Resolve<ICameraSettings>()?.Dispose();
             
-            _sharedContainer?.Dispose();
-            
             _currentGameModeState?.Dispose();
             
             _container.Resolve<ITranslator>()?.Dispose();
