@@ -2,7 +2,11 @@ using System;
 using System.Linq;
 using System.Reflection;
 using GameCore.Game.Common.Characters.Avatars.Views;
+using GameCore.Base.TriggersControllers.Enums;
+using GameCore.Base.TriggersControllers.Views;
 using GameCore.Game.Common.Characters.Enums;
+using GameCore.Game.Common.Inventory.Weapons.Components;
+using Infrastructures.MonoBehaviorStorages;
 using GameCore.Lobby.Leagues.LeagueDataProvider.Enums;
 using GameCore.Lobby.Leagues.RankWindow.View;
 using UnityEngine;
@@ -13,11 +17,20 @@ namespace GameHost
     // as a scene file would hold them (Unity's serializer writes private fields too).
     public static class SceneContent
     {
+        private static readonly string[] BulletPrefabs = { "0.45mm", "0.50BMG", "12mm", "40mm", "5.56mm", "7.62mm", "9mm" };
+
         public static void Add(Component component)
         {
             var spawnPointsParent = component.GetType().GetField("_spawnPointsParent", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) as Transform;
             if (spawnPointsParent != null && spawnPointsParent.childCount == 0)
                 AddSpawnPoints(spawnPointsParent, component.GetType().Name.Contains("Barrels") ? 60 : 8);
+
+            if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Lobby" && IsLobbyWindow(component)
+                && component.GetType().GetField("_canvasGroup", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is CanvasGroup window)
+            {
+                window.alpha = 0f;
+                window.interactable = window.blocksRaycasts = false;
+            }
 
             switch (component)
             {
@@ -33,7 +46,66 @@ namespace GameHost
                         elements[i].LeagueType = leagues[i];
                     Set(rankWindow, "_leagueElements", elements);
                     break;
+                case GameCore.Lobby.LobbyWindows.Views.LobbyWindowsView tabBar:
+                    var tabs = new[] { GameCore.Lobby.Enums.ELobbyWindowType.MainMenu, GameCore.Lobby.Enums.ELobbyWindowType.ShopSkins, GameCore.Lobby.Enums.ELobbyWindowType.RoomSelectorWindow };
+                    var tabButtons = Get<GameCore.Lobby.LobbyWindows.Views.LobbyWindowButton[]>(tabBar, "_windowButtons").Take(tabs.Length).ToArray();
+                    for (var i = 0; i < tabButtons.Length; i++)
+                        tabButtons[i].LobbyWindowType = tabs[i];
+                    Set(tabBar, "_windowButtons", tabButtons);
+                    break;
+                case GameCore.Lobby.LobbyAvatarInputController.Views.LobbyAvatarInputView avatarInput:
+                    Get<RectTransform>(avatarInput, "_areaForShot").sizeDelta = new Vector2(1920f, 1080f);
+                    Get<RectTransform>(avatarInput, "_areaForRotationAndJump").sizeDelta = new Vector2(400f, 800f);
+                    break;
+                case BaseMonoBehaviorStorage _:
+                    var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+                    ground.size = new Vector3(400f, 1f, 400f);
+                    ground.center = new Vector3(0f, -0.5f, 0f);
+                    break;
+                case AvatarControllerLocalView avatar:
+                    avatar.gameObject.tag = "Player";
+                    break;
+                case BasePlaceTriggerView placeTriggers:
+                    var places = (EBasePlaceTrigger[])Enum.GetValues(typeof(EBasePlaceTrigger));
+                    var items = Get<BasePlaceTriggerItem[]>(placeTriggers, "_placeTriggers").Take(places.Length).ToArray();
+                    for (var i = 0; i < items.Length; i++)
+                    {
+                        Set(items[i], "_placeType", places[i]);
+                        items[i].transform.position = new Vector3(-40f + i * 20f, 1f, 80f);
+                        var trigger = items[i].gameObject.AddComponent<BoxCollider>();
+                        trigger.isTrigger = true;
+                        trigger.size = new Vector3(6f, 4f, 6f);
+                    }
+                    Set(placeTriggers, "_placeTriggers", items);
+                    break;
+                case WeaponPoints weapon when weapon.transform.parent != null && weapon.transform.parent.name == "WeaponObjectParent":
+                    weapon.gameObject.tag = "Weapon";
+                    weapon.transform.position += Vector3.up;
+                    weapon.gameObject.AddComponent<BoxCollider>();
+                    break;
+                case Transform prefab when prefab.parent == null && BulletPrefabs.Contains(prefab.name):
+                    prefab.gameObject.tag = "Bullet";
+                    prefab.gameObject.AddComponent<Rigidbody>().useGravity = false;
+                    prefab.gameObject.AddComponent<SphereCollider>().radius = 0.05f;
+                    prefab.gameObject.AddComponent<GameCore.Game.Common.Inventory.Bullets.Implementations.DespawnByTimeComponent>();
+                    var bullet = prefab.gameObject.AddComponent<GameCore.Game.Common.Inventory.Bullets.Implementations.StandartBullet>();
+                    Set(bullet, "_moveSpeed", 300f);
+                    Set(bullet, "_despawnTime", 2f);
+                    Set(bullet, "_spawnFxDistance", 50f);
+                    break;
+                case Infrastructures.MonoBehaviorStorages.GameMonoBehaviorStorage _ when GameObject.Find("HUD") == null:
+                    var hud = AddChild(new GameObject("Canvas").transform, "HUD");
+                    foreach (var element in new[] { "Joystick", "ShotButton", "JumpButton", "Radar" })
+                        AddChild(hud, element).gameObject.AddComponent<RectTransform>();
+                    break;
             }
+        }
+
+        // The Lobby's windows start hidden; its window FSM shows the first ones.
+        private static bool IsLobbyWindow(Component component)
+        {
+            return component is GameCore.Lobby.SearchGame.Views.SerachGameView
+                || typeof(LobbyMonoBehaviourStorage).GetFields().Any(field => field.FieldType == component.GetType());
         }
 
         // Points on a circle around the scene's origin, on the ground.

@@ -306,6 +306,7 @@ namespace Infrastructures {
             _container.Resolve<ICurrencyStorage<ECurrencyType>>().Load();
             _container.Resolve<IPlayerSettingsDataProvider>().Load();
             _container.Resolve<IGameStatisticStorage>().Load();
+            _container.Resolve<IAudioController>().Initialize2DAudio("Sounds/Lobby", 20, "Sounds/Common");
             _container.Resolve<IAudioControllerBuilder>().Build();
             GameObject localPlayerView
                 = _container.Resolve<IPlayerViewsFactory>().CreateLocalViewGameObject(sharedData.SkinName);
@@ -322,7 +323,9 @@ namespace Infrastructures {
             _container.Resolve<ICameraControllerSwitcherBuilder>().Initialize(localPlayer, GameCore.Game.Common.CameraControllerSwitcher.Enums.ECameraControllerType.ThirdPerson);
             _container.Resolve<IInventoryWindow>().Initialize(localPlayer.Inventory);
             _container.Resolve<ISettingsGeneralController>().Initialize();
-            _container.Resolve<IRankWindowController>().Initialize();
+            IRankWindowController rankWindow = _container.Resolve<IRankWindowController>();
+            rankWindow.Initialize();
+            rankWindow.SubscribeWindowResult(result => { if (result == ERankWindowResult.Open) rankWindow.Show(); else rankWindow.Close(); });
             _container.Resolve<IOfferwallStorage>().Initialize();
             _container.Resolve<IOfferwallController>().Initialize();
             _container.Resolve<IDailyTasksProgressStorage>().Initialize();

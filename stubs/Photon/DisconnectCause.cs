@@ -3,5 +3,6 @@ public enum DisconnectCause
 {
     ExceptionOnConnect,
     InvalidRegion,
-    DisconnectByClientTimeout
+    DisconnectByClientTimeout,
+    DisconnectByServerTimeout
 }

@@ -207,6 +207,13 @@ public static class PhotonNetwork
         return true;
     }
 
+    // The stand-in's own call, for tests: the connection is lost without the game asking for it.
+    public static void DropConnectionForTests()
+    {
+        Disconnect();
+        SendMonoMessageNextFrame("OnConnectionFail", DisconnectCause.DisconnectByServerTimeout);
+    }
+
     public static void Disconnect()
     {
         if (_offlineMode)

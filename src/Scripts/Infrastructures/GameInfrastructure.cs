@@ -488,6 +488,7 @@ namespace Infrastructures
                 _container.Resolve<IGrenadeDataProvider>().LoadData("Jsons/Grenade");
                 _container.Resolve<IBarrelsInfoDataProvider>().LoadData("Jsons/Barrels");
                 _container.Resolve<IViewFilterDataProvider>().LoadData("Jsons/ViewFilter");
+                _container.Resolve<IABTestsInternalDataProvider>().LoadData("Jsons/ABTests");
                 
                 _container.Resolve<IGameEventsInfoController>().LoadGameEventIcons();
                 

@@ -25,7 +25,7 @@ namespace UnityEngine
 
 		public static int FrameCount => Time.frameCount;
 
-		/// <summary>Raised for each component added, after its blank fields are filled: the host gives prefab content there.</summary>
+		/// <summary>Raised for each component added, after its blank fields are filled, and for the transform of each blank Resources prefab: the host gives prefab content there.</summary>
 		public static event Action<Component> ComponentAdded;
 
 		public static void RunFrame(float deltaTime)

@@ -109,6 +109,8 @@ namespace Infrastructures
 			_container.Bind<General.ABTests.Interfaces.IABTestLobbyShopOneAdLot>().To<General.ABTests.Implementations.ABTestLobbyShopOneAdLot>().AsSingle();
 			
 			_container.Bind<General.Interfaces.EntitiesBuilders.IWindowFSMBuilder>().To<GameCore.Lobby.EntitiesBuilders.Builders.WindowFSMBuilderLobby>().AsSingle();
+			_container.Bind<GameCore.Lobby.RoomSelector.Interfaces.IRoomSelectorController>().To<GameCore.Lobby.RoomSelector.Controllers.RoomSelectorController>().AsSingle();
+			_container.Bind<GameCore.Lobby.SearchGame.Interfaces.ISearchGameController>().To<GameCore.Lobby.SearchGame.Controllers.SearchGameController>().AsSingle();
 			
 			_container.Bind<General.SettingsWindow.Interfaces.ISettingsControlsController>().To<General.SettingsWindow.Controllers.SettingsControlsController>().AsSingle();
 			_container.Bind<General.SettingsWindow.Interfaces.ISettingsGeneralController>().To<General.SettingsWindow.Controllers.SettingsGeneralController>().AsSingle();
@@ -123,6 +125,8 @@ namespace Infrastructures
 			_container.Resolve<General.MessageBox.Interfaces.IMessageBox>().Bind(monoBehaviorStorage.MessageBoxControllerView);
 			_container.Resolve<GameCore.Lobby.MapSelector.Interfaces.IMapSelector>().Bind(monoBehaviorStorage.MapSelectorControllerView);
 			_container.Resolve<GameCore.Lobby.MainMenu.Interfaces.IMainMenuController>().Bind(monoBehaviorStorage.MainMenuView);
+			_container.Resolve<GameCore.Lobby.RoomSelector.Interfaces.IRoomSelectorController>().Bind(monoBehaviorStorage.RoomSelectorControllerView);
+			_container.Resolve<GameCore.Lobby.SearchGame.Interfaces.ISearchGameController>().Bind(Object.FindObjectOfType<GameCore.Lobby.SearchGame.Views.SerachGameView>());
 			
 			_container.Resolve<General.SettingsWindow.Interfaces.ISettingsGeneralController>().Bind(monoBehaviorStorage.SettingsGeneralView);
 			_container.Resolve<General.SettingsWindow.Interfaces.ISettingsLanguageController>().Bind(monoBehaviorStorage.SettingsLanguageView);
@@ -199,6 +203,9 @@ namespace Infrastructures
 			_container.Resolve<General.SettingsWindow.Interfaces.ISettingsViewFilterController>().Initialize();
 
 			_container.Resolve<General.Interfaces.EntitiesBuilders.IWindowControllerBuilder>().Build();
+			_container.Resolve<IWindowController<GameCore.Lobby.Enums.ELobbyWindowType>>().AddWindow(GameCore.Lobby.Enums.ELobbyWindowType.RoomSelectorWindow, _container.Resolve<GameCore.Lobby.RoomSelector.Interfaces.IRoomSelectorController>());
+			_container.Resolve<IWindowController<GameCore.Lobby.Enums.ELobbyWindowType>>().AddWindow(GameCore.Lobby.Enums.ELobbyWindowType.SearchGame, _container.Resolve<GameCore.Lobby.SearchGame.Interfaces.ISearchGameController>());
+			_container.Resolve<GameCore.Lobby.RoomSelector.Interfaces.IRoomSelectorController>().Initialization();
 			_container.Resolve<GameCore.Lobby.EntitiesBuilders.Interfaces.IAudioControllerBuilder>().Build();
 			_container.Resolve<GameCore.Lobby.EntitiesBuilders.Interfaces.INetworkUiBuilder>().Build();
 			_container.Resolve<GameCore.Lobby.EntitiesBuilders.Interfaces.ISelectModeControllerBuilder>().Build();
@@ -213,6 +220,7 @@ namespace Infrastructures
 			
 			UnityEventMediator.Register((IUpdatable)_container.Resolve<General.SettingsWindow.Interfaces.ISettingsServerController>());
 			UnityEventMediator.Register((IUpdatable)_container.Resolve<General.AutoConnector.Interfaces.IAutoConnector>());
+			UnityEventMediator.Register(_container.Resolve<GameCore.Lobby.RoomSelector.Interfaces.IRoomSelectorController>());
 			
 			UnityEventMediator.Register((IUpdatable)_container.Resolve<General.DailyTasks.Lobby.Interfaces.IDailyTasksWindowController>());
 		}

@@ -87,7 +87,10 @@ namespace UnityEngine
 		private static GameObject LoadPrefab(string path)
 		{
 			if (!_prefabs.TryGetValue(path, out GameObject prefab) || prefab == null)
+			{
 				_prefabs[path] = prefab = BlankContent.CreatePrefab(NameOf(path));
+				EngineLoop.RaiseComponentAdded(prefab.transform);
+			}
 			return prefab;
 		}
 

@@ -130,6 +130,8 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
 
         public void Dispose()
         {
+            if (_ammoGroupWindow == null)
+                return;
             _ammoGroupWindow.OnThrowItem -= OnThrowInventoryItem;
             _armorGroupWindow.OnThrowItem -= OnThrowInventoryItem;
             _weaponGroupWindow.OnThrowItem -= OnThrowInventoryItem;
