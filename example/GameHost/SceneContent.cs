@@ -83,6 +83,16 @@ namespace GameHost
                     weapon.transform.position += Vector3.up;
                     weapon.gameObject.AddComponent<BoxCollider>();
                     break;
+                case GameCore.Game.Common.Barrels.Views.BarrelView barrel when barrel.GetComponents<Collider>().Length == 0:
+                    barrel.gameObject.AddComponent<CapsuleCollider>();
+                    break;
+                case HitCollider _:
+                case CapsuleCollider _:
+                    var hitCollider = component.GetComponents<HitCollider>().FirstOrDefault();
+                    var body = component.GetComponents<CapsuleCollider>().FirstOrDefault();
+                    if (hitCollider != null && body != null)
+                        Set(hitCollider, "_hitColliderInfos", new[] { new HitColliderInfo { Collider = body, HitType = GameCore.Game.Common.Characters.Avatars.Enums.EHitType.Normal } });
+                    break;
                 case Transform prefab when prefab.parent == null && BulletPrefabs.Contains(prefab.name):
                     prefab.gameObject.tag = "Bullet";
                     prefab.gameObject.AddComponent<Rigidbody>().useGravity = false;

@@ -84,6 +84,7 @@ namespace UnityEngine
 				if (component is Behaviour behaviour)
 					((Behaviour)copy).enabled = behaviour.enabled;
 				clone.Components.Add(copy);
+				EngineLoop.ComponentVersion++;
 				map[component] = copy;
 			}
 			foreach (Transform child in source.transform)

@@ -81,6 +81,7 @@ namespace UnityEngine
 			foreach (GameObject go in GameObjects.Where(go => go.transform.parent == null).ToArray())
 				DestroyNow(go);
 			GameObjects.Clear();
+			ComponentVersion++;
 			Behaviours.Clear();
 			Coroutines.Clear();
 			Operations.Clear();
@@ -107,6 +108,9 @@ namespace UnityEngine
 		}
 
 		internal static void RaiseComponentAdded(Component component) => ComponentAdded?.Invoke(component);
+
+		// Changes whenever a component joins an object, so that lookups may cache what they found.
+		internal static int ComponentVersion;
 
 		internal static void QueueDestroy(Object target, float time) => _destroyQueue.Add((target, time));
 

@@ -117,6 +117,7 @@ namespace UnityEngine
 			var component = (Component)Activator.CreateInstance(componentType, true);
 			component.AttachTo(this);
 			Components.Add(component);
+			EngineLoop.ComponentVersion++;
 			BlankContent.FillFields(component, this, depth);
 			EngineLoop.RaiseComponentAdded(component);
 			if (InScene && component is MonoBehaviour behaviour && !Destroyed)

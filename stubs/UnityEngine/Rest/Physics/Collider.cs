@@ -43,16 +43,15 @@ namespace UnityEngine
 		internal Bounds TransformBox(Vector3 localCenter, Vector3 localSize)
 		{
 			Vector3 half = localSize * 0.5f;
-			var result = new Bounds(transform.TransformPoint(localCenter), Vector3.zero);
-			for (int corner = 0; corner < 8; corner++)
-			{
-				var local = new Vector3(
-					localCenter.x + ((corner & 1) == 0 ? -half.x : half.x),
-					localCenter.y + ((corner & 2) == 0 ? -half.y : half.y),
-					localCenter.z + ((corner & 4) == 0 ? -half.z : half.z));
-				result.Encapsulate(transform.TransformPoint(local));
-			}
-			return result;
+			Vector3 center = transform.TransformPoint(localCenter);
+			Vector3 x = transform.TransformPoint(localCenter + new Vector3(half.x, 0f, 0f)) - center;
+			Vector3 y = transform.TransformPoint(localCenter + new Vector3(0f, half.y, 0f)) - center;
+			Vector3 z = transform.TransformPoint(localCenter + new Vector3(0f, 0f, half.z)) - center;
+			var extents = new Vector3(
+				Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x),
+				Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y),
+				Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+			return new Bounds(center, extents * 2f);
 		}
 
 		internal float MaxScale()

@@ -32,6 +32,9 @@ namespace UnityEngine
 		public const int AllLayers = ~0;
 
 		private const float ContactMargin = 0.002f;
+
+		private static Collider[] _allColliders;
+		private static int _collidersVersion;
 		private const float TriggerMargin = -0.001f;
 
 		#endregion
@@ -154,10 +157,15 @@ namespace UnityEngine
 
 		private static List<Collider> LiveColliders()
 		{
-			var result = new List<Collider>();
-			foreach (var collider in Object.FindObjectsOfType<Collider>())
+			if (_allColliders == null || _collidersVersion != EngineLoop.ComponentVersion)
 			{
-				if (collider.IsLive)
+				_allColliders = Object.FindObjectsOfType<Collider>(true);
+				_collidersVersion = EngineLoop.ComponentVersion;
+			}
+			var result = new List<Collider>();
+			foreach (var collider in _allColliders)
+			{
+				if (!collider.Destroyed && collider.IsLive)
 					result.Add(collider);
 			}
 			return result;
@@ -331,11 +339,20 @@ namespace UnityEngine
 		{
 			var events = new List<Action>();
 			var touching = new HashSet<long>();
+			var boxes = new Bounds[colliders.Count];
+			for (int i = 0; i < boxes.Length; i++)
+			{
+				boxes[i] = colliders[i].bounds;
+				boxes[i].Expand(ContactMargin * 2f);
+			}
 
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
+					if (!boxes[i].Intersects(boxes[j]) && !sweeps.ContainsKey(Key(colliders[i], colliders[j])))
+						continue;
+
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody bodyA = owners[a], bodyB = owners[b];
 					if (a.gameObject == b.gameObject || (bodyA != null && bodyA == bodyB))

@@ -1,0 +1,304 @@
+using System.Linq;
+using Engine.Extensions.CurrencyStorage.Controllers;
+using Engine.PluginWrappers.SecureData.PlayerPrefs.Interfaces;
+using GameCore.Shared;
+using GameCore.Shared.Data;
+using GameCore.Game.Common.Characters.Avatars.Views;
+using GameCore.Game.Common.Inventory.Weapons.Data;
+using GameCore.Game.Common.Inventory.Weapons.Enums;
+using GameCore.Game.Common.Barrels.Views;
+using GameCore.Game.Common.Inventory.Bullets.Implementations;
+using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
+using GameHost;
+using General.Enums;
+using Infrastructures;
+using Infrastructures.MonoBehaviorStorages;
+using Shared.Interfaces;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+namespace GameCore.Tests
+{
+    // The Game scene in a Deathmatch room, reached as a player does: Loading's restart data matchmakes and loads it.
+    public class GameTests
+    {
+        private static EntryPoint StartDeathmatch()
+        {
+            var entryPoint = Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
+                .SetData(new SharedRestartGameData("Map02", EGameMode.Deathmatch)));
+            Assert.True(Game.RunUntilScene("Game"));
+            Host.Run(5);
+            return entryPoint;
+        }
+
+        private static GameMonoBehaviorStorage Storage => Object.FindObjectOfType<GameMonoBehaviorStorage>();
+
+        private static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
+
+        // The master wrote the round's start into the room; moving it back and resuming the app resyncs the timer to its last seconds.
+        private static void RunRoundOut()
+        {
+            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 299.9f } });
+            EngineLoop.SendApplicationPause(false);
+            Host.Run(60);
+        }
+
+        private static int SoftCurrency(EntryPoint entryPoint)
+        {
+            var storage = new CurrencyStorage<ECurrencyType>(entryPoint.Resolve<IPlayerPrefsSecure>());
+            storage.Load();
+            return storage.GetCurrency(ECurrencyType.Soft);
+        }
+
+        [Fact]
+        public void DeathmatchRoomBuildsTheMatchWithBotsAndStartsTheRound()
+        {
+            StartDeathmatch();
+
+            Assert.Contains(AnalyticsSdk.AnalyticsStandIn.SentEvents, e => e.Name == "battle_start");
+            Assert.DoesNotContain(Game.Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
+            Assert.NotNull(PhotonNetwork.room.CustomProperties["roomRoundStartTime"]);
+            var timer = Part<Text>(Storage.GameRoundTimerView.transform.Find("_timeView").GetComponent<GameCore.Game.Common.GameRound.Views.GameTimeView>(), "_timerText");
+            var shown = timer.text;
+            Host.Run(31);
+            Assert.NotEqual(shown, timer.text);
+            Assert.NotEqual("", timer.text);
+            Assert.Equal("Game", Game.Scene);
+        }
+
+        [Fact]
+        public void RoundRunningOutShowsResultsPaysTheRewardAndClosesTheRoom()
+        {
+            var entryPoint = StartDeathmatch();
+            var before = SoftCurrency(entryPoint);
+            var room = PhotonNetwork.room;
+            Assert.Equal("FALSE", room.CustomProperties["C4"]);
+
+            RunRoundOut();
+
+            Assert.Equal("TRUE", room.CustomProperties["C4"]);
+            var results = Storage.BattleResultsView;
+            Assert.True(results.gameObject.activeSelf);
+            Assert.Equal("50", Part<Text>(results, "_rewardText").text);
+            Assert.Equal(before + 50, SoftCurrency(entryPoint));
+            Assert.False(PhotonNetwork.inRoom);
+        }
+
+        [Fact]
+        public void ResultsOkPlaysAgainAndCloseGoesBackToLogin()
+        {
+            var entryPoint = StartDeathmatch();
+            RunRoundOut();
+
+            Game.Log.Clear();
+            Part<Button>(Storage.BattleResultsView, "_okButton").onClick.Invoke();
+            Assert.True(Host.RunUntil(() => Game.Log.Contains("Scene loaded: Game"), 600));
+            Assert.Equal("Scene loaded: Loading", Game.Log.First(line => line.StartsWith("Scene loaded")));
+            Host.Run(5);
+
+            RunRoundOut();
+            Assert.True(Storage.BattleResultsView.gameObject.activeSelf);
+            Part<Button>(Storage.BattleResultsView, "_closeButton").onClick.Invoke();
+            Assert.True(Game.RunUntilScene("Login"));
+        }
+
+        [Fact]
+        public void LeavingAsksFirstThenGoesToLogin()
+        {
+            StartDeathmatch();
+
+            Part<Button>(Storage.GameSceneLogicView, "_exitButton").onClick.Invoke();
+            Part<Button>(Storage.MessageBoxControllerView, "_actionButton").onClick.Invoke();
+
+            Assert.True(Game.RunUntilScene("Login"));
+        }
+
+        [Fact]
+        public void PlayersTableListsThePlayerAndTheBotsFillingTheRoom()
+        {
+            StartDeathmatch();
+            var table = Storage.PlayersTableControllerView;
+
+            Part<Button>(table, "_openButton").onClick.Invoke();
+            Host.Run(1);
+
+            Assert.Equal(1f, Part<CanvasGroup>(table, "_canvasGroup").alpha);
+            Assert.Equal(8, table.Rows.Count());
+            Assert.Equal("8", Part<Text>(table, "_numberOfPlayersText").text);
+            Assert.Single(table.Rows, row => row.color == Color.yellow);
+        }
+
+        [Fact]
+        public void BotsWalkFromTheirSpawnPointsAndShoot()
+        {
+            StartDeathmatch();
+            var bots = Object.FindObjectsOfType<HittingControllerView>().Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
+            var starts = bots.Select(bot => bot.transform.position).ToArray();
+
+            Host.Run(150);
+
+            Assert.Equal(7, bots.Length);
+            Assert.Contains(bots, bot => Vector3.Distance(bot.transform.position, starts[System.Array.IndexOf(bots, bot)]) > 1f);
+            Assert.True(GameObject.Find("_BulletsParent").transform.childCount > 0);
+        }
+
+        [Fact]
+        public void AHitLowersHpDeathRespawnsThePlayerInvulnerable()
+        {
+            StartDeathmatch();
+            Host.Run(100);
+            var avatars = Object.FindObjectsOfType<HittingControllerView>();
+            var player = avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>();
+            var killer = avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id;
+            var rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
+            var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
+            var hud = Storage.HudControllerView.transform.Find("_hudParent").gameObject;
+
+            player.Hit(killer, rifle, 30);
+            Assert.True(Host.RunUntil(() => hp.text == "70/100%", 300));
+
+            player.Hit(killer, rifle, 1000);
+            Host.Run(1);
+            Assert.False(hud.activeSelf);
+            Assert.True(Host.RunUntil(() => hud.activeSelf, 900));
+            player.Hit(killer, rifle, 30);
+            Assert.True(Host.RunUntil(() => hp.text == "100/100%", 300));
+            Host.Run(30);
+            Assert.Equal("100/100%", hp.text);
+            Part<Button>(Storage.PlayersTableControllerView, "_openButton").onClick.Invoke();
+            Assert.Contains(Storage.PlayersTableControllerView.Rows, row => row.color == Color.yellow && row.text.EndsWith(" / 1 / 0"));
+        }
+
+        private static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
+
+        private static readonly WeaponData Rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
+
+        [Fact]
+        public void AKillAddsTheKillRateToTheRewardAndTheAdDoublesIt()
+        {
+            var entryPoint = StartDeathmatch();
+            var before = SoftCurrency(entryPoint);
+            Host.Run(100);
+            var local = Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).Id;
+            Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>().Hit(local, Rifle, 1000);
+
+            RunRoundOut();
+            var results = Storage.BattleResultsView;
+            Assert.Equal("60", Part<Text>(results, "_rewardText").text);
+            Assert.EndsWith("#1", Part<Text>(results, "_rankText").text);
+            Assert.Equal("1", Part<Text>(results, "_killsText").text);
+
+            Part<Button>(results, "_rewardButton").onClick.Invoke();
+            Assert.True(results.transform.Find("_rewardWindow").gameObject.activeSelf);
+            Assert.Equal("120", Part<Text>(results, "_rewardWithBonusText").text);
+            Part<Button>(results, "_takeRewardButton").onClick.Invoke();
+
+            Assert.Equal("120", Part<Text>(results, "_rewardText").text);
+            Assert.Equal(before + 120, SoftCurrency(entryPoint));
+        }
+
+        [Fact]
+        public void RankCountsKillsThenFewerDeathsAndMatchesThePlayersTable()
+        {
+            StartDeathmatch();
+            Host.Run(100);
+            var avatars = Avatars;
+            avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>()
+                .Hit(avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id, Rifle, 1000);
+            Host.Run(1);
+            var table = Storage.PlayersTableControllerView;
+            Part<Button>(table, "_openButton").onClick.Invoke();
+            var place = table.Rows.ToList().FindIndex(row => row.color == Color.yellow) + 1;
+            Part<Button>(table, "_closeButton").onClick.Invoke();
+
+            RunRoundOut();
+
+            Assert.True(place > 1);
+            Assert.Equal("#" + place, Part<Text>(Storage.BattleResultsView, "_rankText").text);
+            Assert.Equal("50", Part<Text>(Storage.BattleResultsView, "_rewardText").text);
+        }
+
+        private static void ShootAt(Component target)
+        {
+            var bullet = QuickPool.PoolsManager.Spawn("9mm", Vector3.zero, Quaternion.identity).GetComponent<StandartBullet>();
+            bullet.InitializationLogic(-1, 100, Rifle);
+            bullet.InitializationView(target.transform.position + new Vector3(0f, 0f, -3f), Vector3.forward, PhotonNetwork.time);
+        }
+
+        [Fact]
+        public void AShotBarrelExplodesAndHurtsOnlyThoseWithinItsRadius()
+        {
+            StartDeathmatch();
+            Host.Run(100);
+            var barrels = Object.FindObjectsOfType<BarrelView>().OrderBy(barrel => barrel.transform.position.x).ToArray();
+            var player = Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).transform;
+            var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
+
+            player.position = barrels[0].transform.position + new Vector3(7f, 0f, 0f);
+            Host.Run(1);
+            ShootAt(barrels[0]);
+            Host.Run(30);
+            Assert.False(barrels[0].transform.Find("_model").gameObject.activeSelf);
+            Assert.Equal("100/100%", hp.text);
+
+            player.position = barrels[^1].transform.position + new Vector3(2f, 0f, 0f);
+            Host.Run(1);
+            ShootAt(barrels[^1]);
+            Assert.True(Host.RunUntil(() => hp.text != "100/100%", 60));
+        }
+
+        [Fact]
+        public void TheAlternateControlsLayoutMovesTheHudElementsAndIsSaved()
+        {
+            var entryPoint = StartDeathmatch();
+            var shotButton = (RectTransform)GameObject.Find("HUD").transform.Find("ShotButton");
+            Assert.Equal(new Vector2(-220f, 220f), shotButton.anchoredPosition);
+
+            Part<Button>(Storage.SettingsControlsView, "_alternateLayoutButton").onClick.Invoke();
+
+            Assert.Equal(new Vector2(-380f, 260f), shotButton.anchoredPosition);
+            Assert.Equal(new Vector2(160f, 160f), shotButton.sizeDelta);
+            Assert.Equal(GameCore.Game.Common.Enums.EGameUiLayoutMode.UiLayoutAlternate, entryPoint.Resolve<SharedData>().GameUiLayoutMode);
+        }
+
+        [Fact]
+        public void BotManagerAddsAndRemovesBots()
+        {
+            StartDeathmatch();
+            var manager = Storage.BotManagerUiView;
+            var count = Part<Text>(manager, "_numberOfBotsText");
+
+            Part<Button>(manager, "_addBotButton").onClick.Invoke();
+            Assert.EndsWith(":8", count.text);
+            Part<Button>(manager, "_removeBotButton").onClick.Invoke();
+            Part<Button>(manager, "_removeBotButton").onClick.Invoke();
+            Assert.EndsWith(":6", count.text);
+            Part<Button>(manager, "_removeAllBotsButton").onClick.Invoke();
+            Host.Run(2);
+
+            Assert.EndsWith(":0", count.text);
+            Assert.Single(Avatars);
+        }
+
+        [Fact]
+        public void TheWeaponSelectorHoldsTheStartWeaponsAndSwitchesTheCurrentOne()
+        {
+            StartDeathmatch();
+            var selector = Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>();
+            var elements = (WeaponSelectorElement[])typeof(WeaponSelectorViewDefault)
+                .GetField("_elements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selector);
+            var filled = elements.Where(element => !element.NoWeaponImage.gameObject.activeSelf).ToArray();
+            Assert.True(filled.Length > 1);
+            Assert.Single(filled, element => !element.SelectButton.interactable);
+
+            var other = filled.First(element => element.SelectButton.interactable);
+            other.SelectButton.onClick.Invoke();
+            Host.Run(2);
+
+            Assert.False(other.SelectButton.interactable);
+            Assert.Single(filled, element => !element.SelectButton.interactable);
+        }
+    }
+}
