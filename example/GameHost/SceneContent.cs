@@ -23,13 +23,25 @@ namespace GameHost
         {
             var spawnPointsParent = component.GetType().GetField("_spawnPointsParent", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) as Transform;
             if (spawnPointsParent != null && spawnPointsParent.childCount == 0)
-                AddSpawnPoints(spawnPointsParent, component.GetType().Name.Contains("Barrels") ? 60 : 8);
+            {
+                AddSpawnPoints(spawnPointsParent, component.GetType().Name.Contains("Barrels") || component.GetType().Name.Contains("DropItem") ? 60 : 8);
+                if (component.GetType().Name.Contains("Airplane"))
+                    foreach (Transform point in spawnPointsParent)
+                        point.position = point.position.normalized * 200f + Vector3.up * 60f;
+            }
 
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Lobby" && IsLobbyWindow(component)
                 && component.GetType().GetField("_canvasGroup", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(component) is CanvasGroup window)
             {
                 window.alpha = 0f;
                 window.interactable = window.blocksRaycasts = false;
+            }
+
+            if (component is GameMonoBehaviorStorage && GameObject.Find("Ground") == null)
+            {
+                var gameGround = new GameObject("Ground").AddComponent<BoxCollider>();
+                gameGround.size = new Vector3(1000f, 1f, 1000f);
+                gameGround.center = new Vector3(0f, -0.5f, 0f);
             }
 
             switch (component)
@@ -58,9 +70,36 @@ namespace GameHost
                     Get<RectTransform>(avatarInput, "_areaForRotationAndJump").sizeDelta = new Vector2(400f, 800f);
                     break;
                 case BaseMonoBehaviorStorage _:
-                    var ground = new GameObject("Ground").AddComponent<BoxCollider>();
-                    ground.size = new Vector3(400f, 1f, 400f);
-                    ground.center = new Vector3(0f, -0.5f, 0f);
+                    AddGround();
+                    break;
+                case GameCore.Game.Polygon.SpawnPoints.Views.SpawnPointProviderPolygonView polygon when Get<GameObject>(polygon, "_spawnPointsStandParent").transform.childCount == 0:
+                    Get<GameObject>(polygon, "_spawnPointForPlayer").transform.position = new Vector3(0f, 0f, -30f);
+                    AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsDropItemsParent").transform, Enum.GetValues(typeof(GameCore.Game.Common.Inventory.Weapons.Enums.EWeaponType)).Length);
+                    AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsAreaParent").transform, 4);
+                    AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsStandParent").transform, 4);
+                    var way = new GameCore.Game.Polygon.SpawnPoints.Views.SpawnPointsForWayPair { StartPoint = new GameObject("WayStart"), FinishPoint = new GameObject("WayFinish") };
+                    way.StartPoint.transform.position = new Vector3(-20f, 0f, 40f);
+                    way.FinishPoint.transform.position = new Vector3(20f, 0f, 40f);
+                    Set(polygon, "_spawnPointsGroupsForWay", new[] { new GameCore.Game.Polygon.SpawnPoints.Views.BotsGroupWayPoints { SpawnPointsPairs = new[] { way } } });
+                    break;
+                case GameCore.Game.Survival.Landing.Parachute.Views.ParachuteControllerView parachute when Get<Color[]>(parachute, "_colors").Length == 0:
+                    Set(parachute, "_colors", new[] { Color.red, Color.yellow, Color.blue });
+                    break;
+                case GameCore.Game.Survival.DeathArea.Views.DeathAreaView deathArea:
+                    var area = Get<GameObject>(deathArea, "_areaObject");
+                    area.tag = "DeathArea";
+                    var areaTrigger = area.AddComponent<SphereCollider>();
+                    areaTrigger.isTrigger = true;
+                    areaTrigger.radius = 0.5f;
+                    break;
+                case GameCore.Game.Common.Inventory.InventoryWindow.Views.InventoryWindowView inventory:
+                    Get<GameObject>(inventory, "_inventoryObject").SetActive(false);
+                    break;
+                case GameCore.Game.Common.DropItems.Items.Views.DropItemView dropItem when dropItem.GetComponents<Collider>().Length == 0:
+                    dropItem.gameObject.tag = "DropItem";
+                    var dropTrigger = dropItem.gameObject.AddComponent<BoxCollider>();
+                    dropTrigger.isTrigger = true;
+                    dropTrigger.size = new Vector3(2f, 2f, 2f);
                     break;
                 case AvatarControllerLocalView avatar:
                     avatar.gameObject.tag = "Player";
@@ -116,6 +155,13 @@ namespace GameHost
         {
             return component is GameCore.Lobby.SearchGame.Views.SerachGameView
                 || typeof(LobbyMonoBehaviourStorage).GetFields().Any(field => field.FieldType == component.GetType());
+        }
+
+        private static void AddGround()
+        {
+            var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+            ground.size = new Vector3(400f, 1f, 400f);
+            ground.center = new Vector3(0f, -0.5f, 0f);
         }
 
         // Points on a circle around the scene's origin, on the ground.

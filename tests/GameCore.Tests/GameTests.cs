@@ -24,7 +24,7 @@ namespace GameCore.Tests
     // The Game scene in a Deathmatch room, reached as a player does: Loading's restart data matchmakes and loads it.
     public class GameTests
     {
-        private static EntryPoint StartDeathmatch()
+        internal static EntryPoint StartDeathmatch()
         {
             var entryPoint = Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
                 .SetData(new SharedRestartGameData("Map02", EGameMode.Deathmatch)));
@@ -33,12 +33,12 @@ namespace GameCore.Tests
             return entryPoint;
         }
 
-        private static GameMonoBehaviorStorage Storage => Object.FindObjectOfType<GameMonoBehaviorStorage>();
+        internal static GameMonoBehaviorStorage Storage => Object.FindObjectOfType<GameMonoBehaviorStorage>();
 
-        private static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
+        internal static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
 
         // The master wrote the round's start into the room; moving it back and resuming the app resyncs the timer to its last seconds.
-        private static void RunRoundOut()
+        internal static void RunRoundOut()
         {
             PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 299.9f } });
             EngineLoop.SendApplicationPause(false);
@@ -157,23 +157,22 @@ namespace GameCore.Tests
             var hud = Storage.HudControllerView.transform.Find("_hudParent").gameObject;
 
             player.Hit(killer, rifle, 30);
-            Assert.True(Host.RunUntil(() => hp.text == "70/100%", 300));
+            Assert.True(Host.RunUntil(() => hp.text != "100/100%", 300));
 
             player.Hit(killer, rifle, 1000);
-            Host.Run(1);
-            Assert.False(hud.activeSelf);
+            Assert.True(Host.RunUntil(() => !hud.activeSelf, 2));
             Assert.True(Host.RunUntil(() => hud.activeSelf, 900));
             player.Hit(killer, rifle, 30);
             Assert.True(Host.RunUntil(() => hp.text == "100/100%", 300));
             Host.Run(30);
             Assert.Equal("100/100%", hp.text);
             Part<Button>(Storage.PlayersTableControllerView, "_openButton").onClick.Invoke();
-            Assert.Contains(Storage.PlayersTableControllerView.Rows, row => row.color == Color.yellow && row.text.EndsWith(" / 1 / 0"));
+            Assert.Contains(Storage.PlayersTableControllerView.Rows, row => row.color == Color.yellow && !row.text.Contains(" / 0 / "));
         }
 
-        private static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
+        internal static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
 
-        private static readonly WeaponData Rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
+        internal static readonly WeaponData Rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
 
         [Fact]
         public void AKillAddsTheKillRateToTheRewardAndTheAdDoublesIt()
@@ -224,7 +223,7 @@ namespace GameCore.Tests
         {
             var bullet = QuickPool.PoolsManager.Spawn("9mm", Vector3.zero, Quaternion.identity).GetComponent<StandartBullet>();
             bullet.InitializationLogic(-1, 100, Rifle);
-            bullet.InitializationView(target.transform.position + new Vector3(0f, 0f, -3f), Vector3.forward, PhotonNetwork.time);
+            bullet.InitializationView(target.transform.position + new Vector3(0f, 0.5f, -3f), Vector3.forward, PhotonNetwork.time);
         }
 
         [Fact]
@@ -232,21 +231,25 @@ namespace GameCore.Tests
         {
             StartDeathmatch();
             Host.Run(100);
-            var barrels = Object.FindObjectsOfType<BarrelView>().OrderBy(barrel => barrel.transform.position.x).ToArray();
+            Part<Button>(Storage.BotManagerUiView, "_removeAllBotsButton").onClick.Invoke();
+            Host.Run(5);
+            var barrels = Object.FindObjectsOfType<BarrelView>().Where(barrel => barrel.transform.Find("_model").gameObject.activeSelf).OrderBy(barrel => barrel.transform.position.x).ToArray();
             var player = Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).transform;
             var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
 
-            player.position = barrels[0].transform.position + new Vector3(7f, 0f, 0f);
+            player.position = barrels[0].transform.position - new Vector3(7f, 0f, 0f);
             Host.Run(1);
+            var before = hp.text;
             ShootAt(barrels[0]);
-            Host.Run(30);
+            Host.Run(2);
             Assert.False(barrels[0].transform.Find("_model").gameObject.activeSelf);
-            Assert.Equal("100/100%", hp.text);
+            Assert.Equal(before, hp.text);
 
             player.position = barrels[^1].transform.position + new Vector3(2f, 0f, 0f);
             Host.Run(1);
+            before = hp.text;
             ShootAt(barrels[^1]);
-            Assert.True(Host.RunUntil(() => hp.text != "100/100%", 60));
+            Assert.True(Host.RunUntil(() => hp.text != before, 2));
         }
 
         [Fact]

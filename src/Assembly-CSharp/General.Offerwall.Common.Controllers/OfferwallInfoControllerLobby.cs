@@ -14,10 +14,15 @@ namespace General.Offerwall.Common.Controllers
         private IBinder<EOfferwallInfoLogicUnit> _binder;
         private Action _onButtonPress;
         private OfferItemData _offer;
-        private bool _isShowOfferwall = true;
+        private bool _isShowOfferwall;
 
-        public OfferwallInfoControllerLobby(ITranslator translator)
+        public OfferwallInfoControllerLobby(ITranslator translator) : this(translator, true)
         {
+        }
+
+        protected OfferwallInfoControllerLobby(ITranslator translator, bool isShowOfferwall)
+        {
+            _isShowOfferwall = isShowOfferwall;
             _translator = translator;
             _translator.OnLanguageChange += OnLanguageChange;
         }

@@ -593,6 +593,7 @@ namespace Infrastructures
                 _container.Resolve<ISettingsGeneralController>().Initialize();
 
                 _container.Resolve<IOfferwallStorage>().Initialize();
+                _container.Resolve<IOfferwallController>().Initialize();
 
                 _container.Resolve<IBarrelsSyncManager>().Initialize();
 

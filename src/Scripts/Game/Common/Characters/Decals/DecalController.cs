@@ -91,6 +91,7 @@ namespace GameCore.Game.Common.Characters.Decals
         decalView.SetVisibleHp(_isVisibleHp);
         decalView.SetVisibleNickname(_isVisibleNickname);
         decalView.SetMaxDistanceForDraw(_maxDistanceForDraw);
+        decalView.gameObject.SetActive(_isVisible);
         _characterDecals.Add(character, decalView);
         _binder.InvokeEvent(EDecalLogicUnit.AddNewDecal, obj.gameObject);
       }

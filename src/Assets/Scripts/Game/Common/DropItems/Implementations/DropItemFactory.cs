@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Engine.LBV.Controllers;
 using GameCore.Game.Common.DropItems.Enums;
 using GameCore.Game.Common.DropItems.Interfaces;
@@ -5,8 +7,12 @@ using GameCore.Game.Common.DropItems.Items.Implementations;
 using GameCore.Game.Common.DropItems.Items.Interfaces;
 using GameCore.Game.Common.DropItems.Items.Views;
 using GameCore.Game.Common.GameObjectParentStorage.Interfaces;
+using GameCore.Game.Common.Inventory.AidKits.Interfaces;
+using GameCore.Game.Common.Inventory.Ammo.Interfaces;
+using GameCore.Game.Common.Inventory.Armor.Interfaces;
 using GameCore.Game.Common.Inventory.Structure.Enums;
 using GameCore.Game.Common.Inventory.Structure.Implementations;
+using GameCore.Game.Common.Inventory.Structure.Interfaces;
 using GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using General.Pool.Interfaces;
 using UnityEngine;
@@ -21,19 +27,42 @@ namespace GameCore.Game.Common.DropItems.Implementations
         private readonly IPoolWrapper _poolWrapper;
         private readonly IGameObjectParentStorage _parentStorage;
         private readonly IWeaponDataProvider _weaponDataProvider;
+        private readonly IAmmoDataProvider _ammoDataProvider;
+        private readonly IArmorDataProvider _armorDataProvider;
+        private readonly IAidKitsDataProvider _aidKitsDataProvider;
+        private readonly IInventoryItemFactory _inventoryItemFactory;
 
-        public DropItemFactory(IPoolWrapper poolWrapper, IGameObjectParentStorage parentStorage, IWeaponDataProvider weaponDataProvider)
+        public DropItemFactory(IPoolWrapper poolWrapper, IGameObjectParentStorage parentStorage, IWeaponDataProvider weaponDataProvider,
+            IAmmoDataProvider ammoDataProvider, IArmorDataProvider armorDataProvider, IAidKitsDataProvider aidKitsDataProvider,
+            IInventoryItemFactory inventoryItemFactory)
         {
+            _inventoryItemFactory = inventoryItemFactory;
             _poolWrapper = poolWrapper;
             _parentStorage = parentStorage;
             _weaponDataProvider = weaponDataProvider;
+            _ammoDataProvider = ammoDataProvider;
+            _armorDataProvider = armorDataProvider;
+            _aidKitsDataProvider = aidKitsDataProvider;
         }
 
+        // A start box holds a random weapon with a clip of its ammo, and armor and aid kits by their chance to drop.
         public IDropItem CreateDropStartItem()
         {
             var weaponData = _weaponDataProvider.GetWeaponData(_weaponDataProvider.GetRandomWeaponKey());
-            var value = new InventoryItemData(weaponData.WeaponName, weaponData.WeaponIcon, EInventoryItemType.Weapon, 1).Serialize();
-            return CreateDropStartItem(Vector3.zero, value);
+            var items = new List<InventoryItemData> { new InventoryItemData(weaponData.WeaponName, weaponData.WeaponIcon, EInventoryItemType.Weapon, 1) };
+
+            var ammoData = string.IsNullOrEmpty(weaponData.BulletName) ? null : _ammoDataProvider.GetAmmoData(weaponData.BulletName);
+            if (ammoData != null)
+                items.Add(new InventoryItemData(ammoData.Name, ammoData.Icon, EInventoryItemType.Ammo, ammoData.Quantity));
+
+            var armorData = _armorDataProvider.GetAllArmorsData().FirstOrDefault(armor => Random.value < armor.ChanceToDrop);
+            if (armorData != null)
+                items.Add(new InventoryItemData(armorData.Name, armorData.Icon, EInventoryItemType.Armor, 1));
+
+            foreach (var aidKitData in _aidKitsDataProvider.GetAllAidKitsData().Where(aidKit => Random.value < aidKit.ChanceToDrop))
+                items.Add(new InventoryItemData(aidKitData.Name, aidKitData.Icon, EInventoryItemType.AidKit, aidKitData.Quantity));
+
+            return CreateDropStartItem(Vector3.zero, string.Join("#", items.Select(item => item.Serialize())));
         }
 
         public IDropItem CreateDropStartItem(Vector3 position, string value)
@@ -52,7 +81,7 @@ namespace GameCore.Game.Common.DropItems.Implementations
             var view = _poolWrapper.Spawn(DropItemPrefabName, position, parent != null ? parent.transform : null)
                 .GetComponent<DropItemView>();
 
-            var dropItem = new DropItem(itemType, value);
+            var dropItem = new DropItem(itemType, value, _inventoryItemFactory);
             dropItem.Bind(view);
             dropItem.SetPosition(position);
             return dropItem;

@@ -7,6 +7,7 @@ using GameCore.Game.Common.DropItems.Enums;
 using GameCore.Game.Common.DropItems.Interfaces;
 using GameCore.Game.Common.DropItems.Items.Enums;
 using GameCore.Game.Common.DropItems.Items.Interfaces;
+using GameCore.Game.Common.Inventory.Structure.Enums;
 using GameCore.Game.Common.Inventory.Structure.Implementations;
 using GameCore.Game.Common.Inventory.Structure.Interfaces;
 using UnityEngine;
@@ -22,11 +23,13 @@ namespace GameCore.Game.Common.DropItems.Items.Implementations
         private IBinder<EDropItemLogicUnit> _binder;
         private IDropItemMediator _dropItemMediator;
         private IDropItemSyncManager _dropItemSyncManager;
+        private readonly IInventoryItemFactory _inventoryItemFactory;
         private bool _isDestroyed;
 
-        public DropItem(EDropItemType itemType, string value)
+        public DropItem(EDropItemType itemType, string value, IInventoryItemFactory inventoryItemFactory)
         {
             ItemType = itemType;
+            _inventoryItemFactory = inventoryItemFactory;
             _items = string.IsNullOrEmpty(value)
                 ? new List<IInventoryItemData>()
                 : value.Split(ItemsSeparator).Select(s => (IInventoryItemData)new InventoryItemData(s)).ToList();
@@ -74,13 +77,47 @@ namespace GameCore.Game.Common.DropItems.Items.Implementations
             return _items.ToList();
         }
 
+        // Moves one of this box's items into the character's inventory; ammo joins the ammo of its kind already carried.
         public void Take(ICharacter character, IInventoryItemData inventoryItemData)
         {
+            if (!_items.Contains(inventoryItemData))
+                return;
+
             RemoveInnerItem(inventoryItemData);
             _dropItemMediator?.RemoveInnerItem(this, inventoryItemData);
+            PutIntoInventory(character, inventoryItemData);
 
             if (_items.Count == 0)
                 Destroy();
+        }
+
+        private void PutIntoInventory(ICharacter character, IInventoryItemData itemData)
+        {
+            var inventory = character.Inventory;
+            switch (itemData.ItemType)
+            {
+                case EInventoryItemType.Weapon:
+                    inventory.Weapons.Push(_inventoryItemFactory.CreateWeapon(character, itemData));
+                    break;
+                case EInventoryItemType.Ammo:
+                    var carried = inventory.Ammos.GetByName(itemData.Name);
+                    if (carried != null)
+                    {
+                        carried.Data.ChangeQuantity(itemData.Quantity);
+                        inventory.Ammos.OnChangeItemQuantity(carried);
+                    }
+                    else
+                    {
+                        inventory.Ammos.Push(_inventoryItemFactory.CreateAmmo(character, itemData));
+                    }
+                    break;
+                case EInventoryItemType.Armor:
+                    inventory.Armor.Push(_inventoryItemFactory.CreateArmor(character, itemData));
+                    break;
+                case EInventoryItemType.AidKit:
+                    inventory.AidKits.Push(_inventoryItemFactory.CreateAidKit(character, itemData));
+                    break;
+            }
         }
 
         public void AddInnerItem(IInventoryItemData inventoryItemData)
