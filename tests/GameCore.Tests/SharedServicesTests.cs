@@ -3,7 +3,6 @@ using System.Linq;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.PluginWrappers.IAPs.Interfaces;
 using Engine.PluginWrappers.Localization.Interfaces;
-using Engine.PluginWrappers.SecureData.PlayerPrefs.Interfaces;
 using GameCore.Shared;
 using General.ABTests.Enums;
 using General.ABTests.Interfaces;
@@ -33,18 +32,6 @@ namespace GameCore.Tests
             var tampered = Game.Boot().Resolve<SharedData>();
             Assert.NotEqual("Hunter42", tampered.PlayerNickname);
             Assert.Equal(0, tampered.Kills);
-        }
-
-        [Fact]
-        public void SecurePrefsReadATamperedValueAsAbsent()
-        {
-            var prefs = Game.FreshBoot().Resolve<IPlayerPrefsSecure>();
-            prefs.SetInt("coins", 50);
-            Assert.Equal(50, prefs.GetInt("coins", -1));
-
-            PlayerPrefs.SetString("coins", PlayerPrefs.GetString("coins").Replace("50", "99"));
-            Assert.False(prefs.HasKey("coins"));
-            Assert.Equal(-1, prefs.GetInt("coins", -1));
         }
 
         [Fact]

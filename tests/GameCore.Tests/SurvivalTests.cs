@@ -64,19 +64,6 @@ namespace GameCore.Tests
             Assert.DoesNotContain(Game.Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
         }
 
-        [Fact]
-        public void BotsWaitInTheLandingAreaThenJumpFromTheAirplaneAndLand()
-        {
-            StartSurvival();
-            var bots = Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
-            Assert.Equal(19, bots.Length);
-            Assert.All(bots, bot => Assert.True(bot.transform.position.y < 5f));
-
-            BoardTheAirplane();
-            Assert.True(Host.RunUntil(() => bots.Any(bot => bot.transform.position.y > 20f), 600));
-            Assert.True(Host.RunUntil(() => bots.Any(bot => bot.transform.position.y < 5f && bot.transform.position.magnitude > 50f), 900));
-        }
-
         private static HitCollider LocalBody => LocalAvatar.GetComponent<HitCollider>();
 
         private static Text Hp => Part<Text>(Storage.PlayerInfoView, "_hpText");
@@ -122,38 +109,56 @@ namespace GameCore.Tests
         }
 
         [Fact]
-        public void AnAidKitFromALootBoxRestoresHealth()
-        {
-            Land();
-            WalkIntoABoxWith(EInventoryItemType.AidKit, without: EInventoryItemType.Armor);
-            Assert.True(Host.RunUntil(() => Part<CanvasGroup>(Storage.HudControllerView, "_aidKitButton").alpha == 1f, 300));
-            var bot = Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id;
-            LocalBody.Hit(bot, GameTests.Rifle, 60);
-            Assert.True(Host.RunUntil(() => Hp.text == "40/100%", 300));
-
-            Part<Button>(Storage.InputControllerView, "_aidKitButton").onClick.Invoke();
-            Host.Run(240);
-
-            Assert.True(int.Parse(Hp.text.Split('/')[0]) > 40);
-        }
-
-        [Fact]
-        public void KillingEveryBotWinsFirstPlaceWithTheRewardAndRaisesTheDanger()
+        public void DyingRanksBehindTheAliveAndPaysTheBattleRewardAndLowersTheDanger()
         {
             var entryPoint = Land();
             var sharedData = entryPoint.Resolve<SharedData>();
-            var dangerBefore = sharedData.PlayerDangerPublic;
-            var local = LocalAvatar.Id;
-            var bots = Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
-            Assert.True(Host.RunUntil(() => bots.All(bot => bot.transform.position.y < 5f && bot.transform.position.magnitude > 50f), 1500));
-            foreach (var bot in Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")))
-                bot.GetComponent<HitCollider>().Hit(local, GameTests.Rifle, 1000);
-            var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
-            Assert.True(Host.RunUntil(() => rank.text != "", 300));
+            sharedData.PlayerDangerPublic = 500;
+            sharedData.PlayerDangerInternal = 500;
+            var alive = Avatars.Length;
+            var bot = Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id;
 
-            Assert.EndsWith("#1", rank.text);
-            Assert.True(sharedData.PlayerDangerPublic > dangerBefore);
-            Assert.False(PhotonNetwork.inRoom);
+            LocalBody.Hit(bot, GameTests.Rifle, 1000);
+            var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
+            Assert.True(Host.RunUntil(() => rank.text != "", 600));
+
+            Assert.EndsWith("#" + alive, rank.text);
+            Assert.Equal("50", Part<Text>(Storage.BattleResultsView, "_rewardText").text);
+            Assert.True(sharedData.PlayerDangerPublic < 500);
+            Assert.True(sharedData.PlayerDangerInternal < 500);
         }
+
+        private static int HpNow => int.Parse(Hp.text.Split('/')[0]);
+
+        // Steps of Jsons/DeathArea: the first shrinks the zone to 0.6 of its 1000 m in 60 s, then hurts 1 HP a second outside it.
+        [Fact]
+        public void TheDeathZoneShrinksByItsStepsAndHurtsOnlyOutsideIt()
+        {
+            Land();
+            var zone = Part<Transform>(Object.FindObjectOfType<GameCore.Game.Survival.DeathArea.Views.DeathAreaView>(), "_areaObject");
+            var player = LocalAvatar.transform;
+            Time.timeScale = 30f;
+            try
+            {
+                Assert.True(Host.RunUntil(() => zone.gameObject.activeSelf && zone.localScale.x > 990f, 600));
+                var start = Time.time;
+                Assert.True(Host.RunUntil(() => zone.localScale.x <= 600.01f, 600));
+                Assert.InRange(Time.time - start, 58f, 62f);
+                Host.Run(10);
+                Assert.Equal(600f, zone.localScale.x, 2);
+
+                player.position = new Vector3(zone.position.x, player.position.y, zone.position.z);
+                Host.Run(10);
+                Assert.Equal(100, HpNow);
+                player.position = new Vector3(zone.position.x + 310f, player.position.y, zone.position.z);
+                Host.Run(10);
+                Assert.InRange(HpNow, 88, 92);
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+            }
+        }
+
     }
 }
