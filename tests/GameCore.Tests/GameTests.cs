@@ -24,10 +24,12 @@ namespace GameCore.Tests
     // The Game scene in a Deathmatch room, reached as a player does: Loading's restart data matchmakes and loads it.
     public class GameTests
     {
-        internal static EntryPoint StartDeathmatch()
+        internal static EntryPoint StartDeathmatch() => StartMatch(EGameMode.Deathmatch, "Map02");
+
+        internal static EntryPoint StartMatch(EGameMode mode, string map)
         {
             var entryPoint = Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
-                .SetData(new SharedRestartGameData("Map02", EGameMode.Deathmatch)));
+                .SetData(new SharedRestartGameData(map, mode)));
             Assert.True(Game.RunUntilScene("Game"));
             Host.Run(5);
             return entryPoint;
@@ -171,6 +173,8 @@ namespace GameCore.Tests
         }
 
         internal static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
+
+        internal static HittingControllerView LocalAvatar => Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL"));
 
         internal static readonly WeaponData Rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
 

@@ -1,12 +1,11 @@
 using System.Linq;
 using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Polygon.SpawnPoints.Views;
-using GameCore.Shared.Data;
 using GameHost;
 using General.Enums;
-using Shared.Interfaces;
 using UnityEngine;
 using Xunit;
+using static GameCore.Tests.GameTests;
 
 namespace GameCore.Tests
 {
@@ -15,15 +14,9 @@ namespace GameCore.Tests
     {
         private static void StartPolygon()
         {
-            Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
-                .SetData(new SharedRestartGameData("Map01", EGameMode.Polygon)));
-            Assert.True(Game.RunUntilScene("Game"));
-            Host.Run(30);
+            StartMatch(EGameMode.Polygon, "Map01");
+            Host.Run(25);
         }
-
-        private static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
-
-        private static HittingControllerView LocalAvatar => Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL"));
 
         private static Transform SpawnPoints(string parent) =>
             Object.FindObjectOfType<SpawnPointProviderPolygonView>().transform.Find(parent);
@@ -64,7 +57,7 @@ namespace GameCore.Tests
         public void TheKilledPlayerRespawnsAtTheFixedPoint()
         {
             StartPolygon();
-            var hud = GameTests.Storage.HudControllerView.transform.Find("_hudParent").gameObject;
+            var hud = Storage.HudControllerView.transform.Find("_hudParent").gameObject;
             var player = LocalAvatar;
             player.transform.position = new Vector3(10f, 0f, 10f);
             Host.Run(2);

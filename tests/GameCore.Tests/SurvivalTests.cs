@@ -2,16 +2,14 @@ using System.Linq;
 using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Common.DropItems.Items.Views;
 using GameCore.Game.Common.Inventory.Structure.Enums;
-using GameCore.Shared.Data;
 using GameHost;
 using General.Enums;
 using Infrastructures;
-using Infrastructures.MonoBehaviorStorages;
 using GameCore.Shared;
-using Shared.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameCore.Tests.GameTests;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 namespace GameCore.Tests
@@ -19,22 +17,7 @@ namespace GameCore.Tests
     // The Game scene in a Survival room, reached through Loading's restart data: landing area, airplane, parachute.
     public class SurvivalTests
     {
-        private static EntryPoint StartSurvival()
-        {
-            var entryPoint = Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
-                .SetData(new SharedRestartGameData("Map01", EGameMode.Survival)));
-            Assert.True(Game.RunUntilScene("Game"));
-            Host.Run(5);
-            return entryPoint;
-        }
-
-        private static GameMonoBehaviorStorage Storage => Object.FindObjectOfType<GameMonoBehaviorStorage>();
-
-        private static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
-
-        private static HittingControllerView[] Avatars => Object.FindObjectsOfType<HittingControllerView>();
-
-        private static HittingControllerView LocalAvatar => Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL"));
+        private static EntryPoint StartSurvival() => StartMatch(EGameMode.Survival, "Map01");
 
         // The master wrote the landing area's start into the room; moving it back and resuming the app ends the wait.
         private static void BoardTheAirplane()
