@@ -28,6 +28,9 @@ namespace GameHost
                 if (component.GetType().Name.Contains("Airplane"))
                     foreach (Transform point in spawnPointsParent)
                         point.position = point.position.normalized * 200f + Vector3.up * 60f;
+                if (component.GetType().Name.Contains("LandingArea")) // the waiting area stands apart from the map and its loot
+                    foreach (Transform point in spawnPointsParent)
+                        point.position += new Vector3(0f, 0f, 400f);
             }
 
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Lobby" && IsLobbyWindow(component)
@@ -76,6 +79,8 @@ namespace GameHost
                     Get<GameObject>(polygon, "_spawnPointForPlayer").transform.position = new Vector3(0f, 0f, -30f);
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsDropItemsParent").transform, Enum.GetValues(typeof(GameCore.Game.Common.Inventory.Weapons.Enums.EWeaponType)).Length);
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsAreaParent").transform, 4);
+                    foreach (Transform point in Get<GameObject>(polygon, "_spawnPointsAreaParent").transform)
+                        point.position += new Vector3(60f, 0f, 0f);
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsStandParent").transform, 4);
                     var way = new GameCore.Game.Polygon.SpawnPoints.Views.SpawnPointsForWayPair { StartPoint = new GameObject("WayStart"), FinishPoint = new GameObject("WayFinish") };
                     way.StartPoint.transform.position = new Vector3(-20f, 0f, 40f);

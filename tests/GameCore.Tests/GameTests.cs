@@ -26,10 +26,13 @@ namespace GameCore.Tests
     {
         internal static EntryPoint StartDeathmatch() => StartMatch(EGameMode.Deathmatch, "Map02");
 
-        internal static EntryPoint StartMatch(EGameMode mode, string map)
+        internal static EntryPoint StartMatch(EGameMode mode, string map, System.Action<EntryPoint> beforeFirstScene = null)
         {
-            var entryPoint = Game.FreshBoot("Loading", e => e.Resolve<ISharedRestartGameDataController>()
-                .SetData(new SharedRestartGameData(map, mode)));
+            var entryPoint = Game.FreshBoot("Loading", e =>
+            {
+                beforeFirstScene?.Invoke(e);
+                e.Resolve<ISharedRestartGameDataController>().SetData(new SharedRestartGameData(map, mode));
+            });
             Assert.True(Game.RunUntilScene("Game"));
             Host.Run(5);
             return entryPoint;

@@ -1,9 +1,13 @@
 using System.Linq;
 using GameCore.Game.Common.Characters.Avatars.Views;
+using GameCore.Game.Common.DropItems.Items.Views;
+using GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
+using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using GameCore.Game.Polygon.SpawnPoints.Views;
 using GameHost;
 using General.Enums;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameCore.Tests.GameTests;
 
@@ -67,6 +71,62 @@ namespace GameCore.Tests
             Assert.True(Host.RunUntil(() => hud.activeSelf, 900));
 
             Assert.True(Near(SpawnPoints("_spawnPointForPlayer").position, player));
+        }
+
+        private static float Distance(Vector3 point, Component avatar) =>
+            new Vector2(point.x - avatar.transform.position.x, point.z - avatar.transform.position.z).magnitude;
+
+        [Fact]
+        public void AWayBotWalksToTheWaysEndAndStartsOverAtItsStart()
+        {
+            StartPolygon();
+            var start = GameObject.Find("WayStart").transform.position;
+            var finish = GameObject.Find("WayFinish").transform.position;
+            var bot = Avatars.OrderBy(avatar => Distance(start, avatar)).First();
+            Assert.True(Distance(start, bot) < 3f);
+
+            Assert.True(Host.RunUntil(() => Distance(finish, bot) < 3f, 1200));
+            Assert.True(Host.RunUntil(() => Distance(start, bot) < 1.5f, 300));
+        }
+
+        [Fact]
+        public void TheAreaBotWalksAmongTheAreaPointsAndShootsThePlayerInRange()
+        {
+            StartPolygon();
+            var area = SpawnPoints("_spawnPointsAreaParent").Cast<Transform>().Select(point => point.position).ToArray();
+            var bot = Avatars.Single(avatar => area.Any(point => Distance(point, avatar) < 5f));
+            var from = area.OrderBy(point => Distance(point, bot)).First();
+            var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
+
+            // The area bot picks its next point when it comes within 3 m of the last.
+            Assert.True(Host.RunUntil(() => area.Any(point => Distance(point, bot) < 3.5f && Vector3.Distance(point, from) > 5f), 1200));
+            LocalAvatar.transform.position = new Vector3(60f, 1f, -15f);
+            Assert.True(Host.RunUntil(() => !hp.text.StartsWith("100/"), 600));
+        }
+
+        [Fact]
+        public void TakingAWeaponFromAWeaponBoxPutsItInTheWeaponSelector()
+        {
+            StartPolygon();
+            var box = Object.FindObjectsOfType<DropItemView>().First();
+            var weapons = box.DropItem.GetItems().Count();
+            var window = Storage.TakeBackpackWindowView;
+            var content = Part<RectTransform>(window, "_content");
+            var selector = Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>();
+            var elements = (WeaponSelectorElement[])typeof(WeaponSelectorViewDefault)
+                .GetField("_elements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selector);
+            var filled = elements.Count(element => !element.NoWeaponImage.gameObject.activeSelf);
+
+            LocalAvatar.transform.position = box.transform.position;
+            Host.Run(2);
+            var rows = content.Cast<Transform>().Where(row => row.gameObject.activeSelf).ToArray();
+            Assert.Equal(weapons, rows.Length);
+            Part<Button>(rows[0].GetComponent<TakeBackpackItemView>(), "_selectItemButton").onClick.Invoke();
+            Part<Button>(window, "_takeButton").onClick.Invoke();
+            Host.Run(2);
+
+            Assert.Equal(weapons - 1, box.DropItem.GetItems().Count());
+            Assert.Equal(filled + 1, elements.Count(element => !element.NoWeaponImage.gameObject.activeSelf));
         }
     }
 }

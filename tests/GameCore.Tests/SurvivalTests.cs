@@ -3,6 +3,8 @@ using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Common.DropItems.Items.Views;
 using GameCore.Game.Common.Inventory.Structure.Enums;
 using GameHost;
+using Engine.PluginWrappers.SecureData.PlayerPrefs.Interfaces;
+using General.ABTests.Interfaces;
 using General.Enums;
 using Infrastructures;
 using GameCore.Shared;
@@ -17,7 +19,7 @@ namespace GameCore.Tests
     // The Game scene in a Survival room, reached through Loading's restart data: landing area, airplane, parachute.
     public class SurvivalTests
     {
-        private static EntryPoint StartSurvival() => StartMatch(EGameMode.Survival, "Map01");
+        private static EntryPoint StartSurvival(System.Action<EntryPoint> beforeFirstScene = null) => StartMatch(EGameMode.Survival, "Map01", beforeFirstScene);
 
         // The master wrote the landing area's start into the room; moving it back and resuming the app ends the wait.
         private static void BoardTheAirplane()
@@ -52,9 +54,9 @@ namespace GameCore.Tests
         private static Text Hp => Part<Text>(Storage.PlayerInfoView, "_hpText");
 
         // Boards, jumps at once and lands by parachute: the player stands on the ground with the game input.
-        private static EntryPoint Land()
+        private static EntryPoint Land(System.Action<EntryPoint> beforeFirstScene = null)
         {
-            var entryPoint = StartSurvival();
+            var entryPoint = StartSurvival(beforeFirstScene);
             BoardTheAirplane();
             Assert.True(Host.RunUntil(() => Part<CanvasGroup>(Storage.HudControllerView, "_airdropButton").alpha == 1f, 600));
             Part<Button>(Storage.InputControllerView, "_airdropButton").onClick.Invoke();
@@ -143,5 +145,128 @@ namespace GameCore.Tests
             }
         }
 
+        private static HittingControllerView[] Bots => Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
+
+        // The bots leave the airplane over free landing points, or all together where it leaves the jump area, and land by parachute.
+        private static void RunUntilTheBotsLand()
+        {
+            var jumped = new System.Collections.Generic.HashSet<HittingControllerView>();
+            Assert.True(Host.RunUntil(() =>
+            {
+                jumped.UnionWith(Bots.Where(bot => bot.transform.position.y > 20f));
+                return Bots.All(bot => jumped.Contains(bot) && bot.transform.position.y < 2f);
+            }, 1500));
+        }
+
+        [Fact]
+        public void BotsJumpFromTheAirplaneLandAndTakeTheBoxesItems()
+        {
+            StartSurvival();
+            Assert.Equal(19, Bots.Length);
+            Assert.All(Bots, bot => Assert.True(bot.transform.position.y < 5f));
+
+            BoardTheAirplane();
+            RunUntilTheBotsLand();
+            var boxes = Object.FindObjectsOfType<DropItemView>().Length;
+
+            Time.timeScale = 10f;
+            try
+            {
+                Assert.True(Host.RunUntil(() => Object.FindObjectsOfType<DropItemView>().Length < boxes, 600));
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+            }
+        }
+
+        [Fact]
+        public void KillingEveryBotWinsFirstPlaceWithAKillRewardAndRaisesTheDanger()
+        {
+            var entryPoint = Land();
+            var sharedData = entryPoint.Resolve<SharedData>();
+            var dangerBefore = sharedData.PlayerDangerPublic;
+            RunUntilTheBotsLand();
+
+            foreach (var bot in Bots)
+                bot.GetComponent<HitCollider>().Hit(LocalAvatar.Id, GameTests.Rifle, 1000);
+            var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
+            Assert.True(Host.RunUntil(() => rank.text != "", 300));
+
+            Assert.EndsWith("#1", rank.text);
+            Assert.True(int.Parse(Part<Text>(Storage.BattleResultsView, "_rewardText").text) > 50); // each kill pays by the round's time
+            Assert.True(sharedData.PlayerDangerPublic > dangerBefore);
+            Assert.False(PhotonNetwork.inRoom);
+        }
+
+        // The round's start is moved back to its last moment: the player still alive ranks by the count of the alive.
+        [Fact]
+        public void APlayerAliveWhenTheRoundRunsOutRanksAmongTheAlive()
+        {
+            Land();
+            var alive = Avatars.Length;
+            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 599.9f } });
+            EngineLoop.SendApplicationPause(false);
+
+            var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
+            Assert.True(Host.RunUntil(() => rank.text != "", 300));
+            Assert.EndsWith("#" + alive, rank.text);
+        }
+
+        [Fact]
+        public void AnAidKitFromALootBoxRestoresHealthOverItsTime()
+        {
+            Land();
+            WalkIntoABoxWith(EInventoryItemType.AidKit, without: EInventoryItemType.Armor);
+            Assert.True(Host.RunUntil(() => Part<CanvasGroup>(Storage.HudControllerView, "_aidKitButton").alpha == 1f, 300));
+            LocalBody.Hit(Bots[0].Id, GameTests.Rifle, 60);
+            Assert.True(Host.RunUntil(() => HpNow == 40, 300));
+
+            Part<Button>(Storage.InputControllerView, "_aidKitButton").onClick.Invoke();
+            Host.Run(60);
+            Assert.Equal(40, HpNow);
+            Assert.True(Host.RunUntil(() => HpNow > 40, 600));
+        }
+
+        private static Text Armor => Part<Text>(Storage.PlayerInfoView, "_armorText");
+
+        [Fact]
+        public void ArmorFromALootBoxTakesABulletHitInsteadOfHealth()
+        {
+            Land();
+            WalkIntoABoxWith(EInventoryItemType.Armor);
+            Assert.True(Host.RunUntil(() => Armor.text != "" && !Armor.text.StartsWith("0/"), 300));
+            Host.Run(120);
+            var armor = int.Parse(Armor.text.Split('/')[0]);
+
+            LocalBody.Hit(Bots[0].Id, GameTests.Rifle, 10);
+            Host.Run(120);
+
+            Assert.Equal(100, HpNow);
+            Assert.Equal(armor - 10, int.Parse(Armor.text.Split('/')[0]));
+        }
+
+        // A player saved in the A/B test's good-weapon group finds the strongest weapon added to the first box opened, and only to it.
+        [Fact]
+        public void TheGoodWeaponGroupFindsAnExtraWeaponInTheFirstBoxOnly()
+        {
+            Land(entryPoint =>
+            {
+                entryPoint.Resolve<IPlayerPrefsSecure>().SetString("ABTestsGroups", "[{\"Id\":6,\"GroupValue\":1}]");
+                entryPoint.Resolve<IABTestsGroupsStorage>().Load();
+            });
+            var content = Part<RectTransform>(Storage.TakeBackpackWindowView, "_content");
+            var boxes = Object.FindObjectsOfType<DropItemView>().Take(2).ToArray();
+            var counts = boxes.Select(box => box.DropItem.GetItems().Count()).ToArray();
+
+            LocalAvatar.transform.position = boxes[0].transform.position;
+            Host.Run(2);
+            Assert.Equal(counts[0] + 1, Rows(content));
+            Assert.True(Host.RunUntil(() => Rows(content) == 0, 300));
+
+            LocalAvatar.transform.position = boxes[1].transform.position;
+            Host.Run(2);
+            Assert.Equal(counts[1], Rows(content));
+        }
     }
 }

@@ -276,19 +276,26 @@ namespace UnityEngine
 		// Pushes dynamic bodies out of the solid colliders they sink into and stops their motion into them.
 		private static void Resolve(List<Collider> colliders, Dictionary<Collider, Rigidbody> owners)
 		{
+			var solids = new List<(Collider Collider, Bounds Bounds)>();
+			foreach (var other in colliders)
+			{
+				var otherBody = owners[other];
+				if (!other.isTrigger && (otherBody == null || !otherBody.IsDynamic))
+					solids.Add((other, other.bounds));
+			}
+
 			foreach (var collider in colliders)
 			{
 				var body = owners[collider];
 				if (collider.isTrigger || body == null || !body.IsDynamic || !body.detectCollisions)
 					continue;
 
-				foreach (var other in colliders)
+				foreach (var (other, b) in solids)
 				{
-					var otherBody = owners[other];
-					if (other.isTrigger || otherBody == body || (otherBody != null && otherBody.IsDynamic))
+					if (owners[other] == body)
 						continue;
 
-					Bounds a = collider.bounds, b = other.bounds;
+					Bounds a = collider.bounds;
 					if (!Penetration(a, b, out int axis, out float depth, out float sign) || depth <= 0f)
 						continue;
 

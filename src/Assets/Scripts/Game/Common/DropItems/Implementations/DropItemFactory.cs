@@ -57,7 +57,7 @@ namespace GameCore.Game.Common.DropItems.Implementations
 
             var armorData = _armorDataProvider.GetAllArmorsData().FirstOrDefault(armor => Random.value < armor.ChanceToDrop);
             if (armorData != null)
-                items.Add(new InventoryItemData(armorData.Name, armorData.Icon, EInventoryItemType.Armor, 1));
+                items.Add(new InventoryItemData(armorData.Name, armorData.Icon, EInventoryItemType.Armor, armorData.RestoredArmor));
 
             foreach (var aidKitData in _aidKitsDataProvider.GetAllAidKitsData().Where(aidKit => Random.value < aidKit.ChanceToDrop))
                 items.Add(new InventoryItemData(aidKitData.Name, aidKitData.Icon, EInventoryItemType.AidKit, aidKitData.Quantity));
