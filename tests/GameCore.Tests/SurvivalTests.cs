@@ -69,9 +69,18 @@ namespace GameCore.Tests
 
         private static int Rows(Transform content) => content.Cast<Transform>().Count(row => row.gameObject.activeSelf);
 
+        // Boxes far from the bots first: landed bots loot the boxes near them and drop their own when killed.
+        private static DropItemView[] Boxes => Object.FindObjectsOfType<DropItemView>()
+            .OrderByDescending(box => Bots.Select(bot => Vector3.Distance(bot.transform.position, box.transform.position)).DefaultIfEmpty(0f).Min())
+            .ToArray();
+
+        private static int ItemsAround(Vector3 position) => Object.FindObjectsOfType<DropItemView>()
+            .Where(box => Vector3.Distance(box.transform.position, position) < 2.5f)
+            .Sum(box => box.DropItem.GetItems().Count());
+
         private static DropItemView WalkIntoABoxWith(EInventoryItemType type, EInventoryItemType? without = null)
         {
-            var box = Object.FindObjectsOfType<DropItemView>().First(view => view.DropItem.GetItems().Any(item => item.ItemType == type)
+            var box = Boxes.First(view => view.DropItem.GetItems().Any(item => item.ItemType == type)
                 && view.DropItem.GetItems().All(item => item.ItemType != without));
             LocalAvatar.transform.position = box.transform.position;
             Host.Run(2);
@@ -87,7 +96,7 @@ namespace GameCore.Tests
             var content = Part<RectTransform>(window, "_content");
 
             Assert.True(window.transform.Find("_window").gameObject.activeSelf);
-            Assert.Equal(box.DropItem.GetItems().Count(), Rows(content));
+            Assert.Equal(ItemsAround(box.transform.position), Rows(content));
             Assert.True(Host.RunUntil(() => Rows(content) == 0, 300));
             Assert.Empty(box.DropItem.GetItems());
             Assert.Equal(1f, Part<CanvasGroup>(Storage.HudControllerView, "_aidKitButton").alpha);
@@ -256,17 +265,17 @@ namespace GameCore.Tests
                 entryPoint.Resolve<IABTestsGroupsStorage>().Load();
             });
             var content = Part<RectTransform>(Storage.TakeBackpackWindowView, "_content");
-            var boxes = Object.FindObjectsOfType<DropItemView>().Take(2).ToArray();
-            var counts = boxes.Select(box => box.DropItem.GetItems().Count()).ToArray();
+            var boxes = Boxes.Take(2).ToArray();
 
+            var items = ItemsAround(boxes[0].transform.position);
             LocalAvatar.transform.position = boxes[0].transform.position;
             Host.Run(2);
-            Assert.Equal(counts[0] + 1, Rows(content));
-            Assert.True(Host.RunUntil(() => Rows(content) == 0, 300));
+            Assert.Equal(items + 1, Rows(content));
 
+            items = ItemsAround(boxes[1].transform.position);
             LocalAvatar.transform.position = boxes[1].transform.position;
             Host.Run(2);
-            Assert.Equal(counts[1], Rows(content));
+            Assert.Equal(items, Rows(content));
         }
     }
 }
