@@ -80,7 +80,7 @@ namespace GameHost
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsDropItemsParent").transform, Enum.GetValues(typeof(GameCore.Game.Common.Inventory.Weapons.Enums.EWeaponType)).Length);
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsAreaParent").transform, 4);
                     foreach (Transform point in Get<GameObject>(polygon, "_spawnPointsAreaParent").transform)
-                        point.position += new Vector3(60f, 0f, 0f);
+                        point.position += new Vector3(100f, 0f, 0f);
                     AddSpawnPoints(Get<GameObject>(polygon, "_spawnPointsStandParent").transform, 4);
                     var way = new GameCore.Game.Polygon.SpawnPoints.Views.SpawnPointsForWayPair { StartPoint = new GameObject("WayStart"), FinishPoint = new GameObject("WayFinish") };
                     way.StartPoint.transform.position = new Vector3(-20f, 0f, 40f);

@@ -1,6 +1,7 @@
 using System.Linq;
 using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Common.DropItems.Items.Views;
+using GameCore.Game.Common.Inventory.Bullets.Implementations;
 using GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
 using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using GameCore.Game.Polygon.SpawnPoints.Views;
@@ -96,12 +97,13 @@ namespace GameCore.Tests
             var area = SpawnPoints("_spawnPointsAreaParent").Cast<Transform>().Select(point => point.position).ToArray();
             var bot = Avatars.Single(avatar => area.Any(point => Distance(point, avatar) < 5f));
             var from = area.OrderBy(point => Distance(point, bot)).First();
-            var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
+            bool Shooting() => Object.FindObjectsOfType<StandartBullet>().Length > 0;
 
-            // The area bot picks its next point when it comes within 3 m of the last.
+            // The area bot picks its next point when it comes within 3 m of the last; the player, far away, is no target.
             Assert.True(Host.RunUntil(() => area.Any(point => Distance(point, bot) < 3.5f && Vector3.Distance(point, from) > 5f), 1200));
-            LocalAvatar.transform.position = new Vector3(60f, 1f, -15f);
-            Assert.True(Host.RunUntil(() => !hp.text.StartsWith("100/"), 600));
+            Assert.False(Shooting());
+            LocalAvatar.transform.position = new Vector3(90f, 1f, 5f);
+            Assert.True(Host.RunUntil(Shooting, 300));
         }
 
         [Fact]

@@ -69,8 +69,9 @@ namespace GameCore.Tests
 
         private static int Rows(Transform content) => content.Cast<Transform>().Count(row => row.gameObject.activeSelf);
 
-        // Boxes far from the bots first: landed bots loot the boxes near them and drop their own when killed.
+        // Boxes alone in their reach and far from the bots first: landed bots loot the boxes near them and drop their own when killed.
         private static DropItemView[] Boxes => Object.FindObjectsOfType<DropItemView>()
+            .Where(box => ItemsAround(box.transform.position) == box.DropItem.GetItems().Count())
             .OrderByDescending(box => Bots.Select(bot => Vector3.Distance(bot.transform.position, box.transform.position)).DefaultIfEmpty(0f).Min())
             .ToArray();
 
@@ -96,7 +97,7 @@ namespace GameCore.Tests
             var content = Part<RectTransform>(window, "_content");
 
             Assert.True(window.transform.Find("_window").gameObject.activeSelf);
-            Assert.Equal(ItemsAround(box.transform.position), Rows(content));
+            Assert.Equal(box.DropItem.GetItems().Count(), Rows(content));
             Assert.True(Host.RunUntil(() => Rows(content) == 0, 300));
             Assert.Empty(box.DropItem.GetItems());
             Assert.Equal(1f, Part<CanvasGroup>(Storage.HudControllerView, "_aidKitButton").alpha);
@@ -267,15 +268,15 @@ namespace GameCore.Tests
             var content = Part<RectTransform>(Storage.TakeBackpackWindowView, "_content");
             var boxes = Boxes.Take(2).ToArray();
 
-            var items = ItemsAround(boxes[0].transform.position);
+            var items = boxes.Select(box => box.DropItem.GetItems().Count()).ToArray();
+
             LocalAvatar.transform.position = boxes[0].transform.position;
             Host.Run(2);
-            Assert.Equal(items + 1, Rows(content));
+            Assert.Equal(items[0] + 1, Rows(content));
 
-            items = ItemsAround(boxes[1].transform.position);
             LocalAvatar.transform.position = boxes[1].transform.position;
             Host.Run(2);
-            Assert.Equal(items, Rows(content));
+            Assert.Equal(items[1], Rows(content));
         }
     }
 }
