@@ -40,6 +40,10 @@ namespace GameCore.Tests
 
         internal static GameMonoBehaviorStorage Storage => Object.FindObjectOfType<GameMonoBehaviorStorage>();
 
+        internal static WeaponSelectorElement[] SelectorElements => (WeaponSelectorElement[])typeof(WeaponSelectorViewDefault)
+            .GetField("_elements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .GetValue(Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>());
+
         internal static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
 
         // The master wrote the round's start into the room; moving it back and resuming the app resyncs the timer to its last seconds.
@@ -296,9 +300,7 @@ namespace GameCore.Tests
         public void TheWeaponSelectorHoldsTheStartWeaponsAndSwitchesTheCurrentOne()
         {
             StartDeathmatch();
-            var selector = Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>();
-            var elements = (WeaponSelectorElement[])typeof(WeaponSelectorViewDefault)
-                .GetField("_elements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selector);
+            var elements = SelectorElements;
             var filled = elements.Where(element => !element.NoWeaponImage.gameObject.activeSelf).ToArray();
             Assert.True(filled.Length > 1);
             Assert.Single(filled, element => !element.SelectButton.interactable);

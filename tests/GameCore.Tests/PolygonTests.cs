@@ -3,7 +3,6 @@ using GameCore.Game.Common.Characters.Avatars.Views;
 using GameCore.Game.Common.DropItems.Items.Views;
 using GameCore.Game.Common.Inventory.Bullets.Implementations;
 using GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
-using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using GameCore.Game.Polygon.SpawnPoints.Views;
 using GameHost;
 using General.Enums;
@@ -26,8 +25,10 @@ namespace GameCore.Tests
         private static Transform SpawnPoints(string parent) =>
             Object.FindObjectOfType<SpawnPointProviderPolygonView>().transform.Find(parent);
 
-        private static bool Near(Vector3 point, Component avatar) =>
-            new Vector2(point.x - avatar.transform.position.x, point.z - avatar.transform.position.z).magnitude < 1.5f;
+        private static float Distance(Vector3 point, Component avatar) =>
+            new Vector2(point.x - avatar.transform.position.x, point.z - avatar.transform.position.z).magnitude;
+
+        private static bool Near(Vector3 point, Component avatar) => Distance(point, avatar) < 1.5f;
 
         [Fact]
         public void TrainingRangeSpawnsTargetBotsAndWeaponBoxesInAClosedRoom()
@@ -74,9 +75,6 @@ namespace GameCore.Tests
             Assert.True(Near(SpawnPoints("_spawnPointForPlayer").position, player));
         }
 
-        private static float Distance(Vector3 point, Component avatar) =>
-            new Vector2(point.x - avatar.transform.position.x, point.z - avatar.transform.position.z).magnitude;
-
         [Fact]
         public void AWayBotWalksToTheWaysEndAndStartsOverAtItsStart()
         {
@@ -114,9 +112,7 @@ namespace GameCore.Tests
             var weapons = box.DropItem.GetItems().Count();
             var window = Storage.TakeBackpackWindowView;
             var content = Part<RectTransform>(window, "_content");
-            var selector = Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>();
-            var elements = (WeaponSelectorElement[])typeof(WeaponSelectorViewDefault)
-                .GetField("_elements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(selector);
+            var elements = SelectorElements;
             var filled = elements.Count(element => !element.NoWeaponImage.gameObject.activeSelf);
 
             LocalAvatar.transform.position = box.transform.position;
