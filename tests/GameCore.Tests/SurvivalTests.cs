@@ -98,8 +98,10 @@ namespace GameCore.Tests
 
             Assert.True(window.transform.Find("_window").gameObject.activeSelf);
             Assert.Equal(box.DropItem.GetItems().Count(), Rows(content));
-            Assert.True(Host.RunUntil(() => Rows(content) == 0, 300));
-            Assert.Empty(box.DropItem.GetItems());
+            // The collector leaves what the inventory has no room or use for.
+            Assert.True(Host.RunUntil(() => box.DropItem.GetItems().All(item => item.ItemType != EInventoryItemType.AidKit), 300));
+            Host.Run(30);
+            Assert.Equal(box.DropItem.GetItems().Count(), Rows(content));
             Assert.Equal(1f, Part<CanvasGroup>(Storage.HudControllerView, "_aidKitButton").alpha);
         }
 
