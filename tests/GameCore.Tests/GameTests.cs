@@ -249,7 +249,7 @@ namespace GameCore.Tests
             var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
 
             player.position = barrels[0].transform.position - new Vector3(7f, 0f, 0f);
-            Host.Run(1);
+            Host.Run(60); // the HP text eases towards the last hit the bots made
             var before = hp.text;
             ShootAt(barrels[0]);
             Host.Run(2);
