@@ -41,11 +41,7 @@ namespace GameHost
             }
 
             if (component is GameMonoBehaviorStorage && GameObject.Find("Ground") == null)
-            {
-                var gameGround = new GameObject("Ground").AddComponent<BoxCollider>();
-                gameGround.size = new Vector3(1000f, 1f, 1000f);
-                gameGround.center = new Vector3(0f, -0.5f, 0f);
-            }
+                AddGround(1000f);
 
             switch (component)
             {
@@ -73,7 +69,7 @@ namespace GameHost
                     Get<RectTransform>(avatarInput, "_areaForRotationAndJump").sizeDelta = new Vector2(400f, 800f);
                     break;
                 case BaseMonoBehaviorStorage _:
-                    AddGround();
+                    AddGround(400f);
                     break;
                 case GameCore.Game.Polygon.SpawnPoints.Views.SpawnPointProviderPolygonView polygon when Get<GameObject>(polygon, "_spawnPointsStandParent").transform.childCount == 0:
                     Get<GameObject>(polygon, "_spawnPointForPlayer").transform.position = new Vector3(0f, 0f, -30f);
@@ -162,10 +158,10 @@ namespace GameHost
                 || typeof(LobbyMonoBehaviourStorage).GetFields().Any(field => field.FieldType == component.GetType());
         }
 
-        private static void AddGround()
+        private static void AddGround(float size)
         {
             var ground = new GameObject("Ground").AddComponent<BoxCollider>();
-            ground.size = new Vector3(400f, 1f, 400f);
+            ground.size = new Vector3(size, 1f, size);
             ground.center = new Vector3(0f, -0.5f, 0f);
         }
 

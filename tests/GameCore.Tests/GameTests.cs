@@ -143,7 +143,7 @@ namespace GameCore.Tests
         public void BotsWalkFromTheirSpawnPointsAndShoot()
         {
             StartDeathmatch();
-            var bots = Object.FindObjectsOfType<HittingControllerView>().Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
+            var bots = Bots;
             var starts = bots.Select(bot => bot.transform.position).ToArray();
 
             Host.Run(150);
@@ -158,20 +158,18 @@ namespace GameCore.Tests
         {
             StartDeathmatch();
             Host.Run(100);
-            var avatars = Object.FindObjectsOfType<HittingControllerView>();
-            var player = avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>();
-            var killer = avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id;
-            var rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
+            var player = LocalAvatar.GetComponent<HitCollider>();
+            var killer = Bots[0].Id;
             var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
             var hud = Storage.HudControllerView.transform.Find("_hudParent").gameObject;
 
-            player.Hit(killer, rifle, 30);
+            player.Hit(killer, Rifle, 30);
             Assert.True(Host.RunUntil(() => hp.text != "100/100%", 300));
 
-            player.Hit(killer, rifle, 1000);
+            player.Hit(killer, Rifle, 1000);
             Assert.True(Host.RunUntil(() => !hud.activeSelf, 2));
             Assert.True(Host.RunUntil(() => hud.activeSelf, 900));
-            player.Hit(killer, rifle, 30);
+            player.Hit(killer, Rifle, 30);
             Assert.True(Host.RunUntil(() => hp.text == "100/100%", 300));
             Host.Run(30);
             Assert.Equal("100/100%", hp.text);
@@ -183,6 +181,8 @@ namespace GameCore.Tests
 
         internal static HittingControllerView LocalAvatar => Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL"));
 
+        internal static HittingControllerView[] Bots => Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
+
         internal static readonly WeaponData Rifle = new WeaponData { Id = 1, WeaponType = EWeaponType.Rifle, Damage = 30 };
 
         [Fact]
@@ -191,8 +191,7 @@ namespace GameCore.Tests
             var entryPoint = StartDeathmatch();
             var before = SoftCurrency(entryPoint);
             Host.Run(100);
-            var local = Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).Id;
-            Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>().Hit(local, Rifle, 1000);
+            Bots[0].GetComponent<HitCollider>().Hit(LocalAvatar.Id, Rifle, 1000);
 
             RunRoundOut();
             var results = Storage.BattleResultsView;
@@ -214,9 +213,7 @@ namespace GameCore.Tests
         {
             StartDeathmatch();
             Host.Run(100);
-            var avatars = Avatars;
-            avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).GetComponent<HitCollider>()
-                .Hit(avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id, Rifle, 1000);
+            LocalAvatar.GetComponent<HitCollider>().Hit(Bots[0].Id, Rifle, 1000);
             Host.Run(1);
             var table = Storage.PlayersTableControllerView;
             Part<Button>(table, "_openButton").onClick.Invoke();
@@ -245,7 +242,7 @@ namespace GameCore.Tests
             Part<Button>(Storage.BotManagerUiView, "_removeAllBotsButton").onClick.Invoke();
             Host.Run(5);
             var barrels = Object.FindObjectsOfType<BarrelView>().Where(barrel => barrel.transform.Find("_model").gameObject.activeSelf).OrderBy(barrel => barrel.transform.position.x).ToArray();
-            var player = Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).transform;
+            var player = LocalAvatar.transform;
             var hp = Part<Text>(Storage.PlayerInfoView, "_hpText");
 
             player.position = barrels[0].transform.position - new Vector3(7f, 0f, 0f);

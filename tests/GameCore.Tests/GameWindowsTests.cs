@@ -19,9 +19,9 @@ namespace GameCore.Tests
     // The Game scene's windows, HUD feedback and connection handling in a Deathmatch room, reached through its views.
     public class GameWindowsTests
     {
-        private static Transform Player => Avatars.Single(avatar => avatar.name.EndsWith("_LOCAL")).transform;
+        private static Transform Player => LocalAvatar.transform;
 
-        private static HittingControllerView Bot => Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL"));
+        private static HittingControllerView Bot => Bots[0];
 
         private static int PlayerId => Player.GetComponent<HittingControllerView>().Id;
 
@@ -202,7 +202,7 @@ namespace GameCore.Tests
 
             Assert.Equal(1f, Part<CanvasGroup>(Storage.MessageBoxControllerView, "_canvasGroup").alpha);
             Assert.False(Storage.HudControllerView.transform.Find("_hudParent").gameObject.activeSelf);
-            Assert.DoesNotContain(Avatars, avatar => !avatar.name.EndsWith("_LOCAL"));
+            Assert.Empty(Bots);
             Assert.Equal("disconnect", AnalyticsSdk.AnalyticsStandIn.SentEvents.Last(e => e.Name == "battle_finish").Parameters["finish_reason"]);
 
             Press(Storage.MessageBoxControllerView, "_cancelButton");

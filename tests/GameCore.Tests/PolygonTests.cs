@@ -38,7 +38,7 @@ namespace GameCore.Tests
             Assert.Equal("Game", Game.Scene);
             Assert.DoesNotContain(Game.Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
             Assert.Equal("TRUE", PhotonNetwork.room.CustomProperties["C4"]);
-            var bots = Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
+            var bots = Bots;
             Assert.Equal(6, bots.Length);
             Assert.True(GameObject.FindGameObjectsWithTag("DropItem").Length >= 5);
         }

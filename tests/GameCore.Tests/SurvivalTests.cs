@@ -113,7 +113,7 @@ namespace GameCore.Tests
             sharedData.PlayerDangerPublic = 500;
             sharedData.PlayerDangerInternal = 500;
             var alive = Avatars.Length;
-            var bot = Avatars.First(avatar => !avatar.name.EndsWith("_LOCAL")).Id;
+            var bot = Bots[0].Id;
 
             LocalBody.Hit(bot, GameTests.Rifle, 1000);
             var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
@@ -156,8 +156,6 @@ namespace GameCore.Tests
                 Time.timeScale = 1f;
             }
         }
-
-        private static HittingControllerView[] Bots => Avatars.Where(avatar => !avatar.name.EndsWith("_LOCAL")).ToArray();
 
         // The bots leave the airplane over free landing points, or all together where it leaves the jump area, and land by parachute.
         private static void RunUntilTheBotsLand()
