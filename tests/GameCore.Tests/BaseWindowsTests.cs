@@ -91,7 +91,9 @@ namespace GameCore.Tests
             Press(Hub.SettingsLanguageView, "_closeButton");
 
             Press(Hub.SettingsViewFilterView, "_openButton");
-            var preset = Object.FindObjectsOfType<ViewFilterElementView>().First(e => e.Index != sharedData.ViewFilterPreset);
+            var presets = Object.FindObjectsOfType<ViewFilterElementView>();
+            Assert.Equal("Warm", Part<Text>(presets.Single(e => e.NameKey == "VIEW_FILTER_WARM"), "_name").text);
+            var preset = presets.First(e => e.Index != sharedData.ViewFilterPreset);
             Press(preset, "_button");
             Assert.Equal(preset.Index, sharedData.ViewFilterPreset);
         }
@@ -228,7 +230,7 @@ namespace GameCore.Tests
             Press(info, "_offerButton");
             Host.Run(30);
             Assert.Equal(1f, Alpha(Hub.OfferwallWindowView));
-            Assert.NotEqual("", Part<Text>(Hub.OfferwallWindowView, "_messageText").text);
+            Assert.Equal("Complete the offer and get 500 coins", Part<Text>(Hub.OfferwallWindowView, "_messageText").text);
             Press(Hub.OfferwallWindowView, "_selectButton");
             Host.Run(30);
 
