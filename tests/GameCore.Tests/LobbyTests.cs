@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Reflection;
+using System.Text.Json;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.Extensions.WindowController.Interfaces;
+using Engine.PluginWrappers.Cryptography.Controllers;
 using Engine.PluginWrappers.Localization.Interfaces;
+using Engine.PluginWrappers.SecureData.PlayerPrefs.Interfaces;
 using GameCore.Game.Common.Inventory.Weapons.Components;
 using GameCore.Lobby.Enums;
 using GameCore.Lobby.LobbyWindows.Views;
@@ -156,6 +160,22 @@ namespace GameCore.Tests
             Assert.Equal("WARNING", Part<Text>(lobby.MessageBoxControllerView, "_captionText").text);
         }
 
+        // The remote list leaves out the shop-first-tab test, so the player saved in its bank group opens the skins shop.
+        [Fact]
+        public void ARemoteABTestsListDecidesWhichTestsRun()
+        {
+            var lobby = OpenShopTabWithRemoteABTests("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]", tampered: false);
+            Assert.Equal(1f, Canvas(lobby.ShopSkinsView).alpha);
+            Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
+        }
+
+        [Fact]
+        public void ARemoteFileThatFailsDecryptionIsRefusedForTheShippedList()
+        {
+            var lobby = OpenShopTabWithRemoteABTests("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]", tampered: true);
+            Assert.Equal(1f, Canvas(lobby.ShopBankView).alpha);
+        }
+
         [Fact]
         public void MapSelectorCyclesThroughTheEnabledMaps()
         {
@@ -304,6 +324,32 @@ namespace GameCore.Tests
             var lobby = Storage();
             Assert.True(Host.RunUntil(() => Part<Button>(lobby.MainMenuView, "_battleGameButton").interactable, 120));
             return lobby;
+        }
+
+        // Serves the A/B tests' list from a remote data folder, encrypted as the game reads it, to a player saved in the shop-first-tab test's bank group.
+        private static LobbyMonoBehaviourStorage OpenShopTabWithRemoteABTests(string list, bool tampered)
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            var encrypt = new EncryptController("1073741824"); // PluginsBootstrapper's remote data password
+            var data = encrypt.EncryptString(list);
+            File.WriteAllText(Path.Combine(folder, "ab_tests"), JsonSerializer.Serialize(new { Data = data, Hash = tampered ? "0" : encrypt.GetSaltMD5(data) }));
+            Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", folder);
+            try
+            {
+                Game.FreshBoot("Lobby", entryPoint =>
+                {
+                    entryPoint.Resolve<IPlayerPrefsSecure>().SetString("ABTestsGroups", "[{\"Id\":3,\"GroupValue\":1}]");
+                    entryPoint.Resolve<IABTestsGroupsStorage>().Load();
+                });
+                var lobby = Connected();
+                Get<LobbyWindowButton[]>(lobby.LobbyWindowsView, "_windowButtons").Single(tab => tab.LobbyWindowType == ELobbyWindowType.ShopSkins).Button.onClick.Invoke();
+                Host.Run(15);
+                return lobby;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", null);
+            }
         }
 
         private static void OpenRoomCreator(LobbyMonoBehaviourStorage lobby)

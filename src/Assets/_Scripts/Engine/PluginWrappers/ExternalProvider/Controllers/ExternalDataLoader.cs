@@ -1,5 +1,6 @@
 using System;
 using Engine.PluginWrappers.ExternalProvider.Interfaces;
+using RemoteDataSdk;
 
 namespace Engine.PluginWrappers.ExternalProvider.Controllers
 {
@@ -7,10 +8,9 @@ namespace Engine.PluginWrappers.ExternalProvider.Controllers
 	{
 		#region IExternalDataLoader
 
-		// The game has no remote data server, so every remote file answers as not available.
 		public void LoadString(string fileId, Action<bool, string> onLoaded)
 		{
-			onLoaded?.Invoke(false, null);
+			RemoteDataStandIn.LoadString(fileId, onLoaded);
 		}
 
 		#endregion
