@@ -64,6 +64,13 @@ namespace GameHost
                         tabButtons[i].LobbyWindowType = tabs[i];
                     Set(tabBar, "_windowButtons", tabButtons);
                     break;
+                case GameCore.Game.Common.TabMenu.Views.TabMenuControllerView tabMenu:
+                    var gameTabs = (GameCore.Game.Common.Enums.EGameTabType[])Enum.GetValues(typeof(GameCore.Game.Common.Enums.EGameTabType));
+                    var tabInfos = Get<GameCore.Game.Common.TabMenu.Views.TabInfo[]>(tabMenu, "tabInfos").Take(gameTabs.Length).ToArray();
+                    for (var i = 0; i < tabInfos.Length; i++)
+                        tabInfos[i].WindowType = gameTabs[i];
+                    Set(tabMenu, "tabInfos", tabInfos);
+                    break;
                 case GameCore.Lobby.LobbyAvatarInputController.Views.LobbyAvatarInputView avatarInput:
                     Get<RectTransform>(avatarInput, "_areaForShot").sizeDelta = new Vector2(1920f, 1080f);
                     Get<RectTransform>(avatarInput, "_areaForRotationAndJump").sizeDelta = new Vector2(400f, 800f);

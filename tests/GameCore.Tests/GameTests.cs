@@ -4,11 +4,13 @@ using Engine.PluginWrappers.SecureData.PlayerPrefs.Interfaces;
 using GameCore.Shared;
 using GameCore.Shared.Data;
 using GameCore.Game.Common.Characters.Avatars.Views;
+using GameCore.Game.Common.Enums;
 using GameCore.Game.Common.Inventory.Weapons.Data;
 using GameCore.Game.Common.Inventory.Weapons.Enums;
 using GameCore.Game.Common.Barrels.Views;
 using GameCore.Game.Common.Inventory.Bullets.Implementations;
 using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
+using GameCore.Game.Common.TabMenu.Views;
 using GameHost;
 using General.Enums;
 using Infrastructures;
@@ -137,6 +139,12 @@ namespace GameCore.Tests
             Assert.Equal(8, table.Rows.Count());
             Assert.Equal("8", Part<Text>(table, "_numberOfPlayersText").text);
             Assert.Single(table.Rows, row => row.color == Color.yellow);
+
+            var tabs = (TabInfo[])typeof(TabMenuControllerView).GetField("tabInfos", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Storage.TabMenuControllerView);
+            var botTab = tabs.Single(tab => tab.WindowType == EGameTabType.BotManagerUiTab);
+            botTab.Button.onClick.Invoke();
+            Assert.Equal(botTab, tabs.Single(tab => tab.Window.activeSelf));
+            Assert.EndsWith(":7", Part<Text>(Storage.BotManagerUiView, "_numberOfBotsText").text);
         }
 
         [Fact]
