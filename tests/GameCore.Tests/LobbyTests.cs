@@ -164,7 +164,7 @@ namespace GameCore.Tests
         [Fact]
         public void ARemoteABTestsListDecidesWhichTestsRun()
         {
-            var lobby = OpenShopTabWithRemoteABTests("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]", tampered: false);
+            var lobby = OpenShopTabWithRemoteABTests(tampered: false);
             Assert.Equal(1f, Canvas(lobby.ShopSkinsView).alpha);
             Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
         }
@@ -172,7 +172,7 @@ namespace GameCore.Tests
         [Fact]
         public void ARemoteFileThatFailsDecryptionIsRefusedForTheShippedList()
         {
-            var lobby = OpenShopTabWithRemoteABTests("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]", tampered: true);
+            var lobby = OpenShopTabWithRemoteABTests(tampered: true);
             Assert.Equal(1f, Canvas(lobby.ShopBankView).alpha);
         }
 
@@ -326,12 +326,13 @@ namespace GameCore.Tests
             return lobby;
         }
 
-        // Serves the A/B tests' list from a remote data folder, encrypted as the game reads it, to a player saved in the shop-first-tab test's bank group.
-        private static LobbyMonoBehaviourStorage OpenShopTabWithRemoteABTests(string list, bool tampered)
+        // Serves an A/B tests' list holding only the landing-area test from a remote data folder, encrypted as the game reads it,
+        // to a player saved in the shop-first-tab test's bank group.
+        private static LobbyMonoBehaviourStorage OpenShopTabWithRemoteABTests(bool tampered)
         {
             var folder = Directory.CreateTempSubdirectory().FullName;
             var encrypt = new EncryptController("1073741824"); // PluginsBootstrapper's remote data password
-            var data = encrypt.EncryptString(list);
+            var data = encrypt.EncryptString("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]");
             File.WriteAllText(Path.Combine(folder, "ab_tests"), JsonSerializer.Serialize(new { Data = data, Hash = tampered ? "0" : encrypt.GetSaltMD5(data) }));
             Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", folder);
             try
@@ -349,6 +350,7 @@ namespace GameCore.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", null);
+                Directory.Delete(folder, true);
             }
         }
 
