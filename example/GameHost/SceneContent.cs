@@ -52,24 +52,15 @@ namespace GameHost
                     break;
                 case RankWindowView rankWindow:
                     var leagues = Enum.GetValues(typeof(ELeagueType)).Cast<ELeagueType>().Where(type => type != ELeagueType.NoLeagueYet).ToArray();
-                    var elements = Get<RankWindowElement[]>(rankWindow, "_leagueElements").Take(leagues.Length).ToArray();
-                    for (var i = 0; i < elements.Length; i++)
-                        elements[i].LeagueType = leagues[i];
-                    Set(rankWindow, "_leagueElements", elements);
+                    OneElementEach<RankWindowElement, ELeagueType>(rankWindow, "_leagueElements", leagues, (element, league) => element.LeagueType = league);
                     break;
                 case GameCore.Lobby.LobbyWindows.Views.LobbyWindowsView tabBar:
                     var tabs = new[] { GameCore.Lobby.Enums.ELobbyWindowType.MainMenu, GameCore.Lobby.Enums.ELobbyWindowType.ShopSkins, GameCore.Lobby.Enums.ELobbyWindowType.RoomSelectorWindow };
-                    var tabButtons = Get<GameCore.Lobby.LobbyWindows.Views.LobbyWindowButton[]>(tabBar, "_windowButtons").Take(tabs.Length).ToArray();
-                    for (var i = 0; i < tabButtons.Length; i++)
-                        tabButtons[i].LobbyWindowType = tabs[i];
-                    Set(tabBar, "_windowButtons", tabButtons);
+                    OneElementEach<GameCore.Lobby.LobbyWindows.Views.LobbyWindowButton, GameCore.Lobby.Enums.ELobbyWindowType>(tabBar, "_windowButtons", tabs, (button, tab) => button.LobbyWindowType = tab);
                     break;
                 case GameCore.Game.Common.TabMenu.Views.TabMenuControllerView tabMenu:
                     var gameTabs = (GameCore.Game.Common.Enums.EGameTabType[])Enum.GetValues(typeof(GameCore.Game.Common.Enums.EGameTabType));
-                    var tabInfos = Get<GameCore.Game.Common.TabMenu.Views.TabInfo[]>(tabMenu, "tabInfos").Take(gameTabs.Length).ToArray();
-                    for (var i = 0; i < tabInfos.Length; i++)
-                        tabInfos[i].WindowType = gameTabs[i];
-                    Set(tabMenu, "tabInfos", tabInfos);
+                    OneElementEach<GameCore.Game.Common.TabMenu.Views.TabInfo, GameCore.Game.Common.Enums.EGameTabType>(tabMenu, "tabInfos", gameTabs, (tab, type) => tab.WindowType = type);
                     break;
                 case GameCore.Lobby.LobbyAvatarInputController.Views.LobbyAvatarInputView avatarInput:
                     Get<RectTransform>(avatarInput, "_areaForShot").sizeDelta = new Vector2(1920f, 1080f);
@@ -173,6 +164,15 @@ namespace GameHost
         }
 
         // Points on a circle around the scene's origin, on the ground.
+        // A serialized array keeps one of its blank elements for each value, as a scene would hold them.
+        private static void OneElementEach<TElement, TValue>(Component view, string field, TValue[] values, Action<TElement, TValue> assign)
+        {
+            var elements = Get<TElement[]>(view, field).Take(values.Length).ToArray();
+            for (var i = 0; i < elements.Length; i++)
+                assign(elements[i], values[i]);
+            Set(view, field, elements);
+        }
+
         private static void AddSpawnPoints(Transform parent, int count)
         {
             for (var i = 0; i < count; i++)
