@@ -109,11 +109,14 @@ namespace GameCore.Tests
         {
             var game = BootToHub();
             var trigger = Part<Transform>(Hub.BasePlaceTriggerView, "_placeTriggers" + portal);
+            var home = Avatar.transform.position;
 
             MoveAvatarTo(trigger.position);
+            MoveAvatarTo(home); // stepping out before the battle loads starts no second matchmaking
 
             Assert.True(Game.RunUntilScene("Game"));
             Assert.Equal(mode, game.Resolve<Network.Interfaces.INetworkRoomDataProvider<EGameMode>>().GetGameMode());
+            Assert.DoesNotContain(Game.Log, line => line.StartsWith("Error"));
         }
 
         [Fact]

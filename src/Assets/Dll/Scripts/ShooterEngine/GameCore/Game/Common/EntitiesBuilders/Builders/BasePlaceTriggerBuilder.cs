@@ -31,12 +31,14 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
         {
             _basePlaceTriggerController.Subscribe(EBasePlaceTrigger.GameSurvival, state =>
             {
-                _startModeGameController.StartGame(EGameMode.Survival);
+                if (state)
+                    _startModeGameController.StartGame(EGameMode.Survival);
             });
 
             _basePlaceTriggerController.Subscribe(EBasePlaceTrigger.GameDeathmatch, state =>
             {
-                _startModeGameController.StartGame(EGameMode.Deathmatch);
+                if (state)
+                    _startModeGameController.StartGame(EGameMode.Deathmatch);
             });
 
             _basePlaceTriggerController.Subscribe(EBasePlaceTrigger.ShopBank, OnShopBankPlaceTrigger);
