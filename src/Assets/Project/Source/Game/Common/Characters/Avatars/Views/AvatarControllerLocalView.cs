@@ -93,7 +93,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         private void TryJump(object someObject)
         {
-            var origin = transform.position + 1f * Vector3.up;
+            var origin = transform.position + GroundRaycastPointYOffset * Vector3.up;
             var groundCollided = Physics.Raycast(origin, -Vector3.up, GroundRaycastLength);
 
             if (groundCollided)
