@@ -21,6 +21,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
         private Unity.Components.TransformRotator _transformRotator;
         private IBinder<ECameraLogicUnit> _binder;
         private System.Collections.IEnumerator _coroutineShotUp;
+        private Vector3 _shotUpStartPosition;
 
         private float ShotUpDurationShift = 0.04f;
         private float ShotUpDurationRevers = 0.25f;
@@ -58,7 +59,11 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
             if (_coroutineShotUp != null)
             {
                 StopCoroutine(_coroutineShotUp);
-            }           
+            }
+            else
+            {
+                _shotUpStartPosition = Camera.main.transform.localRotation.eulerAngles;
+            }
 
             _coroutineShotUp = ShotUpCoroutine(deltaShift, onComplited: () => { _coroutineShotUp = null; });
             StartCoroutine(_coroutineShotUp);
@@ -66,11 +71,16 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         private System.Collections.IEnumerator ShotUpCoroutine(Vector3 shutUpShift, Action onComplited)
         {           
-            var startPosition = Camera.main.transform.localRotation.eulerAngles;
+            var startPosition = _shotUpStartPosition;
+            var currentRotation = Camera.main.transform.localRotation.eulerAngles;
+            var currentPosition = startPosition + new Vector3(
+                Mathf.DeltaAngle(startPosition.x, currentRotation.x),
+                Mathf.DeltaAngle(startPosition.y, currentRotation.y),
+                Mathf.DeltaAngle(startPosition.z, currentRotation.z));
             var shiftPosition = startPosition + shutUpShift;
 
-            yield return StartCoroutine(ShotUpShiftCoroutine(startPosition, shiftPosition, ShotUpDurationShift));
-            yield return StartCoroutine(ShotUpReverseCoroutine(shiftPosition, startPosition, ShotUpDurationRevers));
+            yield return ShotUpShiftCoroutine(currentPosition, shiftPosition, ShotUpDurationShift);
+            yield return ShotUpReverseCoroutine(shiftPosition, startPosition, ShotUpDurationRevers);
 
             onComplited?.Invoke();
         }
