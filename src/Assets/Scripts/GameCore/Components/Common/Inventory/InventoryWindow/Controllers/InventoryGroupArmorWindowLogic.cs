@@ -27,12 +27,18 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
         {
             _armorGroup = armorGroup;
             _binder.InvokeEvent(EInventoryGroupWindowLogicUnit.InitializeView, null);
-            _armorGroup.OnAddItem += (item, index) => { SetElementView(index, item); };
-            _armorGroup.OnRemoveItem += (item, index) => { SetElementView(index, null); };
-            _armorGroup.OnChangeOrder += (indexA, indexB) => { UpdateView(); };
+            _armorGroup.OnAddItem += HandleAddItem;
+            _armorGroup.OnRemoveItem += HandleRemoveItem;
+            _armorGroup.OnChangeOrder += HandleChangeOrder;
             _armorGroup.OnChangeQuantity += OnChangeQuantity;
             UpdateView();
         }
+
+        private void HandleAddItem(IArmor item, int index) { SetElementView(index, item); }
+
+        private void HandleRemoveItem(IArmor item, int index) { SetElementView(index, null); }
+
+        private void HandleChangeOrder(int indexA, int indexB) { UpdateView(); }
 
         private void OnChangeQuantity(IArmor inventoryItem, int index)
         {
@@ -85,6 +91,9 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
         public void Dispose()
         {
             _armorGroup.OnChangeQuantity -= OnChangeQuantity;
+            _armorGroup.OnAddItem -= HandleAddItem;
+            _armorGroup.OnRemoveItem -= HandleRemoveItem;
+            _armorGroup.OnChangeOrder -= HandleChangeOrder;
             OnThrowItem = null;
         }
     }
