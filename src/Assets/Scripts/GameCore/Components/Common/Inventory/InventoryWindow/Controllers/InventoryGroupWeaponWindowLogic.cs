@@ -27,6 +27,13 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
         {
             _weaponsGroup = weaponsGroup;
             _binder.InvokeEvent(EInventoryGroupWeaponWindowLogicUnit.InitializeView, null);
+            for (int i = 0; i < _weaponsGroup.MaxItemsCount; i++)
+            {
+                var weapon = _weaponsGroup.GetItem(i);
+                if (weapon == null) continue;
+                weapon.WeaponMagazine.OnChangeBullet += UpdateWeaponsText;
+                weapon.WeaponMagazine.OnChangeAmmo += UpdateWeaponsText;
+            }
             _weaponsGroup.OnAddItem += OnAddItem;
             _weaponsGroup.OnRemoveItem += OnRemoveItem;
             UpdateViews();
