@@ -106,8 +106,8 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
                 if (character.IsBot == false && character.IsLocal == false)
                 {
                     character.Model.SetVisible(false);
-                    character.WeaponsContainer.CurrentWeapon.SetVisible(false);
-                    character.WeaponsContainer.CurrentWeapon.SetVisibleHands(false);
+                    character.WeaponsContainer.CurrentWeapon?.SetVisible(false);
+                    character.WeaponsContainer.CurrentWeapon?.SetVisibleHands(false);
                 }
             }
 
