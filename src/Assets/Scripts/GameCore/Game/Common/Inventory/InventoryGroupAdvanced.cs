@@ -27,7 +27,7 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
 
         public bool CheckAvailablePush(TInventoryItem item)
         {
-            return Array.IndexOf(_containsItems, null) < 0;
+            return Array.IndexOf(_containsItems, null) > -1;
         }
 
         public int Push(TInventoryItem item)
@@ -151,7 +151,9 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
             {
                 if (_containsItems[i] != null)
                 {
-                    containerItems[containerCounter++] = _containsItems[i];
+                    containerItems[containerCounter] = _containsItems[i];
+                    if (i != containerCounter) Transpose(i, containerCounter);
+                    containerCounter++;
                 }
             }
 
@@ -159,13 +161,14 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
             {
                 if(containerItems[i] == null) continue;
                 
-                for (int j = 0; j < containerItems.Length; j++)
+                for (int j = i + 1; j < containerItems.Length; j++)
                 {
                     if (containerItems[j] == null || i == j) continue;
                     
                     if (comparison.Invoke(containerItems[i], containerItems[j]) > 0)
                     {
                         (containerItems[i], containerItems[j]) = (containerItems[j], containerItems[i]);
+                        Transpose(i, j);
                     }
                 }
             }
