@@ -52,7 +52,7 @@ namespace GameCore.Lobby.LobbyAvatarController.Controllers
         {
             modelObject.transform.SetParent(_skinModelParent);
             modelObject.transform.localScale = Vector3.one;
-            modelObject.transform.localPosition = Vector3.one;
+            modelObject.transform.localPosition = Vector3.zero;
             modelObject.transform.localRotation = Quaternion.Euler(Vector3.zero);
         }
 
