@@ -84,7 +84,8 @@ namespace Network.PhotonCloud
         {
             Begin(ETarget.Lobby, onConnectedComplete, onFailConnect);
             _targetLobby = lobbyName;
-            _targetRegion = PhotonNetwork.CloudRegion;
+            if (PhotonNetwork.CloudRegion != CloudRegionCode.none)
+                _targetRegion = PhotonNetwork.CloudRegion;
 
             if (PhotonNetwork.insideLobby && PhotonNetwork.lobby.Name == lobbyName)
                 Complete();
