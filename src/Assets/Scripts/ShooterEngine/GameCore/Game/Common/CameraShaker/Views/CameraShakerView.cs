@@ -24,8 +24,11 @@ namespace GameCore.Game.Common.CameraShaker.Views
         {
             float duration = (float) someObject;
             
+            if (_shakeDuration <= 0)
+            {
+                _originalPos = Camera.main.transform.localPosition;
+            }
             _shakeDuration = duration;
-            _originalPos = Camera.main.transform.localPosition;
         }
 
         private void Update()
