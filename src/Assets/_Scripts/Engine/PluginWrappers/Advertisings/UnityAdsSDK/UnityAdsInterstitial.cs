@@ -34,8 +34,10 @@ namespace Engine.PluginWrappers.Advertisings.UnityAdsSDK
 		{
 			if(IsReady == true)
 			{
-				Advertisement.Show(PlacementID);
-				onComplited?.Invoke(EShowResult.Finished);
+				Advertisement.Show(PlacementID, new ShowOptions
+				{
+					resultCallback = result => onComplited?.Invoke(result == ShowResult.Failed ? EShowResult.Failed : EShowResult.Finished)
+				});
 			}
 			else
 			{
