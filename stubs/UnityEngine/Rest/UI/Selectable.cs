@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Selectable : UIBehaviour
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
 	{
 		#region Private fields
 
@@ -55,6 +55,16 @@ namespace UnityEngine.UI
 		{
 			if (EventSystem.current != null)
 				EventSystem.current.SetSelectedGameObject(gameObject);
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData)
+		{
+			if (IsInteractable())
+				Select();
+		}
+
+		public virtual void OnPointerUp(PointerEventData eventData)
+		{
 		}
 
 		#endregion

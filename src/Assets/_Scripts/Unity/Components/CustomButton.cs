@@ -15,11 +15,13 @@ namespace Unity.Components
 
 		void IPointerDownHandler.OnPointerDown(PointerEventData eventData)
 		{
+			base.OnPointerDown(eventData);
 			IsButtonPressed = interactable;
 		}
 
 		void IPointerUpHandler.OnPointerUp(PointerEventData eventData)
 		{
+			base.OnPointerUp(eventData);
 			IsButtonPressed = false;
 		}
 
