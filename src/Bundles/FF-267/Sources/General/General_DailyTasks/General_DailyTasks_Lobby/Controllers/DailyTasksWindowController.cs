@@ -87,7 +87,7 @@ namespace General.DailyTasks.Lobby.Controllers
             {
                 var dailyTaskData = progressData != null ? _dailyTasksDataProvider.GetDailyTaskById(progressData.TaskId) : GetUniqueDailyTaskData(currentRank);
 
-                if (!dailyTaskData.Enabled)
+                if (dailyTaskData == null || !dailyTaskData.Enabled)
                     continue;
 
                 if (progressData == null)
@@ -146,7 +146,7 @@ namespace General.DailyTasks.Lobby.Controllers
 
         private DailyTaskUpdatable ReplaceDailyTaskToNew(DailyTaskUpdatable dailyTaskUpdatable)
         {
-            var newTaskData = GetUniqueDailyTaskData(dailyTaskUpdatable.Data.Rank);
+            var newTaskData = GetUniqueDailyTaskData(dailyTaskUpdatable.Data.Rank) ?? dailyTaskUpdatable.Data;
             var dailyProgressData = CreateDailyTaskProgressData(newTaskData);
             var newDailyTaskUpdatable = new DailyTaskUpdatable()
             {
