@@ -56,6 +56,23 @@ namespace GameCore.Tests
             Host.Run(60);
         }
 
+        // Bots fight each other once their spawn invulnerability ends: with one bot left in the room, no other bot kills it or takes the lead from the player. Runs past the new bot's invulnerability.
+        internal static void KeepOneBot()
+        {
+            Part<Button>(Storage.BotManagerUiView, "_removeAllBotsButton").onClick.Invoke();
+            Host.Run(2);
+            Part<Button>(Storage.BotManagerUiView, "_addBotButton").onClick.Invoke();
+            Host.Run(100);
+        }
+
+        // The round's start moves back past its end: the round ends on resume, before the fighting bots change the standings.
+        internal static void EndRoundAtOnce()
+        {
+            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 301f } });
+            EngineLoop.SendApplicationPause(false);
+            Host.Run(60);
+        }
+
         private static int SoftCurrency(EntryPoint entryPoint)
         {
             var storage = new CurrencyStorage<ECurrencyType>(entryPoint.Resolve<IPlayerPrefsSecure>());
@@ -198,10 +215,10 @@ namespace GameCore.Tests
         {
             var entryPoint = StartDeathmatch();
             var before = SoftCurrency(entryPoint);
-            Host.Run(100);
+            KeepOneBot();
             Bots[0].GetComponent<HitCollider>().Hit(LocalAvatar.Id, Rifle, 1000);
 
-            RunRoundOut();
+            EndRoundAtOnce();
             var results = Storage.BattleResultsView;
             Assert.Equal("60", Part<Text>(results, "_rewardText").text);
             Assert.EndsWith("#1", Part<Text>(results, "_rankText").text);
@@ -228,7 +245,7 @@ namespace GameCore.Tests
             var place = table.Rows.ToList().FindIndex(row => row.color == Color.yellow) + 1;
             Part<Button>(table, "_closeButton").onClick.Invoke();
 
-            RunRoundOut();
+            EndRoundAtOnce();
 
             Assert.True(place > 1);
             Assert.Equal("#" + place, Part<Text>(Storage.BattleResultsView, "_rankText").text);

@@ -137,7 +137,7 @@ namespace GameCore.Tests
         public void AKillShowsARowInTheFeedThatGoesAway()
         {
             var entryPoint = StartDeathmatch();
-            Host.Run(100);
+            KeepOneBot();
             var feed = Storage.GameEventsInfoView.transform.Find("_gameEventsInfo");
             var nickname = entryPoint.Resolve<SharedData>().PlayerNickname;
             bool IsPlayersKill(GameEventsInfoRowView row) => row.transform.Find("_playerSenderText").gameObject.activeSelf
@@ -163,18 +163,19 @@ namespace GameCore.Tests
             Assert.All(decals, decal => Assert.NotEqual("", Part<Text>(decal, "_nicknameText").text));
             Assert.All(decals, decal => Assert.False(decal.gameObject.activeSelf));
 
+            KeepOneBot();
             Bot.GetComponent<HitCollider>().Hit(PlayerId, Rifle, 1000);
             Host.Run(2);
 
             Assert.EndsWith(": 1", Part<Text>(Storage.PlayerInfoView, "_killedText").text);
-            Assert.EndsWith("/8", Part<Text>(Storage.PlayerInfoView, "_rankText").text);
+            Assert.EndsWith("/2", Part<Text>(Storage.PlayerInfoView, "_rankText").text);
         }
 
         [Fact]
         public void ABotsHitShowsTheDamageIndicatorAndThePlayersHitShowsTheCrosshairHit()
         {
             StartDeathmatch();
-            Host.Run(100);
+            KeepOneBot();
             var indicator = Part<CanvasGroup>(Storage.DamageIndicatorView, "_canvasGroup");
             var crosshairHit = Part<CanvasGroup>(Storage.HudControllerView, "_crossHireHit");
             Assert.Equal(0f, crosshairHit.alpha);

@@ -138,14 +138,14 @@ namespace GameCore.Tests
             try
             {
                 Assert.True(Host.RunUntil(() => zone.gameObject.activeSelf && zone.localScale.x > 990f, 600));
+                // Inside the zone but out of the bots' sight range: only the zone may hurt the player.
+                player.position = new Vector3(zone.position.x + 150f, player.position.y, zone.position.z);
                 var start = Time.time;
                 Assert.True(Host.RunUntil(() => zone.localScale.x <= 600.01f, 600));
                 Assert.InRange(Time.time - start, 58f, 62f);
                 Host.Run(10);
                 Assert.Equal(600f, zone.localScale.x, 2);
 
-                player.position = new Vector3(zone.position.x, player.position.y, zone.position.z);
-                Host.Run(10);
                 Assert.Equal(100, HpNow);
                 player.position = new Vector3(zone.position.x + 310f, player.position.y, zone.position.z);
                 Host.Run(10);

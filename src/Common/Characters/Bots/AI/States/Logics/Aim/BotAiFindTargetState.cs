@@ -80,7 +80,7 @@ namespace GameCore.Game.Common.Characters.Bots.AI.States.Logics.Aim
                 {
                     if (currentDistance < distance)
                     {
-                        if (CheckLinecastToPosition(position, character.Position))
+                        if (!CheckLinecastToPosition(position, character.Position))
                         {
                             distance = currentDistance;
                             result = character;
