@@ -175,7 +175,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
             }
             else if (reloadState == EReloadState.Done)
             {
-                WeaponAnimatorController.ResetTriggers();
+                WeaponAnimatorController?.ResetTriggers();
             }
         }
 
@@ -231,7 +231,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
                 if (!string.IsNullOrEmpty(WeaponData.SoundBulletImpact))
                     bullet.SetOnCollisionCallback(() =>
                     {
-                            _audioController.AudioController3D.PlayOneSound(WeaponData.SoundBulletImpact, Owner.Position);
+                            _audioController.AudioController3D.PlayOneSound(WeaponData.SoundBulletImpact, bullet.Position);
                     });
                 
                 var data = new NetworkShotData()
@@ -254,7 +254,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
                 _audioController.AudioController2D.ReturnAudioSource(_reloadAudioSource);
             }
             _binder.InvokeEvent(EWeaponLogicUnit.Dispose, null);
-            _dispersionBehavior.Dispose();
+            _dispersionBehavior?.Dispose();
             WeaponMagazine.OnReload -= WeaponMagazineReload;
             WeaponMagazine.Dispose();
             AimBehavior.Dispose();
