@@ -73,7 +73,7 @@ namespace GameCore.Tests
             Host.Run(60);
         }
 
-        private static int SoftCurrency(EntryPoint entryPoint)
+        internal static int SoftCurrency(EntryPoint entryPoint)
         {
             var storage = new CurrencyStorage<ECurrencyType>(entryPoint.Resolve<IPlayerPrefsSecure>());
             storage.Load();

@@ -114,13 +114,19 @@ namespace GameCore.Tests
             sharedData.PlayerDangerInternal = 500;
             var alive = Avatars.Length;
             var bot = Bots[0].Id;
+            var soft = SoftCurrency(entryPoint);
 
             LocalBody.Hit(bot, GameTests.Rifle, 1000);
+            // The round runs out under the kill camera: the death's results stand and are paid once.
+            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 599.9f } });
+            EngineLoop.SendApplicationPause(false);
             var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
             Assert.True(Host.RunUntil(() => rank.text != "", 600));
+            Host.Run(120);
 
             Assert.EndsWith("#" + alive, rank.text);
             Assert.Equal("50", Part<Text>(Storage.BattleResultsView, "_rewardText").text);
+            Assert.Equal(soft + 50, SoftCurrency(entryPoint));
             Assert.True(sharedData.PlayerDangerPublic < 500);
             Assert.True(sharedData.PlayerDangerInternal < 500);
         }

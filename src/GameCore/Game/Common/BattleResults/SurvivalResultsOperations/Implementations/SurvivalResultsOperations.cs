@@ -66,6 +66,8 @@ namespace GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implement
 		private IBotManager _botManager;
 		private IAnalyticsEvents _analytics;
 
+		private bool _resultsCalculated;
+
 		public SurvivalResultsOperations(DiContainer container)
 		{
 			_container = container;
@@ -164,6 +166,8 @@ namespace GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implement
 
 			_killCamera.OnDie(damageOwnerId, damageType, data, false, ShowResultsTable);
 
+			_resultsCalculated = true;
+
 			CalculateAndSetRank();
 			CalculateAndSetReward();
 			CalculateAndSetDanger();
@@ -189,9 +193,14 @@ namespace GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implement
 
 		private void ShowResultsTableWithFade()
 		{
-			CalculateAndSetRank();
-			CalculateAndSetReward();
-			CalculateAndSetDanger();
+			if (!_resultsCalculated)
+			{
+				_resultsCalculated = true;
+
+				CalculateAndSetRank();
+				CalculateAndSetReward();
+				CalculateAndSetDanger();
+			}
 
 			_windowFsm.Advance(EGameWindowType.NothingWindow);
 			_messageBox.Close();
@@ -206,6 +215,7 @@ namespace GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implement
 
 			_networkDiconnectObserver.SetDisconnectByPingEnable(false);
 
+			_battleResults.OnClose -= BattleResultsControllerOnClose;
 			_battleResults.OnClose += BattleResultsControllerOnClose;
 
 			_windowFsm.Advance(EGameWindowType.BattleResultsWindow);
