@@ -99,6 +99,7 @@ namespace GameCore.Game.Survival.Landing.Parachute.Controllers
             if(_audioSource != null)
             {
                 _audioController?.AudioController2D.ReturnAudioSource(_audioSource);
+                _audioSource = null;
             }
             
             _binder.InvokeEvent(EParachuteControllerLogicUnit.Destroy, _poolWrapper);
