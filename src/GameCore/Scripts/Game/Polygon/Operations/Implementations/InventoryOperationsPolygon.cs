@@ -51,6 +51,8 @@ namespace GameCore.Game.Polygon.Operations.Implementations
         public const float DropItemYOffset = 1.15f;
 
         private bool _isThrownFromBackpack;
+
+        private readonly HashSet<IDropItem> _subscribedDropItems = new HashSet<IDropItem>();
         
         public InventoryOperationsPolygon(DiContainer container)
         {
@@ -167,6 +169,9 @@ namespace GameCore.Game.Polygon.Operations.Implementations
 
             foreach (var dropItem in dropItemsInArea)
             {
+                if (!_subscribedDropItems.Add(dropItem))
+                    continue;
+
                 dropItem.OnItemChange += (changedDropItem) =>
                 {
                     if (_takeBackpackWindow.IsOpen)
