@@ -62,7 +62,9 @@ namespace GameCore.Game.Survival.SpawnPoints.Controllers
 
         public IEnumerable<SpawnPointInfo> GetRandomFreeSpawnPoints(int count, float minDistance)
         {
-            return GetFreeSpawnPointInternal(count, minDistance);
+            var freeSpawnPoints = GetFreeSpawnPointInternal(count, minDistance).ToArray();
+            Shuffle(freeSpawnPoints);
+            return freeSpawnPoints.Take(count);
         }
 
         public IEnumerable<SpawnPointInfo> GetAllSpawnPoints()
@@ -120,11 +122,13 @@ namespace GameCore.Game.Survival.SpawnPoints.Controllers
 
             if (freeSpawnPoint.Count < count)
             {
+                var start = UnityEngine.Random.Range(0, _spawnPointsInfo.Length);
                 for (var i = 0;  i < _spawnPointsInfo.Length && freeSpawnPoint.Count < count; i++)
                 {
-                    if (freeSpawnPoint.IndexOf(_spawnPointsInfo[i]) < 0)
+                    var spawnPointInfo = _spawnPointsInfo[(start + i) % _spawnPointsInfo.Length];
+                    if (freeSpawnPoint.IndexOf(spawnPointInfo) < 0)
                     {
-                        freeSpawnPoint.Add(_spawnPointsInfo[i]);
+                        freeSpawnPoint.Add(spawnPointInfo);
                     }
                 }
             }
