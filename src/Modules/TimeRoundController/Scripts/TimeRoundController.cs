@@ -42,7 +42,9 @@ namespace GameCore.Game.Common.GameRound.Controller
 
         public void Reset()
         {
-            SetCurrentTime(0);
+            _enable = false;
+            _currentTime = 0;
+            SetIntTime(0);
             _currentTimeInt = -1;
         }
 
