@@ -161,7 +161,7 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
 
         public IEnumerable<IWeapon> GetNotEquipedItems(EWeaponType weaponType, out int[] indexes)
         {
-            IEnumerable<IWeapon> result = GetNotEquipedItems();
+            IEnumerable<IWeapon> result = GetNotEquipedItems().Where(x => x.WeaponData.WeaponType == weaponType).ToList();
 
             List<int> indexList = new List<int>();
             foreach (IWeapon weapon in result)
@@ -224,7 +224,8 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
                         _weaponContainer[indexSecond] = _weaponContainer[indexFirst];
                         _weaponContainer[indexFirst] = null;
                         
-                        OnChangeOrder?.Invoke(availableIndex, indexSecond);
+                        OnChangeOrder?.Invoke(indexFirst, indexSecond);
+                        OnChangeOrder?.Invoke(indexFirst, availableIndex);
                         
                         return true;
                     }
