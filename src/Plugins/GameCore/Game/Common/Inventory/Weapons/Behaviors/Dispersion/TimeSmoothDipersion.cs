@@ -40,7 +40,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Behaviors.Dispersion
                 throw new System.Exception("Error. Need set WeaponData");
             }
             
-            if (_lastShotTime <= _timeProvider.Time + _weaponData.Cooldown * 1.5f)
+            if (_timeProvider.Time <= _lastShotTime + _weaponData.Cooldown * 1.5f)
             {
                 _dipersionValue += _weaponData.Dispersion * DipersionSpeed;
             }
