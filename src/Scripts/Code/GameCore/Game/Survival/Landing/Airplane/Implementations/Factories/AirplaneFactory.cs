@@ -39,15 +39,21 @@ namespace GameCore.Game.Survival.Landing.Airplane.Implementations.Factories
             }
 
             var airplaneObject = Object.Instantiate(prefab);
-            var airplaneView = airplaneObject.GetComponent<AirplaneControllerView>() ??
-                               airplaneObject.AddComponent<AirplaneControllerView>();
+            var airplaneView = airplaneObject.GetComponent<AirplaneControllerView>();
+            if (airplaneView == null)
+            {
+                airplaneView = airplaneObject.AddComponent<AirplaneControllerView>();
+            }
 
             var airplaneController = new AirplaneController(_unityEventMediator);
             airplaneController.Bind(airplaneView);
 
             var cameraObject = Camera.main.gameObject;
-            var cameraView = cameraObject.GetComponent<AirplaneCameraView>() ??
-                             cameraObject.AddComponent<AirplaneCameraView>();
+            var cameraView = cameraObject.GetComponent<AirplaneCameraView>();
+            if (cameraView == null)
+            {
+                cameraView = cameraObject.AddComponent<AirplaneCameraView>();
+            }
 
             var airplaneCameraController = new AirplaneCameraController();
             airplaneCameraController.Bind(cameraView);
