@@ -106,35 +106,50 @@ namespace GameCore.Game.Common.Characters.Containers
     {
       var property = _networkPlayerProperties.GetProperty(KillsKey);
       if (property != null)
+      {
         Kills = (int)property;
+        OnChange?.Invoke();
+      }
     }
 
     private void UpdateDeathsFromProperties()
     {
       var property = _networkPlayerProperties.GetProperty(DeathsKey);
       if (property != null)
+      {
         Deaths = (int)property;
+        OnChange?.Invoke();
+      }
     }
 
     private void UpdateAssistsFromProperties()
     {
       var property = _networkPlayerProperties.GetProperty(AssistsKey);
       if (property != null)
+      {
         Assists = (int)property;
+        OnChange?.Invoke();
+      }
     }
 
     private void UpdateInternalDangerFromProperties()
     {
       var property = _networkPlayerProperties.GetProperty(InternalDangerKey);
       if (property != null)
+      {
         InternalDanger = (int)property;
+        OnChange?.Invoke();
+      }
     }
 
     private void UpdatePublicDangerFromProperties()
     {
       var property = _networkPlayerProperties.GetProperty(PublicDangerKey);
       if (property != null)
+      {
         PublicDanger = (int)property;
+        OnChange?.Invoke();
+      }
     }
 
     public string Serialize()
