@@ -101,7 +101,7 @@ namespace GameCore.Game.Common.GameRound.Controller
 
         public float GetTimePassed()
         {
-            return _timeRoundController.CurrentTime;
+            return _roundDuration - _timeRoundController.CurrentTime;
         }
 
         public void AddOnComplete(Action action)
