@@ -97,6 +97,7 @@ namespace GameCore.Game.Common.Inventory.AidKits.Controllers
             }
             
             _dailyTasksProgressStorage.AddProgress(EDailyTasksType.RecoverHpWithAidKitsInBatlleRoyale, _localPlayer.Model.Hp - currentHp);
+            _localPlayer.Model.OnTakeDamage -= OnTakeDamage;
             _inputController.SetInputLockState(false);
 
             if (_aidKitForUse != null)
