@@ -62,7 +62,7 @@ namespace GameCore.Game.Common.Inventory.Ammo.Controllers
 
         public string GetRandomAmmoKey()
         {
-            return _ammoDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Value.Name;
+            return _ammoDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Key;
         }
     }
 }
