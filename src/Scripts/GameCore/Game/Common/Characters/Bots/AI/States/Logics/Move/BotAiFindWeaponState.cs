@@ -39,6 +39,11 @@ namespace GameCore.Game.Common.Characters.Bots.AI.States.Logics.Move
 
         private void FindTargetDropItem()
         {
+            if (_targetDropitem != null)
+            {
+                _targetDropitem.OnItemDestroy -= OnTargetDropItemDestroy;
+            }
+
             _targetDropitem = FindTargetDropItemInDeathArea(_dropItemMediator.GetDropItems(), false);
             if (_targetDropitem == null)
             { 
@@ -48,8 +53,13 @@ namespace GameCore.Game.Common.Characters.Bots.AI.States.Logics.Move
             if (_targetDropitem != null)
             {
                 _bot.AiModel.RaiseCurrentAiMoveState(EBotAiState.Moving, _targetDropitem.Position);
-                _targetDropitem.OnItemDestroy += () => { _targetDropitem = null; };
+                _targetDropitem.OnItemDestroy += OnTargetDropItemDestroy;
             }
+        }
+
+        private void OnTargetDropItemDestroy()
+        {
+            _targetDropitem = null;
         }
 
         private IDropItem FindTargetDropItemInDeathArea(IEnumerable<IDropItem> dropItems, bool everywhere)
