@@ -41,6 +41,8 @@ namespace General.BoolStateQueue.Controllers
             {
                 _states.Pop();
             }
+
+            CurrentState = _states.Peek();
         }
     }
 }
