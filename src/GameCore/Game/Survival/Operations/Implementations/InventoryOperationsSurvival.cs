@@ -7,6 +7,7 @@ using GameCore.Game.Common.Characters.Interfaces;
 using GameCore.Game.Common.Characters.Player.Interfaces;
 using GameCore.Game.Common.DropItems.Enums;
 using GameCore.Game.Common.DropItems.Interfaces;
+using GameCore.Game.Common.DropItems.Items.Interfaces;
 using GameCore.Game.Common.GameRound.Interfaces;
 using GameCore.Game.Common.HudController.Enums;
 using GameCore.Game.Common.HudController.Interfaces;
@@ -57,6 +58,7 @@ public class InventoryOperationsSurvival : IInventoryOperationsSurvival
     private IAnalyticsEvents _analytics;
     private IABTestFirstDropItemGoodWeapon _aBTestFirstDropItemGoodWeapon;
     private bool _isThrownFromBackpack;
+    private readonly HashSet<IDropItem> _subscribedDropItems = new HashSet<IDropItem>();
     
     public InventoryOperationsSurvival(DiContainer container)
     {
@@ -159,6 +161,11 @@ public class InventoryOperationsSurvival : IInventoryOperationsSurvival
             else if( dropItem.ItemType == EDropItemType.WeaponBackpackStart)
             {
                 _dailyTasksProgressStorage.AddProgress(EDailyTasksType.OpenStartDropItem, 1);
+            }
+            
+            if (!_subscribedDropItems.Add(dropItem))
+            {
+                continue;
             }
             
             dropItem.OnItemChange += changedDropItem =>
