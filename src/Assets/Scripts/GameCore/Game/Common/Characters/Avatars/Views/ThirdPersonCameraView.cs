@@ -123,7 +123,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
                     Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, _targetCameraFieldOfView, deltaTime);
                 }
                 
-                if (!CheckСollisionСamera(transform) && _targetCameraOffsets != _currentCameraOffsets)
+                if (!CheckCollisionCamera(transform) && _targetCameraOffsets != _currentCameraOffsets)
                 {
                     _currentCameraOffsets = Vector3.Lerp(_currentCameraOffsets, _targetCameraOffsets, deltaTime);
                     
@@ -147,7 +147,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
             return new Vector3(endPos_x + _currentCameraOffsets.x, endPos_y + _currentCameraOffsets.y, endPos_z);
         }
         
-        private bool CheckСollisionСamera(Transform transform)
+        private bool CheckCollisionCamera(Transform transform)
         {
             if (transform.parent == null)
             {
