@@ -59,10 +59,10 @@ public class PhotonBootstrapper : INetworkBootstrapper, IDisposable
     public void Dispose()
     {
         _container.Resolve<INetworkDiconnectObserver>().Dispose();
-        ((IDisposable)_container.Resolve<INetworkRoomCreator<EGameMode>>()).Dispose();
-        ((IDisposable)_container.Resolve<INetworkRoomJoiner<EGameMode>>()).Dispose();
+        _container.Resolve<INetworkRoomCreator<EGameMode>>().Dispose();
+        _container.Resolve<INetworkRoomJoiner<EGameMode>>().Dispose();
         _container.Resolve<INetworkObjectEventProvider>().Dispose();
-        ((IDisposable)_container.Resolve<INetworkPingProvider<CloudRegionCode>>()).Dispose();
+        _container.Resolve<INetworkPingProvider<CloudRegionCode>>().Dispose();
         _container.Resolve<INetworkProperties>().Dispose();
         _container.Resolve<INetworkEventSystem>().Dispose();
         _container.Resolve<INetworkTimeProvider>().Dispose();

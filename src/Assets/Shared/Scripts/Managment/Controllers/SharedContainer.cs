@@ -127,7 +127,7 @@ public class SharedContainer : ISharedContainer, IApplicationPauseListener, IApp
     public void OnApplicationPause(bool state)
     {
         _applicationRuntime?.OnApplicationPause(state);
-        ((IApplicationPauseListener)_analyticsEvents)?.OnApplicationPause(state);
+        _analyticsEvents?.OnApplicationPause(state);
         _pluginsBootstrapper?.OnApplicationPause(state);
     }
 

@@ -224,12 +224,12 @@ namespace GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implement
 			_networkConnector.Disconnect();
 			_botManager.RemoveAllBots();
 
-			((IWindow)_container.Resolve<IBattleResultsPerson>()).Show();
+			_container.Resolve<IBattleResultsPerson>().Show();
 		}
 
 		private void BattleResultsControllerOnClose()
 		{
-			((IWindow)_container.Resolve<IBattleResultsPerson>()).Close();
+			_container.Resolve<IBattleResultsPerson>().Close();
 
 			_sharedData.GamesCount++;
 			_sharedData.Save();

@@ -67,7 +67,7 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
             _botsAirdrop.Remove(bot);
             bot.ControllersContainer.AvatarController.SetWalkAudioState(false);
 
-            ((ICharacter) bot).AvatarHittingController.OnTouchGround += () => bot.ControllersContainer.AvatarController.SetWalkAudioState(true);
+            bot.AvatarHittingController.OnTouchGround += () => bot.ControllersContainer.AvatarController.SetWalkAudioState(true);
 
             BotSurvivalAirdropData airdropData = new BotSurvivalAirdropData(bot, positionStart, positionFinish);
             airdropData.SetTouchGroundAction(BotTouchedGround);
@@ -82,13 +82,13 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
 
         private void CheckLocalBots()
         {
-            _botDropExists = _botsAirdrop.Exists((x) => ((ICharacter) x).IsLocal);
+            _botDropExists = _botsAirdrop.Exists((x) => x.IsLocal);
             _counterTime = AirdropTimerSucess;
         }
 
         private void AirdropForce()
         {
-            List<IBot> botsLocal = new List<IBot>(_botsAirdrop.Where((x) => ((ICharacter) x).IsLocal));
+            List<IBot> botsLocal = new List<IBot>(_botsAirdrop.Where((x) => x.IsLocal));
             Vector3 start = _airplane.GetJumpPoint().Position;
             
             bool isHit = Physics.Raycast(start, Vector3.down, out RaycastHit hit);
@@ -151,7 +151,7 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
 
         private bool AirdropProcess()
         {
-            IBot botLocal = _botsAirdrop.FirstOrDefault((x) => ((ICharacter) x).IsLocal);
+            IBot botLocal = _botsAirdrop.FirstOrDefault((x) => x.IsLocal);
 
             if (botLocal == null)
             {

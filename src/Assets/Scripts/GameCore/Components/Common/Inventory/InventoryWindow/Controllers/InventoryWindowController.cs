@@ -136,10 +136,10 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
             _armorGroupWindow.OnThrowItem -= OnThrowInventoryItem;
             _weaponGroupWindow.OnThrowItem -= OnThrowInventoryItem;
             _aidKitsGroupWindow.OnThrowItem -= OnThrowInventoryItem;
-            ((IDisposable)_ammoGroupWindow).Dispose();
-            ((IDisposable)_armorGroupWindow).Dispose();
+            _ammoGroupWindow.Dispose();
+            _armorGroupWindow.Dispose();
             _weaponGroupWindow.Dispose();
-            ((IDisposable)_aidKitsGroupWindow).Dispose();
+            _aidKitsGroupWindow.Dispose();
             OnThrowItem = null;
             _onWindowResult = null;
         }
