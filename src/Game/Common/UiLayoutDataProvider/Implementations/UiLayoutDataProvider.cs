@@ -94,9 +94,7 @@ namespace GameCore.Game.Common.UiLayoutDataProvider.Implementations
 			
 			var strings = value.Split('!');
 
-			var returnValue = new Vector2(float.Parse(strings[0]), float.Parse(strings[1]));
-			
-			return returnValue;
+			return new Vector2(float.Parse(strings[0]), float.Parse(strings[1]));
 		}
 	}
 }

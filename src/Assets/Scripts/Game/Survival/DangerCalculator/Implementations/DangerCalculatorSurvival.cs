@@ -147,9 +147,7 @@ namespace GameCore.Game.DangerCalculator.Implementations
             float r0 = _sharedData.PlayerDangerInternal;
             
             float powRis10 = (r0b - r0) / 400;
-            float result = r0 + rank * (s - 1 / (1 + Mathf.Pow(10, powRis10)));
-
-            return result;
+            return r0 + rank * (s - 1 / (1 + Mathf.Pow(10, powRis10)));
         }
         
         /// <summary>
@@ -178,9 +176,7 @@ namespace GameCore.Game.DangerCalculator.Implementations
             int s = 1;
             
             float powRis10 = (r0b - r0) / 400;
-            float result = r0 + rank * (s - 1 / (1 + Mathf.Pow(10, powRis10)));
-
-            return result;
+            return r0 + rank * (s - 1 / (1 + Mathf.Pow(10, powRis10)));
         }
         
         /// <summary>
@@ -211,9 +207,7 @@ namespace GameCore.Game.DangerCalculator.Implementations
                 ? (float)(maxCharactersCount - _rankCalculator.CalculateRank()) / (maxCharactersCount - 1)
                 : 0;
             float powRis10 = (r0b - r01) / 400;
-            float result = r01 + 20 * (rank - 1 / (1 + Mathf.Pow(10, powRis10)));
-
-            return result;
+            return r01 + 20 * (rank - 1 / (1 + Mathf.Pow(10, powRis10)));
         }
 
         private void CheckDangerValue(float dangerToCheck)

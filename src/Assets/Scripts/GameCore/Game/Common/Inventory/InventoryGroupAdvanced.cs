@@ -82,8 +82,7 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
 
         public TInventoryItem GetByName(string name)
         {
-            var item = Array.Find(_containsItems, x => x != null && x.Name == name);
-            return item;
+            return Array.Find(_containsItems, x => x != null && x.Name == name);
         }
 
         public int GetIndexByItem(TInventoryItem item)
@@ -93,8 +92,7 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
 
         public IEnumerable<TInventoryItem> GetContainsItems()
         {
-            var items = _containsItems.Where(x => x != null);
-            return items;
+            return _containsItems.Where(x => x != null);
         }
 
         public void SetInventoryItemByIndex(int index, TInventoryItem item)

@@ -63,8 +63,7 @@ namespace GameCore.Game.Polygon.SpawnPoints.Controllers
 
         public SpawnPointInfo GetRandomAreaPoint()
         {
-            var result = _areaPoints[UnityEngine.Random.Range(0, _areaPoints.Count)];
-            return result;
+            return _areaPoints[UnityEngine.Random.Range(0, _areaPoints.Count)];
         }
 
         public SpawnPointInfo GetFreeStandPoint(float minDistance)

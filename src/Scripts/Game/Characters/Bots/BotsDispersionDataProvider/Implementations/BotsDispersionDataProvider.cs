@@ -36,8 +36,7 @@ namespace GameCore.Game.Common.Characters.Bots.BotsDispersionDataProvider.Implem
             foreach (var dispersion in _dispersions)
                 if (gamesCount <= dispersion.Key)
                 {
-                    var r = 40f / dispersion.Value;
-                    return r;
+                    return 40f / dispersion.Value;
                 }
 
             return BaseDipersion;

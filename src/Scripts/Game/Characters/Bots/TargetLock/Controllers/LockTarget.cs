@@ -47,9 +47,7 @@ namespace GameCore.Game.Characters.Bots.TargetLock.Controllers
             var lerpThreshold = 2 - distanceToTarget / MaxDistance;
             var distanceFactor = distanceToTarget / MaxDistance;
 
-            var result = TargetPosition + _targetPlayer.Model.Velocity * lerpThreshold * distanceFactor;
-
-            return result;
+            return TargetPosition + _targetPlayer.Model.Velocity * lerpThreshold * distanceFactor;
         }
 
         public void CustomUpdate(float deltaTime)

@@ -20,11 +20,9 @@ namespace GameCore.Game.Survival.ItemsCollector.Implementations
         {
             var freeSlotsCount = _aidKitsGroup.FreeCount;
 
-            var items = allItemsData
+            return allItemsData
                 .Where(i => i.ItemType == EInventoryItemType.AidKit)
                 .Take(freeSlotsCount);
-            
-            return items;
         }
     }
 }

@@ -28,8 +28,7 @@ namespace GameCore.Game.Deathmatch.RewardCalculator.Implementations
         
         public int CalculateReward()
         {
-            var sum = (_killRate * _player.StatisticContainer.Kills) + _battleReward;
-            return sum;
+            return (_killRate * _player.StatisticContainer.Kills) + _battleReward;
         }
     }
 }

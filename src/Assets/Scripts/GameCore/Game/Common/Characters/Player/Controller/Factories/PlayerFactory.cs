@@ -16,10 +16,9 @@ namespace GameCore.Game.Common.Characters.Player.Controller.Factories
         public IPlayer CreatePlayer(string nickname, bool isLocal)
         {
             var model = new CharacterModel(nickname, 100, 100);
-            var player = new Controller.Player(isLocal, model, new NetworkContainer(isLocal),
+            return new Controller.Player(isLocal, model, new NetworkContainer(isLocal),
                                                new AvatarsContainer(), new WeaponsContainer(),
                                                _inventoryFactory.CreateEmptyInventory());
-            return player;
         }
     }
 }

@@ -36,9 +36,8 @@ namespace GameCore.Game.Common.Characters.Player.Controller.Factories
 
         public GameObject CreateLocalViewNetwork(string skinName)
         {
-            var localView = _networkObjectCreator.Instantiate(PathPlayerPrebs + skinName, Vector3.forward,
+            return _networkObjectCreator.Instantiate(PathPlayerPrebs + skinName, Vector3.forward,
                 Quaternion.identity, 0);
-            return localView;
         }
 
         public GameObject CreateLocalViewGameObject(string skinName)
