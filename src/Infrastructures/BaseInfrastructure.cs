@@ -163,7 +163,7 @@ namespace Infrastructures {
         }
 
         public override void Initialization() {
-            BaseMonoBehaviorStorage bMBS = Object.FindObjectOfType<BaseMonoBehaviorStorage>();
+            BaseMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<BaseMonoBehaviorStorage>();
 
             CurrencyStorage<ECurrencyType> currencyStorage
                 = new CurrencyStorage<ECurrencyType>(_container.Resolve<IPlayerPrefsSecure>());
@@ -258,36 +258,36 @@ namespace Infrastructures {
             _container.Bind<ISpawnPointProviderPlayer>().To<SpawnPointProviderPlayerController>().AsSingle();
             _container.Bind<ISpawnPointProviderWalkingCamera>().To<SpawnPointProviderWalkingCameraController>().AsSingle();
 
-            _container.Resolve<IBasePlaceTriggerController>().Bind<EBasePlaceTriggerLogicUnit>(bMBS.BasePlaceTriggerView);
-            _container.Resolve<IDailyTaskSkipMessage>().Bind<EDailyTaskSkipMessageLogicUnit>(bMBS.DailyTaskSkipMessageView);
-            _container.Resolve<IDailyTasksWindowController>().Bind<EDailyTasksWindowLogicUnit>(bMBS.DailyTasksWindowView);
+            _container.Resolve<IBasePlaceTriggerController>().Bind<EBasePlaceTriggerLogicUnit>(monoBehaviorStorage.BasePlaceTriggerView);
+            _container.Resolve<IDailyTaskSkipMessage>().Bind<EDailyTaskSkipMessageLogicUnit>(monoBehaviorStorage.DailyTaskSkipMessageView);
+            _container.Resolve<IDailyTasksWindowController>().Bind<EDailyTasksWindowLogicUnit>(monoBehaviorStorage.DailyTasksWindowView);
             _container.Resolve<IWalkingCamera>().Bind<EWalkingCameraLogicUnit>(Camera.main.gameObject.AddComponent<GameCore.Game.Common.WalkingCamera.View.WalkingCameraView>());
             _container.Resolve<IDialoguesCamera>().Bind<EDialoguesCameraLogcUnit>(Camera.main.gameObject.AddComponent<DialoguesCameraView>());
-            _container.Resolve<IDialoguesController>().Bind<EDialoguesLogicUnit>(bMBS.DialoguesView);
-            _container.Resolve<IHudController>().Bind<EHudControllerLogicUnit>(bMBS.HudControllerView);
-            _container.Resolve<IInputController>().Bind<EInputLogicUnit>(bMBS.InputControllerView);
-            _container.Resolve<IInventoryWindow>().Bind<EInventoryWindowLogicUnit>(bMBS.InventoryWindowView);
-            _container.Resolve<IItemAwardWindowController>().Bind<EItemAwardWindowLogicUnity>(bMBS.ItemAwardWindowView);
-            _container.Resolve<ILobbyPlayerInfo>().Bind<ELobbyPlayerInfoLogicUnit>(bMBS.LobbyPlayerInfoView);
-            _container.Resolve<IMainMenuController>().Bind<EMainMenuLogicUnit>(bMBS.MainMenuView);
-            _container.Resolve<IMessageBox>().Bind<EMessageBoxLogicUnit>(bMBS.MessageBoxControllerView);
-            _container.Resolve<IOfferwallInfoController>().Bind<EOfferwallInfoLogicUnit>(bMBS.OfferwallInfoView);
-            _container.Resolve<IOfferwallWindowController>().Bind<EOfferwallWindowLogicUnit>(bMBS.OfferwallWindowView);
-            _container.Resolve<IPurchaseInProgressController>().Bind<EPurchaseInProgressLogicUnit>(bMBS.PurchaseInProgressView);
-            _container.Resolve<IRankWindowController>().Bind<ERankWindowLogicUnit>(bMBS.RankWindowView);
-            _container.Resolve<IScreenFadeController>().Bind<EScreenFadeLogicUnit>(bMBS.ScreenFadeView);
-            _container.Resolve<ISettingsControlsController>().Bind<ESettingsControlsLogicUnit>(bMBS.SettingsControlsView);
-            _container.Resolve<ISettingsGeneralController>().Bind<ESettingsGeneralLogicUnit>(bMBS.SettingsGeneralView);
-            _container.Resolve<ISettingsLanguageController>().Bind<ESettingsLanguageLogicUnit>(bMBS.SettingsLanguageView);
-            _container.Resolve<ISettingsServerController>().Bind<ESettingsServerLogicUnit>(bMBS.SettingsServerView);
-            _container.Resolve<IShopBankController>().Bind<EShopBankLogicUnit>(bMBS.ShopBankView);
-            _container.Resolve<ISpawnPointProviderWeaponObjects>().Bind<ESpawnPointProviderWeaponObjectsLogicUnit>(bMBS.SpawnPointProviderWeaponObjectsView);
-            _container.Resolve<IWeaponSeeker>().Bind<EWeaponSeekerLogicUnit>(bMBS.WeaponSeekerView);
-            _container.Resolve<GameCore.Base.BaseWindows.Interfaces.IBaseWindowsController>().Bind<EBaseWindowsLogicUnit>(bMBS.BaseWindowsView);
-            _container.Resolve<IShopSkinsController>().Bind<EShopSkinsLogicUnit>(bMBS.ShopSkinsView);
-            _container.Resolve<ISettingsViewFilterController>().Bind<ESettingsViewFilterLogicUnit>(bMBS.SettingsViewFilterView);
-            _container.Resolve<ISpawnPointProviderPlayer>().Bind<ESpawnPointProviderPlayerLogicUnit>(bMBS.SpawnPointProviderPlayerView);
-            _container.Resolve<ISpawnPointProviderWalkingCamera>().Bind<ESpawnPointProviderWalkingCameraLogicUnit>(bMBS.SpawnPointProviderWalkingCameraView);
+            _container.Resolve<IDialoguesController>().Bind<EDialoguesLogicUnit>(monoBehaviorStorage.DialoguesView);
+            _container.Resolve<IHudController>().Bind<EHudControllerLogicUnit>(monoBehaviorStorage.HudControllerView);
+            _container.Resolve<IInputController>().Bind<EInputLogicUnit>(monoBehaviorStorage.InputControllerView);
+            _container.Resolve<IInventoryWindow>().Bind<EInventoryWindowLogicUnit>(monoBehaviorStorage.InventoryWindowView);
+            _container.Resolve<IItemAwardWindowController>().Bind<EItemAwardWindowLogicUnity>(monoBehaviorStorage.ItemAwardWindowView);
+            _container.Resolve<ILobbyPlayerInfo>().Bind<ELobbyPlayerInfoLogicUnit>(monoBehaviorStorage.LobbyPlayerInfoView);
+            _container.Resolve<IMainMenuController>().Bind<EMainMenuLogicUnit>(monoBehaviorStorage.MainMenuView);
+            _container.Resolve<IMessageBox>().Bind<EMessageBoxLogicUnit>(monoBehaviorStorage.MessageBoxControllerView);
+            _container.Resolve<IOfferwallInfoController>().Bind<EOfferwallInfoLogicUnit>(monoBehaviorStorage.OfferwallInfoView);
+            _container.Resolve<IOfferwallWindowController>().Bind<EOfferwallWindowLogicUnit>(monoBehaviorStorage.OfferwallWindowView);
+            _container.Resolve<IPurchaseInProgressController>().Bind<EPurchaseInProgressLogicUnit>(monoBehaviorStorage.PurchaseInProgressView);
+            _container.Resolve<IRankWindowController>().Bind<ERankWindowLogicUnit>(monoBehaviorStorage.RankWindowView);
+            _container.Resolve<IScreenFadeController>().Bind<EScreenFadeLogicUnit>(monoBehaviorStorage.ScreenFadeView);
+            _container.Resolve<ISettingsControlsController>().Bind<ESettingsControlsLogicUnit>(monoBehaviorStorage.SettingsControlsView);
+            _container.Resolve<ISettingsGeneralController>().Bind<ESettingsGeneralLogicUnit>(monoBehaviorStorage.SettingsGeneralView);
+            _container.Resolve<ISettingsLanguageController>().Bind<ESettingsLanguageLogicUnit>(monoBehaviorStorage.SettingsLanguageView);
+            _container.Resolve<ISettingsServerController>().Bind<ESettingsServerLogicUnit>(monoBehaviorStorage.SettingsServerView);
+            _container.Resolve<IShopBankController>().Bind<EShopBankLogicUnit>(monoBehaviorStorage.ShopBankView);
+            _container.Resolve<ISpawnPointProviderWeaponObjects>().Bind<ESpawnPointProviderWeaponObjectsLogicUnit>(monoBehaviorStorage.SpawnPointProviderWeaponObjectsView);
+            _container.Resolve<IWeaponSeeker>().Bind<EWeaponSeekerLogicUnit>(monoBehaviorStorage.WeaponSeekerView);
+            _container.Resolve<GameCore.Base.BaseWindows.Interfaces.IBaseWindowsController>().Bind<EBaseWindowsLogicUnit>(monoBehaviorStorage.BaseWindowsView);
+            _container.Resolve<IShopSkinsController>().Bind<EShopSkinsLogicUnit>(monoBehaviorStorage.ShopSkinsView);
+            _container.Resolve<ISettingsViewFilterController>().Bind<ESettingsViewFilterLogicUnit>(monoBehaviorStorage.SettingsViewFilterView);
+            _container.Resolve<ISpawnPointProviderPlayer>().Bind<ESpawnPointProviderPlayerLogicUnit>(monoBehaviorStorage.SpawnPointProviderPlayerView);
+            _container.Resolve<ISpawnPointProviderWalkingCamera>().Bind<ESpawnPointProviderWalkingCameraLogicUnit>(monoBehaviorStorage.SpawnPointProviderWalkingCameraView);
 
             ILobbyPlayerInfo lobbyPlayerInfo = _container.Resolve<ILobbyPlayerInfo>();
             SharedData sharedData = _container.Resolve<SharedData>();
@@ -332,14 +332,14 @@ namespace Infrastructures {
             _container.Resolve<IDailyTasksWindowController>().Initialize();
             _container.Resolve<IWeaponSeeker>().Initialize();
             _container.Resolve<IWeaponCollectorBase>().Initialize(localPlayer);
-            _container.Resolve<IWeaponObjectsManager>().Initialize(bMBS.WeaponObjectParent);
+            _container.Resolve<IWeaponObjectsManager>().Initialize(monoBehaviorStorage.WeaponObjectParent);
             _container.Resolve<IBaseAvatarController>().Initialize(localPlayer);
             _container.Resolve<IDialoguesCamera>().Initialize(
                 new System.Collections.Generic.Dictionary<GameCore.Base.Dialogues.Enums.EDialogType, Transform>()
                 {
-                    {EDialogType.Rank, bMBS.RankCameraParent },
-                    {EDialogType.ShopBank, bMBS.ShopBankCameraParent },
-                    {EDialogType.ShopSkins, bMBS.ShopSkinsCameraParent }
+                    {EDialogType.Rank, monoBehaviorStorage.RankCameraParent },
+                    {EDialogType.ShopBank, monoBehaviorStorage.ShopBankCameraParent },
+                    {EDialogType.ShopSkins, monoBehaviorStorage.ShopSkinsCameraParent }
                 });
             _container.Resolve<IShopBankController>().Initialize();
             _container.Resolve<IShopSkinsController>().Initialize(_container.Resolve<IBaseAvatarController>());
@@ -352,10 +352,10 @@ namespace Infrastructures {
 
             _container.Resolve<IHudControllerBuilder>().Build(localPlayer);
             _container.Resolve<INetworkUiBuilder>().Build();    
-            _container.Resolve<IWeaponSelectorBuilder>().Build(localPlayer, bMBS.WeaponSelectorParent);
+            _container.Resolve<IWeaponSelectorBuilder>().Build(localPlayer, monoBehaviorStorage.WeaponSelectorParent);
             _container.Resolve<IBasePlaceTriggerBuilder>().Build();
             
-            bMBS.DrawBalanceView.Initialize(_container.Resolve<ICurrencyStorage<ECurrencyType>>());
+            monoBehaviorStorage.DrawBalanceView.Initialize(_container.Resolve<ICurrencyStorage<ECurrencyType>>());
             _container.Resolve<IWeaponDefaultSelector>().Select();
             _container.Resolve<IAnalyticsEvents>().SendEventUiScreen(General.AnalyticsEvents.Enums.EUiScreen.MainMenu);
             SpawnPointInfo playerSpawnPoint = _container.Resolve<ISpawnPointProviderPlayer>().GetRandomSpawnPoint();

@@ -23,6 +23,6 @@ namespace General.Shop.Skins.Interfaces
         void SortByCurrencyType(ECurrencyType currencyType);
 
         [Obsolete]
-        void SetAsFirstSkin(ShopSkinData skinName);
+        void SetAsFirstSkin(ShopSkinData skinData);
     }
 }

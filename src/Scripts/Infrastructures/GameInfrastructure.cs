@@ -507,8 +507,8 @@ namespace Infrastructures
 
                 var player = playerBuilder.BuildLocalPlayer(sharedData.PlayerNickname, goLocalPlayer);
 
-                var goNorthEast = gameMonoBehaviorStorage.MapPointNorthEast.position;
-                var goSouthWest = gameMonoBehaviorStorage.MapPointSouthWest.position;
+                var northEast = gameMonoBehaviorStorage.MapPointNorthEast.position;
+                var southWest = gameMonoBehaviorStorage.MapPointSouthWest.position;
 
                 var gameObjectParentStorage = _container.Resolve<IGameObjectParentStorage>();
                 gameObjectParentStorage.CreateGameObject("_BulletsParent");
@@ -549,7 +549,7 @@ namespace Infrastructures
                 weaponSelectorBuilder.Build(player, gameMonoBehaviorStorage.WeaponSelectorParent);
 
                 var mapBuilder = _container.Resolve<IMapBuilder>();
-                mapBuilder.Build(player, goNorthEast, goSouthWest);
+                mapBuilder.Build(player, northEast, southWest);
 
                 var playerKillsAndDeathsSaver = _container.Resolve<IPlayerKillsAndDeathsSaver>();
                 playerKillsAndDeathsSaver.Build(player);

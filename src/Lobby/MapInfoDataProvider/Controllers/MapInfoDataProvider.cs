@@ -30,8 +30,8 @@ namespace GameCore.Lobby.MapInfoDataProvider.Controllers
                 throw new Exception(string.Format("Error. MapInfoData in assetPath: {0} - not found!", mapInfoAssetPath));
             }
 
-            var dataField = JsonMapper.ToObject<List<MapInfoData>>(jsonFile.text);
-            _mapInfoDataStorage = dataField.ToDictionary(k => (EMapType)Enum.Parse(typeof(EMapType), k.Key), v => v);
+            var mapInfos = JsonMapper.ToObject<List<MapInfoData>>(jsonFile.text);
+            _mapInfoDataStorage = mapInfos.ToDictionary(k => (EMapType)Enum.Parse(typeof(EMapType), k.Key), v => v);
         }
 
         public IEnumerable<EMapType> GetAllMapsKeys()

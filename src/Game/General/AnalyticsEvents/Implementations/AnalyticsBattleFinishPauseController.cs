@@ -31,7 +31,7 @@ namespace General.AnalyticsEvents.Implementations
         private readonly IAds _adsController;
         private readonly SharedData _sharedData;
         private readonly IAnalytics _analytics;
-        private readonly IAnalyticsUnitsConverter _analyticsEventsConverter;
+        private readonly IAnalyticsUnitsConverter _analyticsUnitsConverter;
         private readonly IPlayerPrefsSecure _playerPrefs;
         
         private bool _wasInitializedGame;
@@ -55,7 +55,7 @@ namespace General.AnalyticsEvents.Implementations
             _adsController = adsController;
             _sharedData = sharedData;
             _analytics = analytics;
-            _analyticsEventsConverter = analyticsUnitsConverter;
+            _analyticsUnitsConverter = analyticsUnitsConverter;
             _playerPrefs = playerPrefs;
         }
 
@@ -112,8 +112,8 @@ namespace General.AnalyticsEvents.Implementations
                 {
                     Dictionary<string, object> data = new Dictionary<string, object>
                     {
-                        {"placement", _analyticsEventsConverter.GetStringValue(EVideoAdsWatchPlacement.MainScreen)},
-                        {"result", _analyticsEventsConverter.GetStringValue(Engine.PluginWrappers.Advertisings.Enums.EShowResult.Failed)},
+                        {"placement", _analyticsUnitsConverter.GetStringValue(EVideoAdsWatchPlacement.MainScreen)},
+                        {"result", _analyticsUnitsConverter.GetStringValue(Engine.PluginWrappers.Advertisings.Enums.EShowResult.Failed)},
                     };
 
                     _playerPrefs.SetString(PlayerPrefsAdsWatchKey, JsonMapper.ToJson(data));
@@ -123,8 +123,8 @@ namespace General.AnalyticsEvents.Implementations
                 {
                     Dictionary<string, object> data = new Dictionary<string, object>
                     {
-                        {"placement", _analyticsEventsConverter.GetStringValue(EVideoAdsWatchPlacement.BattleResult)},
-                        {"result", _analyticsEventsConverter.GetStringValue(Engine.PluginWrappers.Advertisings.Enums.EShowResult.Failed)},
+                        {"placement", _analyticsUnitsConverter.GetStringValue(EVideoAdsWatchPlacement.BattleResult)},
+                        {"result", _analyticsUnitsConverter.GetStringValue(Engine.PluginWrappers.Advertisings.Enums.EShowResult.Failed)},
                     };
 
                     _playerPrefs.SetString(PlayerPrefsAdsWatchKey, JsonMapper.ToJson(data));

@@ -41,14 +41,14 @@ namespace Infrastructures
             var sceneNavigation = _container.Resolve<ISceneNavigation<ESceneType>>();
             var sharedData = _container.Resolve<SharedData>();
             var configsProvider = _container.Resolve<IConfigsProvider<EConfigProperty>>();
-            var audioController2D = _container.Resolve<IAudioController>();
+            var audioController = _container.Resolve<IAudioController>();
 
-            audioController2D.Initialize2DAudio("Sounds/Login",
+            audioController.Initialize2DAudio("Sounds/Login",
                                                 5,
                                                 "Sounds/Common");
             
-            audioController2D.SetMusicVolume(sharedData.MusicVolume);
-            audioController2D.SetSoundsVolume(sharedData.SoundVolume);
+            audioController.SetMusicVolume(sharedData.MusicVolume);
+            audioController.SetSoundsVolume(sharedData.SoundVolume);
             
             monoBehaviorStorage.FpsDisplay.SetState(configsProvider.GetBooleanValue(EConfigProperty.IsDebugBuild));
             

@@ -42,8 +42,8 @@ namespace Engine.LBV.Controllers
 					InvokeVectorAction(viewUnit, vector, viewVectorActions),
 				(logicUnit, action) => 
 					RegisterVector3Action(logicUnit, action, logicVector3Actions), 
-				(logicUnit, action) => 
-					InvokeVector3Action(logicUnit, action, viewVector3Actions));
+				(viewUnit, vector) =>
+					InvokeVector3Action(viewUnit, vector, viewVector3Actions));
 
 			LogicBinder = new Binder<TLogicUnit>(
 				(logicUnit, action) =>
@@ -56,8 +56,8 @@ namespace Engine.LBV.Controllers
 					InvokeVectorAction(viewUnit, vector, logicVectorActions),
 				(logicUnit, action) =>
 					RegisterVector3Action(logicUnit, action, viewVector3Actions),
-				(logicUnit, action) =>
-					InvokeVector3Action(logicUnit, action, logicVector3Actions));
+				(viewUnit, vector) =>
+					InvokeVector3Action(viewUnit, vector, logicVector3Actions));
 
 			view.BinderInitialize(ViewBinder);
 			logic.BinderInitialize(LogicBinder);
@@ -100,13 +100,13 @@ namespace Engine.LBV.Controllers
 			}
 		}
 
-		private void RegisterVectorAction(TLogicUnit logicUnit, Action<Vector2> vector,
+		private void RegisterVectorAction(TLogicUnit logicUnit, Action<Vector2> action,
 			IDictionary<TLogicUnit, Action<Vector2>> storage)
 		{
 			if (storage.ContainsKey(logicUnit))
 				throw new Exception($"Error. Action for logicUnit: {logicUnit} already exists");
 
-			storage.Add(logicUnit, vector);
+			storage.Add(logicUnit, action);
 		}
 
 		private void InvokeVectorAction(TLogicUnit logicUnit, Vector2 vector, IDictionary<TLogicUnit, Action<Vector2>> storage)
@@ -121,13 +121,13 @@ namespace Engine.LBV.Controllers
 			}
 		}
 
-		private void RegisterVector3Action(TLogicUnit logicUnit, Action<Vector3> vector,
+		private void RegisterVector3Action(TLogicUnit logicUnit, Action<Vector3> action,
 			IDictionary<TLogicUnit, Action<Vector3>> storage)
 		{
 			if (storage.ContainsKey(logicUnit))
 				throw new Exception($"Error. Action for logicUnit: {logicUnit} already exists");
 
-			storage.Add(logicUnit, vector);
+			storage.Add(logicUnit, action);
 		}
 
 		private void InvokeVector3Action(TLogicUnit logicUnit, Vector3 vector, IDictionary<TLogicUnit, Action<Vector3>> storage)

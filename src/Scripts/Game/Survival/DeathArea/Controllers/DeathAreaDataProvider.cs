@@ -39,9 +39,9 @@ namespace GameCore.Game.Survival.DeathArea.Controllers
 				throw new Exception($"Error. Json file is empty.");
 			}
 
-			var durabilities = JsonMapper.ToObject<Dictionary<string, DeathAreaStepData>>(json.text);
+			var stepDatas = JsonMapper.ToObject<Dictionary<string, DeathAreaStepData>>(json.text);
 
-			_stepDatas = durabilities.ToDictionary(k => int.Parse(k.Key), v => v.Value);
+			_stepDatas = stepDatas.ToDictionary(k => int.Parse(k.Key), v => v.Value);
 		}
 
 		public DeathAreaStepData GetStepData(int index)
@@ -51,10 +51,10 @@ namespace GameCore.Game.Survival.DeathArea.Controllers
 				throw new Exception("Error. Data not loaded.");
 			}
 
-			return GetAmmoData(index);
+			return GetStepDataByKey(index);
 		}
 
-		public DeathAreaStepData GetAmmoData(int indexKey)
+		public DeathAreaStepData GetStepDataByKey(int indexKey)
 		{
 			if (!_stepDatas.ContainsKey(indexKey))
 			{

@@ -64,7 +64,7 @@ namespace General.Shop.Skins.Controllers
 
         private IDictionary<string, GameObject> _skinModels;
         private IDictionary<string, ShopSkinView> _skinViews;
-        private IEnumerable<ShopSkinData> _adSkinsView;
+        private IEnumerable<ShopSkinData> _adSkinsData;
 
         private IEnumerator _coroutineMonitor;
 
@@ -152,7 +152,7 @@ namespace General.Shop.Skins.Controllers
                 CreateSkinModel(skin);
                 SetPurchaseAction(skin);
             }
-            _adSkinsView = shopSkinDatas.Where(x => x.CurrencyType == ECurrencyType.Ad);
+            _adSkinsData = shopSkinDatas.Where(x => x.CurrencyType == ECurrencyType.Ad);
         }
 
         [Obsolete]
@@ -174,11 +174,11 @@ namespace General.Shop.Skins.Controllers
         }
 
         [Obsolete]
-        public void SetAsFirstSkin(ShopSkinData skinName)
+        public void SetAsFirstSkin(ShopSkinData skinData)
         {
             if (_skinViews == null) return;
 
-            _firstSkinData = skinName;
+            _firstSkinData = skinData;
             var skin = _skinViews.Values.FirstOrDefault(s => s.SkinName == _firstSkinData.Name);
             if (skin != null)
             {
@@ -405,7 +405,7 @@ namespace General.Shop.Skins.Controllers
             while (true)
             {
                 var isReady = _adsController.IsReadyRewarded;
-                foreach (var skin in _adSkinsView)
+                foreach (var skin in _adSkinsData)
                     _skinViews[skin.Name].IsButtonBuyEnable = isReady;
 
                 yield return delay;

@@ -44,7 +44,7 @@ namespace GameCore.Game.Common.SpawnPoints.Controllers
 		public IEnumerable<SpawnPointInfo> GetRandomFreeSpawnPoints(int count, float minDistance)
 		{
 			return _spawnPointsInfo
-				.Where(p => DistanceToNearestCharacter(p) > minDistance * minDistance)
+				.Where(p => SqrDistanceToNearestCharacter(p) > minDistance * minDistance)
 				.OrderBy(p => Random.value)
 				.Take(count)
 				.ToList();
@@ -63,7 +63,7 @@ namespace GameCore.Game.Common.SpawnPoints.Controllers
 			_spawnPointsInfo = spawnPoints.Select(p => new SpawnPointInfo(p, p.name)).ToArray();
 		}
 
-		private float DistanceToNearestCharacter(SpawnPointInfo spawnPoint)
+		private float SqrDistanceToNearestCharacter(SpawnPointInfo spawnPoint)
 		{
 			var min = float.MaxValue;
 			foreach (var character in _charactersStorage.GetCharacters())

@@ -66,15 +66,15 @@ namespace GameCore.Game.Common.SpawnPoints.Controllers
 
 		private IEnumerable<SpawnPointInfo> GetFreeSpawnPoints(float minDistance)
 		{
-			return _spawnPointsInfo.Where(p => DistanceToNearestCharacter(p) > minDistance * minDistance);
+			return _spawnPointsInfo.Where(p => SqrDistanceToNearestCharacter(p) > minDistance * minDistance);
 		}
 
 		private IEnumerable<SpawnPointInfo> GetFarthestSpawnPoints()
 		{
-			return _spawnPointsInfo.OrderByDescending(DistanceToNearestCharacter);
+			return _spawnPointsInfo.OrderByDescending(SqrDistanceToNearestCharacter);
 		}
 
-		private float DistanceToNearestCharacter(SpawnPointInfo spawnPoint)
+		private float SqrDistanceToNearestCharacter(SpawnPointInfo spawnPoint)
 		{
 			var min = float.MaxValue;
 			foreach (var character in _charactersStorage.GetCharacters())

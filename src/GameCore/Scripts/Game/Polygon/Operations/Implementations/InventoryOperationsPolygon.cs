@@ -267,9 +267,9 @@ namespace GameCore.Game.Polygon.Operations.Implementations
             
             if (_localPlayer.AvatarsContainer.AvatarHittingController.DropItemsInAreaCount != 0)
             {
-                var field = dropItemsInArea.FirstOrDefault();
-                field.AddInnerItem(thrownItemData);
-                _dropItemMediator.AddInnerItem(field, thrownItemData);
+                var dropItem = dropItemsInArea.FirstOrDefault();
+                dropItem.AddInnerItem(thrownItemData);
+                _dropItemMediator.AddInnerItem(dropItem, thrownItemData);
 
                 if (_takeBackpackWindow.IsOpen)
                 {

@@ -15,7 +15,7 @@ namespace GameCore.Game.Common.Characters.Bots.Avatars.Views
         private Rigidbody _rigidbody;
         private NavMeshAgent _navMeshAgent;
 
-        private SkinnedMeshRenderer[] _visibleGameObject;
+        private SkinnedMeshRenderer[] _renderers;
         private AvatarFlashingAnimation _avatarFlashingAnimation;
 
         private IBinder<EBotAvatarControllerLogicUnit> _binder;
@@ -31,7 +31,7 @@ namespace GameCore.Game.Common.Characters.Bots.Avatars.Views
 
             _rigidbody = GetComponent<Rigidbody>();
             _collider = GetComponent<CapsuleCollider>();
-            _visibleGameObject = GetComponentsInChildren<SkinnedMeshRenderer>(true);
+            _renderers = GetComponentsInChildren<SkinnedMeshRenderer>(true);
             _navMeshAgent = GetComponent<NavMeshAgent>();
             _navMeshAgent.enabled = false;
 
@@ -154,7 +154,7 @@ namespace GameCore.Game.Common.Characters.Bots.Avatars.Views
 
         public void SetVisibleGameObjectState(bool isShow)
         {
-            foreach (var renderer in _visibleGameObject) renderer.enabled = isShow;
+            foreach (var renderer in _renderers) renderer.enabled = isShow;
         }
 
         private void Update()

@@ -99,8 +99,8 @@ namespace GameCore.Game.Common.Inventory.Armor.Controllers
                 if (_armorGroup.GetIndexByItem(bestArmor) != 0)
                 {
                     var itemArmor = items.FirstOrDefault(i => i != bestArmor);
-                    var indexWeapon = _armorGroup.GetIndexByItem(itemArmor);
-                    if (indexWeapon > -1)
+                    var armorIndex = _armorGroup.GetIndexByItem(itemArmor);
+                    if (armorIndex > -1)
                     {
                         _armorGroup.Transpose(bestArmor, itemArmor);
                     }

@@ -60,8 +60,8 @@ namespace GameCore.Game.Common.HudController.Controllers
 
         public void SetElementAnchors(EHudControllerElement elementName, Vector2 anchorMin, Vector2 anchorMax)
         {
-            var key = new KeyValuePair<Vector2, Vector2>(anchorMin, anchorMax);
-            var keyValuePair = new KeyValuePair<EHudControllerElement, KeyValuePair<Vector2, Vector2>>(elementName, key);
+            var anchors = new KeyValuePair<Vector2, Vector2>(anchorMin, anchorMax);
+            var keyValuePair = new KeyValuePair<EHudControllerElement, KeyValuePair<Vector2, Vector2>>(elementName, anchors);
             _binder.InvokeEvent(EHudControllerLogicUnit.SetElementAnchors, keyValuePair);
         }
 

@@ -77,11 +77,11 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
             {
                 var currentBotsCount = _botManager.BotsCount;
 
-                var maxCharsCount = _gameRoundController.CurrentGameMode == General.Enums.EGameMode.Survival
+                var playersCount = _gameRoundController.CurrentGameMode == General.Enums.EGameMode.Survival
                     ? _configsProvider.GetIntegerValue(General.Enums.EConfigProperty.MaxCharactersCountInSurvival) - currentBotsCount
                     : _configsProvider.GetIntegerValue(General.Enums.EConfigProperty.MaxCharactersCountInDeathmatch) - currentBotsCount;
 
-                _analyticsEvents.AnalyticsBattleFinishController.SetBalance(currentBotsCount, maxCharsCount);
+                _analyticsEvents.AnalyticsBattleFinishController.SetBalance(currentBotsCount, playersCount);
                 _analyticsEvents.SendEventBattleFinish(General.AnalyticsEvents.Enums.EBattleFinishReason.Disconnect, General.AnalyticsEvents.Enums.EBattleFinishPlayerResult.NoResult, 0, 0);
             }
 

@@ -23,26 +23,26 @@ namespace GameCore.Game.Common.EntitiesBuilders.Builders
             IView<EPlayerInfoLogicUnit> playerInfoView, IView<ESpawnPointProviderPolygonLogicUnit> pointProviderPolygonView, 
             IView<EDeathAreaLogicUnit> deathAreaView, IView<EAidsControllerLogicUnit> aidKitsView)
         {
-            GameCore.Game.Common.Interfaces.IGameModeState gameMode1;
+            GameCore.Game.Common.Interfaces.IGameModeState gameModeState;
 
             switch (gameMode)
             {
                 case EGameMode.Deathmatch:
-                    gameMode1 = new GameCore.Game.Deathmatch.GameModeStateDeathmatch(_container, playerInfoView);
+                    gameModeState = new GameCore.Game.Deathmatch.GameModeStateDeathmatch(_container, playerInfoView);
                     break;
                 case EGameMode.Survival:
-                    gameMode1 = new GameCore.Game.Survival.GameModeStateSurvival(_container, deathAreaView, playerInfoView, aidKitsView);
+                    gameModeState = new GameCore.Game.Survival.GameModeStateSurvival(_container, deathAreaView, playerInfoView, aidKitsView);
                     break;
                 case EGameMode.Polygon:
-                    gameMode1 = new GameCore.Game.Polygon.GameModeStatePolygon(_container, playerInfoView, pointProviderPolygonView);
+                    gameModeState = new GameCore.Game.Polygon.GameModeStatePolygon(_container, playerInfoView, pointProviderPolygonView);
                     break;
                 default:
                     throw new System.Exception($"Error. Not implemented for {nameof(EGameMode)}: {gameMode}");
             }
 
-            gameMode1.Initialize(player);
+            gameModeState.Initialize(player);
 
-            return gameMode1;
+            return gameModeState;
         }
     }
 }

@@ -294,9 +294,9 @@ namespace General.DailyTasks.Lobby.Controllers
         {
             if (dailyTaskUpdatable.ProgressData.StartTimerTime != null)
             {
-                var amountLocker = dailyTaskUpdatable.ProgressData.StartTimerTime.Value.Add(DailyDelayTimeSpan).Subtract(_unityTimeProvider.DateTime);
+                var timeUntilUnlock = dailyTaskUpdatable.ProgressData.StartTimerTime.Value.Add(DailyDelayTimeSpan).Subtract(_unityTimeProvider.DateTime);
 
-                if (amountLocker.TotalSeconds <= 0f)
+                if (timeUntilUnlock.TotalSeconds <= 0f)
                 {
                     var newDailyTaskUpdatable = ReplaceDailyTaskToNew(dailyTaskUpdatable);
                     UpdateDailyTaskView(newDailyTaskUpdatable);
@@ -304,7 +304,7 @@ namespace General.DailyTasks.Lobby.Controllers
                 }
                 else
                 {
-                    dailyTaskUpdatable.View.SetLockInfo(amountLocker.ToString(@"hh\:mm\:ss"));
+                    dailyTaskUpdatable.View.SetLockInfo(timeUntilUnlock.ToString(@"hh\:mm\:ss"));
                 }
             }
             return false;

@@ -126,8 +126,8 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
                         {
                             IEnumerable<IInventoryItemData> itemsData = bot.Inventory.GetAllIInventoryItemData();
                             Vector3 position = bot.Position;
-                            Vector3 createBackpack = new Vector3(position.x, position.y + BackpackDropItemYOffset, position.z);
-                            CreateDropItem(itemsData, createBackpack);
+                            Vector3 backpackPosition = new Vector3(position.x, position.y + BackpackDropItemYOffset, position.z);
+                            CreateDropItem(itemsData, backpackPosition);
                         }
                     }
                 };

@@ -54,9 +54,9 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
 
         private void SetParent(object someObject)
         {
-            var transform = (Transform) someObject;
-            this.transform.SetParent(transform);
-            this.transform.position = transform.position;
+            var newParent = (Transform) someObject;
+            this.transform.SetParent(newParent);
+            this.transform.position = newParent.position;
             this.transform.localRotation = Quaternion.Euler(Vector3.zero);
         }
 

@@ -98,8 +98,8 @@ namespace GameCore.Game.Common.Characters.Player.Controller
 
         private void OnChangeAimState(bool state)
         {
-            var moveSpeed = state ? AimingMoveSpeedFactor : DefaultMoveSpeedFactor;
-            Model.SetMoveSpeedFactor(moveSpeed);
+            var moveSpeedFactor = state ? AimingMoveSpeedFactor : DefaultMoveSpeedFactor;
+            Model.SetMoveSpeedFactor(moveSpeedFactor);
         }
 
         public void Die()

@@ -92,8 +92,8 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
             while (true)
             {
                 var randomId = Random.Range(1000, 9999);
-                var sameAvatar = _charactersStorage.GetCharacterById(randomId);
-                if (sameAvatar == null)
+                var existingCharacter = _charactersStorage.GetCharacterById(randomId);
+                if (existingCharacter == null)
                 {
                     return randomId;
                 }

@@ -32,7 +32,7 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
 
         public void ConfigureBotRespawn(IBot bot)
         {
-            bot.Model.OnDie += (hitType, damageType, weaponData, damageOwnerId, weaponName, assits) =>
+            bot.Model.OnDie += (hitType, damageType, weaponType, damageOwnerId, weaponId, assits) =>
                 _unityApi.StartCoroutineDelegate(SpawnDelay(bot, SpawnBotDelay));
         }
 

@@ -25,13 +25,13 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
 
         public void ConfigureStandBotRespawn(IBot bot)
         {
-            bot.Model.OnDie += (hitType, damageType, weaponData, damageOwnerId, weaponName, assits) =>
+            bot.Model.OnDie += (hitType, damageType, weaponType, damageOwnerId, weaponId, assits) =>
                 _unityApi.StartCoroutineDelegate(SpawnDelay(EBotPolygonType.StandBot, bot, SpawnBotDelay));
         }
 
         public void ConfigureAreaBotRespawn(IBot bot)
         {
-            bot.Model.OnDie += (hitType, damageType, weaponData, damageOwnerId, weaponName, assits) =>
+            bot.Model.OnDie += (hitType, damageType, weaponType, damageOwnerId, weaponId, assits) =>
                 _unityApi.StartCoroutineDelegate(SpawnDelay(EBotPolygonType.AreaBot, bot, SpawnBotDelay));
         }
 
@@ -39,7 +39,7 @@ namespace GameCore.Game.Common.Characters.Bots.Implementations
         {
             foreach (var bot in botsWayPointsGroup.GetBotsInGroup())
             {
-                bot.Model.OnDie += (hitType, damageType, weaponData, damageOwnerId, weaponName, assits) =>
+                bot.Model.OnDie += (hitType, damageType, weaponType, damageOwnerId, weaponId, assits) =>
                 {
                     if (botsWayPointsGroup.BotsAliveCount == 0)
                     {

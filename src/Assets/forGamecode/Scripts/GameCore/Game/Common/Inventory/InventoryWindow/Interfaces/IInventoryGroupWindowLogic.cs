@@ -9,7 +9,7 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Interfaces
     {
         event Action<TInventoryItem> OnThrowItem;
 
-        void Initialize(IInventoryGroupAdvanced<TInventoryItem> ammos);
+        void Initialize(IInventoryGroupAdvanced<TInventoryItem> itemsGroup);
         void ResetDragState();
     }
 }

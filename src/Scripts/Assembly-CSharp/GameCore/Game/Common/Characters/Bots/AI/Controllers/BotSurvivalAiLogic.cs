@@ -54,8 +54,8 @@ namespace GameCore.Game.Common.Characters.Bots.AI.Controllers
             var botAiFindWeaponState = new BotAiFindWeaponState(bot, dropItemMediator, deathAreaController);
             _moveState = new BotAiMoveState(bot, targetPointBehavior);
 
-            bool isStates = Random.Range(0f, 100f) <= InitMoveNothingStateChance;
-            EBotAiState initState = isStates ? EBotAiState.Nothing : EBotAiState.Moving;
+            bool startsIdle = Random.Range(0f, 100f) <= InitMoveNothingStateChance;
+            EBotAiState initState = startsIdle ? EBotAiState.Nothing : EBotAiState.Moving;
             _moveFsm = new SimpleFsm<EBotAiState>(initState);
 
             _moveFsm.AddState(EBotAiState.Nothing, emptyState);

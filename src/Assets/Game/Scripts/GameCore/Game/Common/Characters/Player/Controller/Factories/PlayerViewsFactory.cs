@@ -109,11 +109,11 @@ namespace GameCore.Game.Common.Characters.Player.Controller.Factories
 
         public IAvatarHittingController CreateHittingController(IPlayer player, GameObject playerView)
         {
-            var avatarController = new AvatarHittingController(player);
+            var hittingController = new AvatarHittingController(player);
             var view = playerView.AddComponent<HittingControllerView>();
-            avatarController.Bind(view);
+            hittingController.Bind(view);
 
-            return avatarController;
+            return hittingController;
         }
 
         public ILockTargetController CreateLockTargetController(IPlayer player, GameObject playerView)

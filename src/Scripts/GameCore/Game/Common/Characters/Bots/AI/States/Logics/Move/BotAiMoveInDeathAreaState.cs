@@ -70,10 +70,10 @@ namespace GameCore.Game.Common.Characters.Bots.AI.States.Logics.Move
 
         private void FindMoveTargetPoint()
         {
-            var position = FindTargetSpawnPoint(_pointProvider.GetAllSpawnPoints().ToArray());
-            if (position != null)
+            var spawnPoint = FindTargetSpawnPoint(_pointProvider.GetAllSpawnPoints().ToArray());
+            if (spawnPoint != null)
             { 
-                _bot.AiModel.RaiseCurrentAiMoveState(EBotAiState.Moving, position.Position);
+                _bot.AiModel.RaiseCurrentAiMoveState(EBotAiState.Moving, spawnPoint.Position);
             }
         }
 
@@ -103,9 +103,9 @@ namespace GameCore.Game.Common.Characters.Bots.AI.States.Logics.Move
             for (int i = 0; i < array.Length; i++)
             {
                 int rnd = Random.Range(0, array.Length);
-                var tempGO = array[i];
+                var temp = array[i];
                 array[i] = array[rnd];
-                array[rnd] = tempGO;
+                array[rnd] = temp;
             }
         }
     }
