@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	internal static class BlankContent
 	{
-		private const int MaxDepth = 6;
+		internal const int MaxDepth = 6;
 		private const int MaxArrayDepth = 3;
 		private const int ArrayLength = 8;
 

@@ -131,7 +131,7 @@ namespace UnityEngine
 			}
 			if (value.GetType().IsValueType)
 				return value;
-			if (depth < 6 && BlankContent.IsSerializableClass(value.GetType()) && !typeof(Events.UnityEventBase).IsAssignableFrom(value.GetType()))
+			if (depth < BlankContent.MaxDepth && BlankContent.IsSerializableClass(value.GetType()) && !typeof(Events.UnityEventBase).IsAssignableFrom(value.GetType()))
 			{
 				object copy = Activator.CreateInstance(value.GetType(), true);
 				CopyFields(value, copy, map, depth + 1);

@@ -7,18 +7,18 @@ namespace UnityEngine
 {
 	internal static class MessageCache
 	{
-		private static readonly ConcurrentDictionary<(Type, string, int), MethodInfo> _methods = new ConcurrentDictionary<(Type, string, int), MethodInfo>();
+		private static readonly ConcurrentDictionary<(Type type, string name, int arity), MethodInfo> _methods = new ConcurrentDictionary<(Type type, string name, int arity), MethodInfo>();
 
 		public static MethodInfo Find(Type type, string name, int arity = -1)
 		{
 			return _methods.GetOrAdd((type, name, arity), key =>
 			{
-				for (Type t = key.Item1; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				for (Type t = key.type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				{
 					foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						int count = method.GetParameters().Length;
-						if (method.Name == key.Item2 && (key.Item3 < 0 ? count <= 1 : count == key.Item3) && !method.ContainsGenericParameters)
+						if (method.Name == key.name && (key.arity < 0 ? count <= 1 : count == key.arity) && !method.ContainsGenericParameters)
 							return method;
 					}
 				}
