@@ -42,9 +42,9 @@ namespace GameCore.Tests
             var lobby = Storage();
             Host.Run(15);
 
-            Assert.Equal(1f, Canvas(lobby.MainMenuView).alpha);
-            Assert.Equal(1f, Canvas(lobby.LobbyWindowsView).alpha);
-            Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MainMenuView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.LobbyWindowsView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.ShopBankView).alpha);
             Assert.Contains(Texts(lobby.LobbyPlayerInfoView), text => text == "Hunter42");
             Assert.Contains(AnalyticsSdk.AnalyticsStandIn.SentEvents, e => e.Name == "ui_screen" && e.Parameters.Values.Contains("screen_main_menu"));
         }
@@ -61,13 +61,13 @@ namespace GameCore.Tests
             Assert.True(PhotonNetwork.insideLobby);
             Press(lobby.MainMenuView, "_bankShowButton");
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.ShopBankView).alpha);
 
             PhotonNetwork.DropConnectionForTests();
             Assert.True(Host.RunUntil(() => !battle.interactable, 5));
             Host.Run(15);
-            Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
-            Assert.Equal(1f, Canvas(lobby.MainMenuView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MainMenuView).alpha);
             Assert.True(Host.RunUntil(() => battle.interactable, 120));
             Assert.True(PhotonNetwork.insideLobby);
         }
@@ -80,7 +80,7 @@ namespace GameCore.Tests
 
             Press(lobby.MainMenuView, "_battleGameButton");
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.SelectModeView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.SelectModeView).alpha);
             Assert.Contains(AnalyticsSdk.AnalyticsStandIn.SentEvents, e => e.Name == "ui_button" && e.Parameters.Values.Contains("start_battle"));
 
             Press(lobby.SelectModeView, "_deathmatchButton");
@@ -121,20 +121,20 @@ namespace GameCore.Tests
             Press(lobby.MainMenuView, "_battleGameButton");
             Press(lobby.MainMenuView, "_bankShowButton");
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.SelectModeView).alpha);
-            Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.SelectModeView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.ShopBankView).alpha);
             Assert.Contains(Game.Log, line => line.Contains("No transition from SelectMode to ShopBank"));
 
             Press(lobby.SelectModeView, "_closeAreaButton");
             Host.Run(15);
-            Assert.Equal(0f, Canvas(lobby.SelectModeView).alpha);
-            Assert.Equal(1f, Canvas(lobby.MainMenuView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.SelectModeView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MainMenuView).alpha);
 
             Press(lobby.MainMenuView, "_bankShowButton");
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.ShopBankView).alpha);
-            Assert.Equal(0f, Canvas(lobby.MainMenuView).alpha);
-            Assert.Equal(1f, Canvas(lobby.LobbyWindowsView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.ShopBankView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.MainMenuView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.LobbyWindowsView).alpha);
         }
 
         [Fact]
@@ -149,14 +149,14 @@ namespace GameCore.Tests
 
             shopTab.Button.onClick.Invoke();
             Host.Run(15);
-            Assert.Equal(1f, Canvas(shopFirst).alpha);
+            Assert.Equal(1f, CanvasGroupOf(shopFirst).alpha);
             Assert.False(shopTab.Button.interactable);
             Assert.True(tabs.Single(tab => tab.LobbyWindowType == ELobbyWindowType.MainMenu).Button.interactable);
 
             Get<Button[]>(lobby.LobbyWindowsView, "_commingSoonButtons")[0].onClick.Invoke();
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.MainMenuView).alpha);
-            Assert.Equal(1f, Canvas(lobby.MessageBoxControllerView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MainMenuView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MessageBoxControllerView).alpha);
             Assert.Equal("WARNING", Part<Text>(lobby.MessageBoxControllerView, "_captionText").text);
         }
 
@@ -165,15 +165,15 @@ namespace GameCore.Tests
         public void ARemoteABTestsListDecidesWhichTestsRun()
         {
             var lobby = OpenShopTabWithRemoteABTests(tampered: false);
-            Assert.Equal(1f, Canvas(lobby.ShopSkinsView).alpha);
-            Assert.Equal(0f, Canvas(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.ShopSkinsView).alpha);
+            Assert.Equal(0f, CanvasGroupOf(lobby.ShopBankView).alpha);
         }
 
         [Fact]
         public void ARemoteFileThatFailsDecryptionIsRefusedForTheShippedList()
         {
             var lobby = OpenShopTabWithRemoteABTests(tampered: true);
-            Assert.Equal(1f, Canvas(lobby.ShopBankView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.ShopBankView).alpha);
         }
 
         [Fact]
@@ -225,7 +225,7 @@ namespace GameCore.Tests
             Press(lobby.RoomCreatorControllerView, "_createRoomButton");
             Host.Run(15);
             Assert.Equal(game.Resolve<ITranslator>().Get("ERROR"), Part<Text>(lobby.MessageBoxControllerView, "_captionText").text);
-            Assert.Equal(1f, Canvas(lobby.MessageBoxControllerView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.MessageBoxControllerView).alpha);
 
             Press(lobby.MessageBoxControllerView, "_cancelButton");
             Assert.True(Game.RunUntilScene("Login", 10));
@@ -280,9 +280,9 @@ namespace GameCore.Tests
             var search = Object.FindObjectOfType<SerachGameView>();
 
             SceneService<IWindowController<ELobbyWindowType>>(game).ShowWindow(ELobbyWindowType.SearchGame);
-            Assert.Equal(1f, Canvas(search).alpha);
+            Assert.Equal(1f, CanvasGroupOf(search).alpha);
             Press(lobby.MainMenuView, "_bankShowButton");
-            Assert.Equal(0f, Canvas(search).alpha);
+            Assert.Equal(0f, CanvasGroupOf(search).alpha);
         }
 
         [Fact]
@@ -334,7 +334,7 @@ namespace GameCore.Tests
             var encrypt = new EncryptController("1073741824"); // PluginsBootstrapper's remote data password
             var data = encrypt.EncryptString("[{\"Id\":2,\"Name\":\"LandingAreaTimeTest\"}]");
             File.WriteAllText(Path.Combine(folder, "ab_tests"), JsonSerializer.Serialize(new { Data = data, Hash = tampered ? "0" : encrypt.GetSaltMD5(data) }));
-            Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", folder);
+            Environment.SetEnvironmentVariable(RemoteDataSdk.RemoteDataStandIn.FolderVariable, folder);
             try
             {
                 Game.FreshBoot("Lobby", entryPoint =>
@@ -349,7 +349,7 @@ namespace GameCore.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("GAME_REMOTE_DATA", null);
+                Environment.SetEnvironmentVariable(RemoteDataSdk.RemoteDataStandIn.FolderVariable, null);
                 Directory.Delete(folder, true);
             }
         }
@@ -358,14 +358,14 @@ namespace GameCore.Tests
         {
             Press(OpenRoomSelector(lobby), "_createButton");
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.RoomCreatorControllerView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.RoomCreatorControllerView).alpha);
         }
 
         private static RoomSelectorControllerView OpenRoomSelector(LobbyMonoBehaviourStorage lobby)
         {
             Get<LobbyWindowButton[]>(lobby.LobbyWindowsView, "_windowButtons").Single(tab => tab.LobbyWindowType == ELobbyWindowType.RoomSelectorWindow).Button.onClick.Invoke();
             Host.Run(15);
-            Assert.Equal(1f, Canvas(lobby.RoomSelectorControllerView).alpha);
+            Assert.Equal(1f, CanvasGroupOf(lobby.RoomSelectorControllerView).alpha);
             return lobby.RoomSelectorControllerView;
         }
 
@@ -390,7 +390,7 @@ namespace GameCore.Tests
             return view.transform.Find(name).GetComponent<T>();
         }
 
-        private static CanvasGroup Canvas(Component view)
+        private static CanvasGroup CanvasGroupOf(Component view)
         {
             return Part<CanvasGroup>(view, "_canvasGroup");
         }

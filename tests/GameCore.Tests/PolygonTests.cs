@@ -38,8 +38,7 @@ namespace GameCore.Tests
             Assert.Equal("Game", Game.Scene);
             Assert.DoesNotContain(Game.Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
             Assert.Equal("TRUE", PhotonNetwork.room.CustomProperties["C4"]);
-            var bots = Bots;
-            Assert.Equal(6, bots.Length);
+            Assert.Equal(6, Bots.Length);
             Assert.True(GameObject.FindGameObjectsWithTag("DropItem").Length >= 5);
         }
 
