@@ -27,18 +27,27 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
         {
             _armorGroup = armorGroup;
             _binder.InvokeEvent(EInventoryGroupWindowLogicUnit.InitializeView, null);
-            _armorGroup.OnAddItem += HandleAddItem;
-            _armorGroup.OnRemoveItem += HandleRemoveItem;
-            _armorGroup.OnChangeOrder += HandleChangeOrder;
+            _armorGroup.OnAddItem += OnAddItem;
+            _armorGroup.OnRemoveItem += OnRemoveItem;
+            _armorGroup.OnChangeOrder += OnChangeOrder;
             _armorGroup.OnChangeQuantity += OnChangeQuantity;
             UpdateView();
         }
 
-        private void HandleAddItem(IArmor item, int index) { SetElementView(index, item); }
+        private void OnAddItem(IArmor item, int index)
+        {
+            SetElementView(index, item);
+        }
 
-        private void HandleRemoveItem(IArmor item, int index) { SetElementView(index, null); }
+        private void OnRemoveItem(IArmor item, int index)
+        {
+            SetElementView(index, null);
+        }
 
-        private void HandleChangeOrder(int indexA, int indexB) { UpdateView(); }
+        private void OnChangeOrder(int indexA, int indexB)
+        {
+            UpdateView();
+        }
 
         private void OnChangeQuantity(IArmor inventoryItem, int index)
         {
@@ -91,9 +100,9 @@ namespace GameCore.Game.Common.Inventory.InventoryWindow.Controllers
         public void Dispose()
         {
             _armorGroup.OnChangeQuantity -= OnChangeQuantity;
-            _armorGroup.OnAddItem -= HandleAddItem;
-            _armorGroup.OnRemoveItem -= HandleRemoveItem;
-            _armorGroup.OnChangeOrder -= HandleChangeOrder;
+            _armorGroup.OnAddItem -= OnAddItem;
+            _armorGroup.OnRemoveItem -= OnRemoveItem;
+            _armorGroup.OnChangeOrder -= OnChangeOrder;
             OnThrowItem = null;
         }
     }
