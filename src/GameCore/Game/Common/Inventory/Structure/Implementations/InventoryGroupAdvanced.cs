@@ -142,36 +142,30 @@ namespace GameCore.Game.Common.Inventory.Structure.Implementations
         
         public void Sort(Func<TInventoryItem, TInventoryItem, int> comparison)
         {
-            var containerItems = new TInventoryItem[_containsItems.Length];
-
             var containerCounter = 0;
             for (int i = 0; i < _containsItems.Length; i++)
             {
                 if (_containsItems[i] != null)
                 {
-                    containerItems[containerCounter] = _containsItems[i];
                     if (i != containerCounter) Transpose(i, containerCounter);
                     containerCounter++;
                 }
             }
 
-            for (int i = 0; i < containerItems.Length; i++)
+            for (int i = 0; i < _containsItems.Length; i++)
             {
-                if(containerItems[i] == null) continue;
+                if(_containsItems[i] == null) continue;
                 
-                for (int j = i + 1; j < containerItems.Length; j++)
+                for (int j = i + 1; j < _containsItems.Length; j++)
                 {
-                    if (containerItems[j] == null || i == j) continue;
+                    if (_containsItems[j] == null) continue;
                     
-                    if (comparison.Invoke(containerItems[i], containerItems[j]) > 0)
+                    if (comparison.Invoke(_containsItems[i], _containsItems[j]) > 0)
                     {
-                        (containerItems[i], containerItems[j]) = (containerItems[j], containerItems[i]);
                         Transpose(i, j);
                     }
                 }
             }
-
-            _containsItems = containerItems;
         }
 
         private int CounterItems()
