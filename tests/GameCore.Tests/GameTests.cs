@@ -48,11 +48,17 @@ namespace GameCore.Tests
 
         internal static T Part<T>(Component view, string name) where T : Component => view.transform.Find(name).GetComponent<T>();
 
-        // The master wrote the round's start into the room; moving it back and resuming the app resyncs the timer to its last seconds.
+        // The master wrote the round's start into the room; moving it back and resuming the app resyncs the timer.
+        internal static void MoveRoundStartBack(float seconds)
+        {
+            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - seconds } });
+            EngineLoop.SendApplicationPause(false);
+        }
+
+        // The timer resyncs to the round's last seconds.
         internal static void RunRoundOut()
         {
-            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 299.9f } });
-            EngineLoop.SendApplicationPause(false);
+            MoveRoundStartBack(299.9f);
             Host.Run(60);
         }
 
@@ -68,8 +74,7 @@ namespace GameCore.Tests
         // The round's start moves back past its end: the round ends on resume, before the fighting bots change the standings.
         internal static void EndRoundAtOnce()
         {
-            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 301f } });
-            EngineLoop.SendApplicationPause(false);
+            MoveRoundStartBack(301f);
             Host.Run(60);
         }
 

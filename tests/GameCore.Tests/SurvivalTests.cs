@@ -118,8 +118,7 @@ namespace GameCore.Tests
 
             LocalBody.Hit(bot, GameTests.Rifle, 1000);
             // The round runs out under the kill camera: the death's results stand and are paid once.
-            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 599.9f } });
-            EngineLoop.SendApplicationPause(false);
+            MoveRoundStartBack(599.9f);
             var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
             Assert.True(Host.RunUntil(() => rank.text != "", 600));
             Host.Run(120);
@@ -221,8 +220,7 @@ namespace GameCore.Tests
         {
             Land();
             var alive = Avatars.Length;
-            PhotonNetwork.room.SetCustomProperties(new Hashtable { { "roomRoundStartTime", (float)PhotonNetwork.time - 599.9f } });
-            EngineLoop.SendApplicationPause(false);
+            MoveRoundStartBack(599.9f);
 
             var rank = Part<Text>(Storage.BattleResultsView, "_rankText");
             Assert.True(Host.RunUntil(() => rank.text != "", 300));
