@@ -9,6 +9,7 @@ using GameCore.Game.Common.Inventory.Weapons.Data;
 using GameCore.Game.Common.Inventory.Weapons.Enums;
 using GameCore.Game.Common.Barrels.Views;
 using GameCore.Game.Common.Inventory.Bullets.Implementations;
+using GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using GameCore.Game.Common.TabMenu.Views;
 using GameHost;
@@ -17,6 +18,7 @@ using Infrastructures;
 using Infrastructures.MonoBehaviorStorages;
 using Shared.Interfaces;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -338,6 +340,21 @@ namespace GameCore.Tests
 
             Assert.False(other.SelectButton.interactable);
             Assert.Single(filled, element => !element.SelectButton.interactable);
+
+            // With the fists in hand, a weapon thrown out of the inventory leaves every other weapon selectable.
+            Part<Button>(Storage.WeaponSelectorParent.GetComponentInChildren<WeaponSelectorViewDefault>(), "_defaultWeaponButton").onClick.Invoke();
+            Part<Button>(Storage.InventoryWindowView, "_inventoryButton").onClick.Invoke();
+            var window = Storage.InventoryWindowView.GetComponentInChildren<InventoryGroupWeaponWindowView>(true);
+            var slot = window.GetComponentsInChildren<InventoryGroupElementView>(true).First(element => !element.IsEmpty).GetRectTransform();
+            var throwArea = Part<RectTransform>(window, "_throwOutItemAreaRectTransform");
+            slot.position = new Vector3(-200f, 0f, 0f);
+            window.OnBeginDrag(new PointerEventData(null) { position = slot.position });
+            window.OnEndDrag(new PointerEventData(null) { position = throwArea.position });
+            Host.Run(2);
+
+            var left = filled.Where(element => !element.NoWeaponImage.gameObject.activeSelf).ToArray();
+            Assert.Equal(filled.Length - 1, left.Length);
+            Assert.All(left, element => Assert.True(element.SelectButton.interactable));
         }
     }
 }

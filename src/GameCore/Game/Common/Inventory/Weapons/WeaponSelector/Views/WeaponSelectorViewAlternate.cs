@@ -135,7 +135,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views
                 _elements[0].BulletCountText.gameObject.SetActive(false);
                 _currentElement = null;
             }
-            else
+            else if (element == _currentElement)
             {
                 SelectWeapon(_weapons.FirstOrDefault(x => x != null));
             }

@@ -117,9 +117,8 @@ namespace GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views
             if (element == _currentElement)
             {
                 _currentElement = null;
+                SelectWeapon(_weapons.FirstOrDefault(x => x != null));
             }
-
-            SelectWeapon(_weapons.FirstOrDefault(x => x != null));
         }
 
         private void SetElementEmptyState(WeaponSelectorElement element, bool state)
