@@ -90,7 +90,6 @@ namespace GameCore.Game.Survival.DeathArea.Controllers
                     yield return _unityAPI.StartCoroutineDelegate(WaitForSeconds(current.DelayAfter));
                     yield return _unityAPI.StartCoroutineDelegate(RunningStep(current));
                     yield return _unityAPI.StartCoroutineDelegate(WaitForSeconds(current.DelayBefore));
-                    _changeProperty = false;
                     stepIndex++;
                 }
                 else
@@ -138,6 +137,7 @@ namespace GameCore.Game.Survival.DeathArea.Controllers
                 }
 
                 pointTo = (Vector3) _networkProperties.GetProperty(DeathAreaStepRunProperty);
+                _changeProperty = false;
             }
             
             float factorFrom = _factor;
