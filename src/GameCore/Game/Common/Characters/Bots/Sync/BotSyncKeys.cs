@@ -4,7 +4,7 @@ namespace GameCore.Game.Common.Characters.Bots.Sync
     {
         public const byte Id = 0;
         public const byte Position = 1;
-        public const byte PositionFinish = 14;
+        public const byte PositionFinish = 15;
         public const byte Rotation = 2;
         public const byte KillerId = 3;
         public const byte Assists = 4;
