@@ -347,6 +347,7 @@ namespace GameCore.Tests
             var window = Storage.InventoryWindowView.GetComponentInChildren<InventoryGroupWeaponWindowView>(true);
             var slot = window.GetComponentsInChildren<InventoryGroupElementView>(true).First(element => !element.IsEmpty).GetRectTransform();
             var throwArea = Part<RectTransform>(window, "_throwOutItemAreaRectTransform");
+            // The blank layout stacks every slot and the throw-out area at the origin: the dragged slot moves out of the stack.
             slot.position = new Vector3(-200f, 0f, 0f);
             window.OnBeginDrag(new PointerEventData(null) { position = slot.position });
             window.OnEndDrag(new PointerEventData(null) { position = throwArea.position });
